@@ -1,0 +1,28 @@
+/// <summary>
+/// Summary of a save slot for display, without the full game state.
+/// </summary>
+public struct SaveInfo
+{
+    public int level;
+    public Difficulty difficulty;
+    public float completionPercent;
+    public float playTime;
+
+    public SaveInfo(int level_, Difficulty difficulty_, float completionPercent_, float playTime_)
+    {
+        this.level = level_;
+        this.difficulty = difficulty_;
+        this.completionPercent = completionPercent_;
+        this.playTime = playTime_;
+    }
+
+    /// <summary>
+    /// Writes level, difficulty as its enum number, completion and play time, separated by commas.
+    /// float.ToString follows the current culture, so a comma decimal separator would add extra
+    /// fields.
+    /// </summary>
+    public string GetSaveInfo()
+    {
+        return level.ToString() + "," + (int)difficulty + "," + completionPercent.ToString() + "," + playTime.ToString();
+    }
+}

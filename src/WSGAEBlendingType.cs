@@ -1,0 +1,8 @@
+/// <summary>
+/// Values are implicit, so ADD is 0.
+/// </summary>
+public enum WSGAEBlendingType
+{
+    ADD,
+    NORMAL
+}
