@@ -11,7 +11,7 @@ public class BattleListPortrait : MonoBehaviour
 	private WSGSprite _portrait;
 
 	[SerializeField]
-	private WSGRectWithStroke _bg;
+	private MIRINORRectWithStroke _bg;
 
 	[SerializeField]
 	private WSGTextMesh _infoTM;
@@ -52,13 +52,13 @@ public class BattleListPortrait : MonoBehaviour
 		}
 	}
 
-	public WSGRectWithStroke bg
+	public MIRINORRectWithStroke bg
 	{
 		get
 		{
 			if (this._bg == null)
 			{
-				this._bg = WSGRectWithStroke.CreateWSGRectWithStroke();
+				this._bg = MIRINORRectWithStroke.CreateMIRINORRectWithStroke();
 			}
 			return this._bg;
 		}

@@ -7,8 +7,8 @@ using System.Linq;
 public class BattleMenu : Menu
 {
     #region Events
-    public delegate void OnPressEvent(MIRINORTextMesh txtBtn);
-    public delegate void OnHoverEvent(MIRINORTextMesh txtBtn);
+    public delegate void OnPressEvent(WSGTextMesh txtBtn);
+    public delegate void OnHoverEvent(WSGTextMesh txtBtn);
 
     public event OnPressEvent menuItemEvent;
     public event OnHoverEvent menuHoverEvent;
@@ -36,9 +36,9 @@ public class BattleMenu : Menu
     private Transform _turnListTransform;
     private Transform _commandMenuTransform;
     private Transform _portraitContainerTransform;
-    private MIRINORSprite _activePortrait;
+    private WSGSprite _activePortrait;
     private BattlePortrait _currentBattlePortrait;
-    private MIRINORSlicedSprite _commandMenuSlicedSprite;
+    private WSGSlicedSprite _commandMenuSlicedSprite;
     private int _currentlySelectedBattlePortraitIndex = -1;
     private Item _itemToUse;
     private Skill _skillToUse;
@@ -46,17 +46,17 @@ public class BattleMenu : Menu
     #endregion
 
     #region BattleMenu Methods
-    protected void OnPressMenuItem(MIRINORTextMesh txtBtn)
+    protected void OnPressMenuItem(WSGTextMesh txtBtn)
     {
         if(menuItemEvent != null)
             menuItemEvent(txtBtn);
     }
-    protected void OnHoverMenuItem(MIRINORTextMesh txtBtn)
+    protected void OnHoverMenuItem(WSGTextMesh txtBtn)
     {
         if (menuHoverEvent != null)
             menuHoverEvent(txtBtn);
     }
-    protected override MIRINORTextMesh currentlySelectedTextMenu
+    protected override WSGTextMesh currentlySelectedTextMenu
     {
         get { return _currentlySelectedTextMenu; }
         set
@@ -130,13 +130,13 @@ public class BattleMenu : Menu
             return _currentBattlePortrait;
         }
     }
-    public MIRINORSlicedSprite commandMenuSlicedSprite
+    public WSGSlicedSprite commandMenuSlicedSprite
     {
         get
         {
             if (_commandMenuSlicedSprite == null)
             {
-                _commandMenuSlicedSprite = MIRINORSpriteManager.CreateSlicedSprite();
+                _commandMenuSlicedSprite = WSGSpriteManager.CreateSlicedSprite();
                 _commandMenuSlicedSprite.MyTransform.parent = commandMenuTransform;
             }
             return _commandMenuSlicedSprite;
@@ -218,7 +218,7 @@ public class BattleMenu : Menu
         
         // Buttons follow enum order, so enum values double as the default order of the command
         // bar.
-        for(int i = 0; i < MIRINORUtility.GetEnumLength(typeof(BattleMenuItems)); i++)
+        for(int i = 0; i < WSGUtility.GetEnumLength(typeof(BattleMenuItems)); i++)
         {
             string s = ((BattleMenuItems)i).ToString();
             // Entries are matched by enum name without regard to case. Only Escape and Help are
@@ -236,9 +236,9 @@ public class BattleMenu : Menu
             {
                 if(DemonRebellion.Instance.ConfigSettings.CombatHelpButton != WSDCWSettings.HelpButtonConfig.Never)
                 {
-                    // "Once" keeps Help visible until the prologue quest is completed, or while
+                    // "Prologue" keeps Help visible until the prologue quest is completed, or while
                     // that quest is absent.
-                    if (DemonRebellion.Instance.ConfigSettings.CombatHelpButton == WSDCWSettings.HelpButtonConfig.Once)
+                    if (DemonRebellion.Instance.ConfigSettings.CombatHelpButton == WSDCWSettings.HelpButtonConfig.Prologue)
                     {
                         Quest prologueQuest = PlayerController.Instance.GetQuest(Quest.QuestID.PROLOGUE);
                         if (prologueQuest == null || !prologueQuest.IsCompleted)
@@ -269,7 +269,7 @@ public class BattleMenu : Menu
         popupMenu.Init(title,
                         10,
                         currentCharactersTurn,
-                        currentCharactersTurn.GetActiveSkills(),
+                        currentCharactersTurn.GetActiveSkills(false),
                         PopupMenuItem.Skill,
                         "MP",
                         true);
@@ -281,7 +281,7 @@ public class BattleMenu : Menu
         popupMenu.Init("CONSUMABLES",
                         15,
                         PlayerController.Instance.GetItems(ItemTypes.Consumable),
-                        PopupMenuItem.Item);
+                        PopupMenuItem.Item, false);
     }
     public void InitEscapeMenu()
     {
@@ -399,11 +399,11 @@ public class BattleMenu : Menu
         float buttonLocalXPosition = 0f;
         for(int i = 0; i < textButtonNames.Count; i++)
         {
-            MIRINORTextMesh menuTextButton = MIRINORSpriteManager.CreateTextMesh();
+            WSGTextMesh menuTextButton = WSGSpriteManager.CreateTextMesh();
             menuTextButton.MyTransform.parent = commandMenuTransform;
 
             string s = textButtonNames[i];
-            s = MIRINORUtility.SpaceBtwnCapAndNums(s);
+            s = WSGUtility.SpaceBtwnCapAndNums(s);
             menuTextButton.Init(s.ToUpper(),
                 DemonRebellionStatic.GetFontSize(50f),
                 "MyraidPro_Bolddata",
@@ -472,7 +472,7 @@ public class BattleMenu : Menu
         }
 
         if (_activePortrait == null) {
-            _activePortrait = MIRINORSpriteManager.CreateSprite();
+            _activePortrait = WSGSpriteManager.CreateSprite();
             _activePortrait.MyTransform.parent = MyTransform;
         } else {
             _activePortrait.gameObject.SetActive(true);
@@ -531,7 +531,7 @@ public class BattleMenu : Menu
     {
         // No portrait is reported outside ally selection or while a fade is running, so clicks
         // during transitions select nothing.
-        if (currentActiveMenu != ActiveMenuItem.AllySelect || MenuController.Instance.MIRINORFade.IsTweening)
+        if (currentActiveMenu != ActiveMenuItem.AllySelect || MenuController.Instance.WSGFade.IsTweening)
             return null;
 
         Ray cameraRay = DemonRebellion.Instance.GUICamera.ScreenPointToRay(Input.mousePosition);
@@ -701,7 +701,7 @@ public class BattleMenu : Menu
     {
         // Only alpha changes; each button's RGB color is kept.
         for(int i = 0; i < TextButtons.Count; i++) {
-            MIRINORTextMesh txt = TextButtons[i];
+            WSGTextMesh txt = TextButtons[i];
             // Without alsoApplyCurrentlySelected, the highlighted command keeps its alpha while
             // the others fade.
             if (alsoApplyCurrentlySelected || currentlySelectedTextMenu != TextButtons[i]) {

@@ -31,13 +31,13 @@ public class BattlePortrait : MonoBehaviour
 	private WSGSprite	_portrait	= null;
 	
 	[SerializeField]
-	private WSGRectWithStroke 	_hpBar	= null;
+	private MIRINORRectWithStroke 	_hpBar	= null;
 	
 	[SerializeField]
-	private WSGRectWithStroke 	_mpBar	= null;
+	private MIRINORRectWithStroke 	_mpBar	= null;
 	
 	[SerializeField]
-	private WSGRectWithStroke	_expBar	= null;
+	private MIRINORRectWithStroke	_expBar	= null;
 	
 	[SerializeField]
 	private WSGTextMesh	_hpTM	= null;
@@ -84,25 +84,25 @@ public class BattlePortrait : MonoBehaviour
 		}
 	}
 	
-	public WSGRectWithStroke 	hpBar { 	get 
+	public MIRINORRectWithStroke 	hpBar { 	get 
 		{ 
-			if(_hpBar == null){_hpBar = WSGRectWithStroke.CreateWSGRectWithStroke(); _hpBar.name = "HP Bar"; }
+			if(_hpBar == null){_hpBar = MIRINORRectWithStroke.CreateMIRINORRectWithStroke(); _hpBar.name = "HP Bar"; }
 			
 			return _hpBar; 
 		}
 	}
 
-	public WSGRectWithStroke	mpBar { 	get 
+	public MIRINORRectWithStroke	mpBar { 	get 
 		{ 
-			if(_mpBar == null){_mpBar = WSGRectWithStroke.CreateWSGRectWithStroke(); _mpBar.name = "MP Bar"; }
+			if(_mpBar == null){_mpBar = MIRINORRectWithStroke.CreateMIRINORRectWithStroke(); _mpBar.name = "MP Bar"; }
 			
 			return _mpBar; 
 		}
 	}
 	
-	public WSGRectWithStroke	expBar { 	get 
+	public MIRINORRectWithStroke	expBar { 	get 
 		{ 
-			if(_expBar == null){_expBar = WSGRectWithStroke.CreateWSGRectWithStroke(); _expBar.name = "EXP Bar"; }
+			if(_expBar == null){_expBar = MIRINORRectWithStroke.CreateMIRINORRectWithStroke(); _expBar.name = "EXP Bar"; }
 			
 			return _expBar; 
 		}
@@ -1029,7 +1029,7 @@ public class BattlePortrait : MonoBehaviour
 			critColor);
 
 		//sfx
-		WSAudioManager.SfxAudioName sfx = (isCrit ? WSAudioManager.SfxAudioName.sfx_critical :
+		WSAudioManager.SfxAudioName sfx = (isCrit ? WSAudioManager.SfxAudioName.sfx_damage_critical :
 		                                   WSAudioManager.SfxAudioName.sfx_damage);
 
 		float vol = isCrit ? DemonRebellion.Instance.ConfigSettings.sfx_damage_critical :

@@ -3591,11 +3591,11 @@ public class Character
 
 	public void SortSkills()
 	{
-		// Order by type: Offensive_P, Offensive, Defensive, Debuff, Buff, then everything else.
+		// Order by type: Offensive_P, Offensive_M, Defensive, Debuff, Buff, then everything else.
 		// Ties are ordered by display name. A new list is assigned.
 		_skills = skills.
                         OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 :
-								               x.skillType == SkillType.Offensive ? 2 :
+								               x.skillType == SkillType.Offensive_M ? 2 :
                                                x.skillType == SkillType.Defensive ? 3 :
                                                x.skillType == SkillType.Debuff ? 4 :
                                                x.skillType == SkillType.Buff ? 5 : 6).

@@ -197,10 +197,10 @@ public static class Classes
         cl.Add(new Skill(SkillNames.Fire_Claw_Strike, 1));
         cl.Add(new Skill(SkillNames.Fiery_Claw_Strike, 1));
         cl.Add(new Skill(SkillNames.Rain_of_Arrows, 1));
-        // Sort key maps skill kind to a rank: Offensive_P 1, Offensive 2, Defensive 3, Debuff 4,
+        // Sort key maps skill kind to a rank: Offensive_P 1, Offensive_M 2, Defensive 3, Debuff 4,
         // Buff 5, any other kind 6. A new SkillType value therefore lands in group 6 until it is
         // added here.
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -322,7 +322,7 @@ public static class Classes
         // Same rank-then-name ordering as the sound test list. The passives added just above take
         // part in the sort, so they end up wherever their skillType ranks them, not necessarily at
         // the end.
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -340,7 +340,7 @@ public static class Classes
         // master boot passives
         cl.AddRange(GetAllClassPassiveSkills());
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -364,7 +364,7 @@ public static class Classes
         // master boot passives
         cl.AddRange(GetAllClassPassiveSkills());
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -389,7 +389,7 @@ public static class Classes
         // master boot passives
         cl.AddRange(GetAllClassPassiveSkills());
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -414,7 +414,7 @@ public static class Classes
         // master boot passives
         cl.AddRange(GetAllClassPassiveSkills());
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList(); ;
     }
 
@@ -446,7 +446,7 @@ public static class Classes
         // master boot passives
         cl.AddRange(GetAllClassPassiveSkills());
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -466,7 +466,7 @@ public static class Classes
         // master boot passives
         cl.AddRange(GetAllClassPassiveSkills());
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -482,7 +482,7 @@ public static class Classes
         cl.Add(new Skill(SkillNames.Berserk));
 
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -496,7 +496,7 @@ public static class Classes
         cl.Add(new Skill(SkillNames.Provoke));
         cl.Add(new Skill(SkillNames.Attack_Up_All));
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -511,7 +511,7 @@ public static class Classes
         cl.Add(new Skill(SkillNames.Cure_All));
         cl.Add(new Skill(SkillNames.Paralyze));
         cl.Add(new Skill(SkillNames.Defense_Down_All));
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -521,7 +521,7 @@ public static class Classes
         cl.Add(new Skill(SkillNames.Fire_Claw_Strike));
         cl.Add(new Skill(SkillNames.Berserk));
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -531,7 +531,7 @@ public static class Classes
         cl.Add(new Skill(SkillNames.Poison));
         cl.Add(new Skill(SkillNames.Poison_Bomb));
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -540,7 +540,7 @@ public static class Classes
         List<Skill> cl = new List<Skill>();
         cl.Add(new Skill(SkillNames.Focused_Claw_Strike));
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -554,7 +554,7 @@ public static class Classes
         cl.Add(new Skill(SkillNames.Darkness_Bomb));
         cl.Add(new Skill(SkillNames.Focused_Dark_Slash));
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -572,7 +572,7 @@ public static class Classes
         cl.Add(new Skill(SkillNames.Mega_Ice_Bomb));
         cl.Add(new Skill(SkillNames.Mega_Fire_Bomb));
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -589,7 +589,7 @@ public static class Classes
         cl.Add(new Skill(SkillNames.Gravity_Shot));
         cl.Add(new Skill(SkillNames.Poison_Shot));
         cl.Add(new Skill(SkillNames.Attack_Up_All));
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -602,7 +602,7 @@ public static class Classes
         cl.Add(new Skill(SkillNames.Provoke));
         cl.Add(new Skill(SkillNames.Attack_Down_All));
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -612,7 +612,7 @@ public static class Classes
         cl.Add(new Skill(SkillNames.Fiery_Claw_Strike));
         cl.Add(new Skill(SkillNames.Berserk));
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -626,7 +626,7 @@ public static class Classes
         cl.Add(new Skill(SkillNames.Fiery_Whip));
 
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -641,7 +641,7 @@ public static class Classes
         cl.Add(new Skill(SkillNames.Poison_Bomb));
         cl.Add(new Skill(SkillNames.Paralyze));
         cl.Add(new Skill(SkillNames.Defense_Down_All));
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -650,7 +650,7 @@ public static class Classes
         List<Skill> cl = new List<Skill>();
         cl.Add(new Skill(SkillNames.Slash));
         cl.Add(new Skill(SkillNames.Berserk));
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -661,7 +661,7 @@ public static class Classes
         cl.Add(new Skill(SkillNames.Heal));
         cl.Add(new Skill(SkillNames.Resurrection));
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -672,7 +672,7 @@ public static class Classes
         cl.Add(new Skill(SkillNames.Provoke));
         cl.Add(new Skill(SkillNames.Focused_Dark_Slash));
 
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -681,7 +681,7 @@ public static class Classes
         List<Skill> cl = new List<Skill>();
         cl.Add(new Skill(SkillNames.Focused_Dark_Slash));
         cl.Add(new Skill(SkillNames.Berserk));
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 
@@ -756,7 +756,7 @@ public static class Classes
         cl.Add(new Skill(SkillNames.Fire_Claw_Strike));
 
         // Same rank-then-name ordering as the other catalogues.
-        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
+        return cl.OrderBy(x => x.skillType == SkillType.Offensive_P ? 1 : x.skillType == SkillType.Offensive_M ? 2 : x.skillType == SkillType.Defensive ? 3 : x.skillType == SkillType.Debuff ? 4 : x.skillType == SkillType.Buff ? 5 : 6)
             .ThenBy(x => x.skillDisplayName).ToList();
     }
 }

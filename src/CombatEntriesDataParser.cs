@@ -7,7 +7,7 @@ public static class CombatEntriesDataParser
     private const int NUMBER_OF_LINES_TO_IGNORE = 1;
 
     /// <summary>
-    /// Turns CSV text into one entry per data line, keeping only the first column as the message.
+    /// Turns CSV text into one entry per data line: title and description.
     /// Ids are assigned in line order from 0, so adding or removing a line shifts the id of every
     /// line after it.
     /// </summary>
@@ -15,13 +15,12 @@ public static class CombatEntriesDataParser
     {
         var entriesData = new List<ParsedCombatEntriesData>();
 
-        // Builds up the first-column text of the current line. It is reset only when a counted
-        // line ends.
+        // Builds up the first-column text of the current line.
         var entryMessage = string.Empty;
+        var entryDesc = string.Empty;
         int columnIndex = 0;
 
-        // Skips the header row. Header text is still appended to entryMessage, and it stays there
-        // until the first counted newline.
+        // Skips the header row.
         int linesToSkip = NUMBER_OF_LINES_TO_IGNORE;
         int entryID = 0;
 
@@ -34,18 +33,21 @@ public static class CombatEntriesDataParser
         {
             switch (charArray[i])
             {
-                // A comma outside quotes moves to the next column, and those columns are never
-                // stored. A comma inside quotes is appended to the message no matter which column
-                // is current.
+                // A comma outside quotes moves to the next column. A comma inside quotes is
+                // appended to the current column's text.
                 case ',':
                     if (!escapedToken)
                     {
                         columnIndex++;
                     }
-                    else
+                    else if (columnIndex == 0)
                     {
                         // don't forget to append
                         entryMessage += charArray[i];
+                    }
+                    else
+                    {
+                        entryDesc += charArray[i];
                     }
                     break;
 
@@ -60,15 +62,16 @@ public static class CombatEntriesDataParser
                 case '\n': // '\n'
                     if (linesToSkip <= 0)
                     {
-                        columnIndex = 0;
-                        entriesData.Add(new ParsedCombatEntriesData(entryID, entryMessage));
-                        entryMessage = string.Empty;
+                        entriesData.Add(new ParsedCombatEntriesData(entryID, entryMessage, entryDesc));
                         entryID++;
                     }
                     else
                     {
                         linesToSkip--;
                     }
+                    columnIndex = 0;
+                    entryMessage = string.Empty;
+                    entryDesc = string.Empty;
                     break;
 
                 // Dropped so that CRLF files give the same text as LF files.
@@ -80,6 +83,9 @@ public static class CombatEntriesDataParser
                     {
                         case 0:
                             entryMessage += charArray[i];
+                            break;
+                        case 1:
+                            entryDesc += charArray[i];
                             break;
                     }
                     break;

@@ -10,21 +10,22 @@ public static class ConvoParser
     private const int NUMBER_OF_LINES_TO_IGNORE = 3;
 
     /// <summary>
-    /// Turns CSV text into one record per data line: stage id, expression and message. Quotes group
-    /// text but are never kept, and a comma inside quotes is always added to the message, whatever
-    /// column it appears in.
+    /// Turns CSV text into one record per data line: key, next key, speaker, emotion, display name
+    /// and message. Quotes group text but are never kept, and a comma inside quotes is always added
+    /// to the message, whatever column it appears in.
     /// </summary>
     public static List<ParsedConvoData> ParseConvoData(string data)
     {
         var convoData = new List<ParsedConvoData>();
 
         var stageID = string.Empty;
+        var nextKeyString = string.Empty;
+        var charNameString = string.Empty;
         var expressionString = string.Empty;
+        var displayNameString = string.Empty;
         var convoMessage = string.Empty;
         int columnIndex = 0;
 
-        // Characters from the header lines still build up in the three fields until the third
-        // newline. The first record therefore starts with that leftover text.
         int linesToSkip = NUMBER_OF_LINES_TO_IGNORE;
 
         bool escapedToken = false;
@@ -55,22 +56,25 @@ public static class ConvoParser
                 case '\n': // '\n'
                     if (linesToSkip <= 0)
                     {
-                        columnIndex = 0;
-                        convoData.Add(new ParsedConvoData(stageID, expressionString, convoMessage));
-                        stageID = string.Empty;
-                        expressionString = string.Empty;
-                        convoMessage = string.Empty;
+                        convoData.Add(new ParsedConvoData(GetConvoKey(stageID), GetConvoKey(nextKeyString), PortraitParser.GetCharacterName(charNameString), expressionString, displayNameString, convoMessage));
                     }
                     else
                     {
                         linesToSkip--;
                     }
+                    columnIndex = 0;
+                    stageID = string.Empty;
+                    nextKeyString = string.Empty;
+                    charNameString = string.Empty;
+                    expressionString = string.Empty;
+                    displayNameString = string.Empty;
+                    convoMessage = string.Empty;
                     break;
 
                 case '\r':
                     break;
 
-                // Characters past the third column are dropped.
+                // Characters past the sixth column are dropped.
                 default:
                     switch (columnIndex)
                     {
@@ -79,10 +83,22 @@ public static class ConvoParser
                             break;
 
                         case 1:
-                            expressionString += charArray[i];
+                            nextKeyString += charArray[i];
                             break;
 
                         case 2:
+                            charNameString += charArray[i];
+                            break;
+
+                        case 3:
+                            expressionString += charArray[i];
+                            break;
+
+                        case 4:
+                            displayNameString += charArray[i];
+                            break;
+
+                        case 5:
                             convoMessage += charArray[i];
                             break;
                     }
@@ -90,5 +106,22 @@ public static class ConvoParser
             }
         }
         return convoData;
+    }
+
+    /// <summary>
+    /// Only the enum name is upper-cased, so the key must already be upper case. An unknown key
+    /// logs an error and returns NONE.
+    /// </summary>
+    private static ConvoKeys GetConvoKey(string key)
+    {
+        for (int i = 0; i < WSGUtility.GetEnumLength(typeof(ConvoKeys)); i++)
+        {
+            if (((ConvoKeys)i).ToString().ToUpper().Equals(key))
+            {
+                return (ConvoKeys)i;
+            }
+        }
+        Debug.LogError("Cannot find ConvoKeys: " + key + ". Returning ConvoKeys.NONE. Fix this.");
+        return ConvoKeys.NONE;
     }
 }

@@ -9,6 +9,12 @@ public class DemonRebellion : MonoBehaviour
 {
 	private static DemonRebellion instance;
 
+	public const string UI_LAYER_STRING = DemonRebellionStatic.UI_SORT_LAYER;
+	public const string POPUP_UI_LAYER_STRING = DemonRebellionStatic.POPUP_UI_SORT_LAYER;
+	public const int CHAT_OPTION_LAYER = DemonRebellionStatic.GAMEOBJECT_UI_LAYER;
+	public const string SPECIAL_FONT_ASSET = DemonRebellionStatic.MENU_ITEM_FONT;
+	public const string SPECIAL_FONT_ASSET_MB = DemonRebellionStatic.DAMAGE_FONT;
+
 	private WSDCWSettings configSettings;
 
 	public TowerController TowerController;

@@ -264,7 +264,7 @@ public static class DemonRebellionStatic
 	/// Above half health is white, above a quarter is yellow, and a quarter or less is red; exactly
 	/// 0.5 is yellow and exactly 0.25 is red.
 	/// </summary>
-	public static void SetHPText(Character character, MIRINORTextMesh hpTM)
+	public static void SetHPText(Character character, WSGTextMesh hpTM)
 	{
 		var hp = character.currentHP.ToString();
 
@@ -285,7 +285,7 @@ public static class DemonRebellionStatic
 	/// <summary>
 	/// Uses the HP colours and the same 0.5 and 0.25 thresholds for MP.
 	/// </summary>
-	public static void SetMPText(Character character, MIRINORTextMesh mpTM)
+	public static void SetMPText(Character character, WSGTextMesh mpTM)
 	{
 		var mp = character.currentMP.ToString();
 

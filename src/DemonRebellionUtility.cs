@@ -4,9 +4,9 @@ public static class DemonRebellionUtility
     /// Builds a translucent black sprite covering 1920 by 1080 from its lower-left corner. It sits
     /// on the Dim sort layer so it can sit behind popups.
     /// </summary>
-    public static MIRINORSlicedSprite CreateDimSprite()
+    public static WSGSlicedSprite CreateDimSprite()
     {
-        MIRINORSlicedSprite dim = MIRINORSpriteManager.CreateSlicedSprite();
+        WSGSlicedSprite dim = WSGSpriteManager.CreateSlicedSprite();
         dim.gameObject.name = "DimmedSlicedSprite";
         dim.Init(DemonRebellionStatic.WHITESQUARE_SLICE_SPRITE,
             true, UnityEngine.Vector3.zero, DemonRebellionStatic.DIM_SORT_LAYER,

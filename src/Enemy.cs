@@ -399,8 +399,8 @@ public class Enemy : MonoBehaviour {
     }
 
     /// <summary>
-    /// Parks the enemy off screen, pools it and drops it from every battle list; the fade-out hides
-    /// the sprite.
+    /// Parks the enemy off screen, pools it and drops it from every battle list; the instant fade-out
+    /// ends the death fade.
     /// </summary>
     public void Recycle()
     {

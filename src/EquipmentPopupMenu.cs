@@ -26,7 +26,7 @@ public class EquipmentPopupMenu : Menu
 
     private Character _characterToView;
 
-    public void Init(Character characterToView, WSGRectWithStroke otherMenu)
+    public void Init(Character characterToView, MIRINORRectWithStroke otherMenu)
     {
         _characterToView = characterToView;
         _canEquip = false;
@@ -51,7 +51,7 @@ public class EquipmentPopupMenu : Menu
     /// <summary>
     /// Only this overload enables equipping; the plain Init resets it to false.
     /// </summary>
-    public void Init(Character characterToView, WSGRectWithStroke otherMenu, float popUpPaddingX, float popUpPaddingY)
+    public void Init(Character characterToView, MIRINORRectWithStroke otherMenu, float popUpPaddingX, float popUpPaddingY)
     {
         Init(characterToView, otherMenu);
         _canEquip = true;

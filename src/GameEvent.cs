@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Classes;
-using CharacterNames;
-using ItemNames;
+using static Classes;
 
 /// <summary>
 /// One enemy encounter or scripted chat. For battles, characters and characterPositions are
@@ -64,7 +62,7 @@ public class GameEvent
         {
             // Each scripted fight sets a fixed level through the fourth argument. A lead with
             // SetUpTempMaxHP gets a fixed health value instead of the one from its class data.
-            Character officerRicardo = new Character("P-Officer", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 1, true);
+            Character officerRicardo = new Character("P-Officer", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 1, true);
             officerRicardo.SetUpTempMaxHP(100);
 
             characters.Add(officerRicardo);
@@ -72,215 +70,215 @@ public class GameEvent
             // BACK_MID_LEFT and BACK_MID_RIGHT in that order.
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 1, true));
+            characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 1, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 1, true);
+            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 1, true);
             characters.Add(softTopWaffle);
             characterPositions.Add(EnemyPositions.LEFT);
 
-            characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 1, true));
+            characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 1, true));
             characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
 
-            characters.Add(new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 1, true));
+            characters.Add(new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 1, true));
             characterPositions.Add(EnemyPositions.BACK_MID_RIGHT);
         }
         else if (eventType == GameEventType.NIXI_MASTER_BATTLE)
         {
             // Uses the Joey portrait under a different display name. The supporting Fire units
             // share the lead's level of 14.
-            Character nixiMaster = new Character("Nixi's Master", DataManager.Instance.GetParsedClassData(Job.Combat_Incarnate), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Joey), 14, true);
+            Character nixiMaster = new Character("Nixi's Master", DataManager.Instance.GetParsedClassData(Job.Combat_Incarnate), DataManager.Instance.GetParsedPortraitData(CharacterNames.Joey), 14, true);
             nixiMaster.SetUpTempMaxHP(500);
 
             characters.Add(nixiMaster);
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("Fire Fox A", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), 14, true));
+            characters.Add(new Character("Fire Fox A", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), 14, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("Fire Fox B", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), 14, true);
+            Character softTopWaffle = new Character("Fire Fox B", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), 14, true);
             characters.Add(softTopWaffle);
             characterPositions.Add(EnemyPositions.LEFT);
 
-            characters.Add(new Character("Fire Cat A", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Cat), 14, true));
+            characters.Add(new Character("Fire Cat A", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), 14, true));
             characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
 
-            characters.Add(new Character("Fire Cat B", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Cat), 14, true));
+            characters.Add(new Character("Fire Cat B", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), 14, true));
             characterPositions.Add(EnemyPositions.BACK_MID_RIGHT);
         }
         else if (eventType == GameEventType.NEW_INCARNATE_BATTLE_1)
         {
-            Character officerRicardo = new Character("P-Officer", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 36, true);
+            Character officerRicardo = new Character("P-Officer", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 36, true);
             officerRicardo.SetUpTempMaxHP(2440);
 
             characters.Add(officerRicardo);
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 36, true));
+            characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 36, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 36, true);
+            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 36, true);
             characters.Add(softTopWaffle);
             characterPositions.Add(EnemyPositions.LEFT);
 
-            characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 36, true));
+            characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 36, true));
             characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
 
-            characters.Add(new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 36, true));
+            characters.Add(new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 36, true));
             characterPositions.Add(EnemyPositions.BACK_MID_RIGHT);
         }
         else if (eventType == GameEventType.NEW_INCARNATE_BATTLE_2)
         {
             // Same line-up as NEW_INCARNATE_BATTLE_1 except the lead uses the Guard_F class and
             // portrait and has 3440 fixed health.
-            Character officerRicardo = new Character("P-Officer", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 36, true);
+            Character officerRicardo = new Character("P-Officer", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 36, true);
             officerRicardo.SetUpTempMaxHP(3440);
 
             characters.Add(officerRicardo);
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 36, true));
+            characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 36, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 36, true);
+            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 36, true);
             characters.Add(softTopWaffle);
             characterPositions.Add(EnemyPositions.LEFT);
 
-            characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 36, true));
+            characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 36, true));
             characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
 
-            characters.Add(new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 36, true));
+            characters.Add(new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 36, true));
             characterPositions.Add(EnemyPositions.BACK_MID_RIGHT);
         }
         else if (eventType == GameEventType.AMBUSH_BATTLE)
         {
             // The Right Hand lead has 5480 health; the four guards take default health for level
             // 38.
-            Character kingsRightHand = new Character("King's Right Hand", DataManager.Instance.GetParsedClassData(Job.King_Right_Hand), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.King_Right_Hand), 38, true);
+            Character kingsRightHand = new Character("King's Right Hand", DataManager.Instance.GetParsedClassData(Job.King_Right_Hand), DataManager.Instance.GetParsedPortraitData(CharacterNames.King_Right_Hand), 38, true);
             kingsRightHand.SetUpTempMaxHP(5480);
 
             characters.Add(kingsRightHand);
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 38, true));
+            characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 38, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 38, true);
+            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 38, true);
             characters.Add(softTopWaffle);
             characterPositions.Add(EnemyPositions.LEFT);
 
-            characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 38, true));
+            characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 38, true));
             characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
 
-            characters.Add(new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 38, true));
+            characters.Add(new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 38, true));
             characterPositions.Add(EnemyPositions.BACK_MID_RIGHT);
         }
         else if (eventType == GameEventType.DEFEND_GATE_1)
         {
             // Four Pandemonium_Guard_F supports instead of a mixed guard set. DEFEND_GATE_2
             // mirrors this with four Guard_M soldiers.
-            Character officerRicardo = new Character("P-Officer", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 40, true);
+            Character officerRicardo = new Character("P-Officer", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 40, true);
             officerRicardo.SetUpTempMaxHP(5080);
 
             characters.Add(officerRicardo);
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 40, true));
+            characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 40, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 40, true);
+            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 40, true);
             characters.Add(softTopWaffle);
             characterPositions.Add(EnemyPositions.LEFT);
 
-            characters.Add(new Character("P-Defender C", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 40, true));
+            characters.Add(new Character("P-Defender C", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 40, true));
             characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
 
-            characters.Add(new Character("P-Defender D", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 40, true));
+            characters.Add(new Character("P-Defender D", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 40, true));
             characterPositions.Add(EnemyPositions.BACK_MID_RIGHT);
         }
         else if (eventType == GameEventType.DEFEND_GATE_2)
         {
-            Character officerRicardo = new Character("P-Officer", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 40, true);
+            Character officerRicardo = new Character("P-Officer", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 40, true);
             officerRicardo.SetUpTempMaxHP(5080);
 
             characters.Add(officerRicardo);
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 40, true));
+            characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 40, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 40, true);
+            Character softTopWaffle = new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 40, true);
             characters.Add(softTopWaffle);
             characterPositions.Add(EnemyPositions.LEFT);
 
-            characters.Add(new Character("P-Soldier C", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 40, true));
+            characters.Add(new Character("P-Soldier C", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 40, true));
             characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
 
-            characters.Add(new Character("P-Soldier D", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 40, true));
+            characters.Add(new Character("P-Soldier D", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 40, true));
             characterPositions.Add(EnemyPositions.BACK_MID_RIGHT);
         }
         else if (eventType == GameEventType.DEFEND_GATE_3)
         {
             // Reuses the King_Left_Hand class and portrait under the Snake Queen name.
-            Character snakeQueen = new Character("Snake Queen", DataManager.Instance.GetParsedClassData(Job.King_Left_Hand), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.King_Left_Hand), 42, true);
+            Character snakeQueen = new Character("Snake Queen", DataManager.Instance.GetParsedClassData(Job.King_Left_Hand), DataManager.Instance.GetParsedPortraitData(CharacterNames.King_Left_Hand), 42, true);
             snakeQueen.SetUpTempMaxHP(7340);
 
             characters.Add(snakeQueen);
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 42, true));
+            characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 42, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 42, true);
+            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 42, true);
             characters.Add(softTopWaffle);
             characterPositions.Add(EnemyPositions.LEFT);
 
-            characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 42, true));
+            characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 42, true));
             characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
 
-            characters.Add(new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 42, true));
+            characters.Add(new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 42, true));
             characterPositions.Add(EnemyPositions.BACK_MID_RIGHT);
         }
         else if (eventType == GameEventType.ROAD_TO_PANDEMONIUM_1)
         {
-            Character officerRicardo = new Character("P-Officer", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 42, true);
+            Character officerRicardo = new Character("P-Officer", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 42, true);
             officerRicardo.SetUpTempMaxHP(6340);
 
             characters.Add(officerRicardo);
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 42, true));
+            characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 42, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 42, true);
+            Character softTopWaffle = new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 42, true);
             characters.Add(softTopWaffle);
             characterPositions.Add(EnemyPositions.LEFT);
 
-            characters.Add(new Character("P-Soldier C", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 42, true));
+            characters.Add(new Character("P-Soldier C", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 42, true));
             characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
 
-            characters.Add(new Character("P-Soldier D", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 42, true));
+            characters.Add(new Character("P-Soldier D", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 42, true));
             characterPositions.Add(EnemyPositions.BACK_MID_RIGHT);
         }
         else if (eventType == GameEventType.ROAD_TO_PANDEMONIUM_2)
         {
-            Character officerRicardo = new Character("P-Officer", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 42, true);
+            Character officerRicardo = new Character("P-Officer", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 42, true);
             officerRicardo.SetUpTempMaxHP(6340);
 
             characters.Add(officerRicardo);
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 42, true));
+            characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 42, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 42, true);
+            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 42, true);
             characters.Add(softTopWaffle);
             characterPositions.Add(EnemyPositions.LEFT);
 
-            characters.Add(new Character("P-Defender C", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 42, true));
+            characters.Add(new Character("P-Defender C", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 42, true));
             characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
 
-            characters.Add(new Character("P-Defender D", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 42, true));
+            characters.Add(new Character("P-Defender D", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 42, true));
             characterPositions.Add(EnemyPositions.BACK_MID_RIGHT);
         }
 
@@ -289,74 +287,74 @@ public class GameEvent
         {
             // Later rematch: level 58 with veteran Fire units, up from level 14 with basic units
             // in NIXI_MASTER_BATTLE.
-            Character incarnate = new Character("Incarnate", DataManager.Instance.GetParsedClassData(Job.Combat_Incarnate), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Joey), 58, true);
+            Character incarnate = new Character("Incarnate", DataManager.Instance.GetParsedClassData(Job.Combat_Incarnate), DataManager.Instance.GetParsedPortraitData(CharacterNames.Joey), 58, true);
             incarnate.SetUpTempMaxHP(18000);
 
             characters.Add(incarnate);
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("Fire Fox A", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Fox), 58, true));
+            characters.Add(new Character("Fire Fox A", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Fox), 58, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("Fire Fox B", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Fox), 58, true);
+            Character softTopWaffle = new Character("Fire Fox B", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Fox), 58, true);
             characters.Add(softTopWaffle);
             characterPositions.Add(EnemyPositions.LEFT);
 
-            characters.Add(new Character("Fire Cat A", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Cat), 58, true));
+            characters.Add(new Character("Fire Cat A", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Cat), 58, true));
             characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
 
-            characters.Add(new Character("Fire Cat B", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Cat), 58, true));
+            characters.Add(new Character("Fire Cat B", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Cat), 58, true));
             characterPositions.Add(EnemyPositions.BACK_MID_RIGHT);
         }
 
         else if (eventType == GameEventType.WEREWOLF_2)
         {
             // Reuses the King_Right_Hand class and portrait under the Werewolf name.
-            Character werewolf = new Character("Werewolf", DataManager.Instance.GetParsedClassData(Job.King_Right_Hand), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.King_Right_Hand), 64, true);
+            Character werewolf = new Character("Werewolf", DataManager.Instance.GetParsedClassData(Job.King_Right_Hand), DataManager.Instance.GetParsedPortraitData(CharacterNames.King_Right_Hand), 64, true);
             werewolf.SetUpTempMaxHP(25000);
 
             characters.Add(werewolf);
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("Fire Wolf A", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Wolf), 64, true));
+            characters.Add(new Character("Fire Wolf A", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Wolf), 64, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("Fire Wolf B", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Wolf), 64, true);
+            Character softTopWaffle = new Character("Fire Wolf B", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Wolf), 64, true);
             characters.Add(softTopWaffle);
             characterPositions.Add(EnemyPositions.LEFT);
 
-            characters.Add(new Character("Fire Cat A", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Cat), 64, true));
+            characters.Add(new Character("Fire Cat A", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Cat), 64, true));
             characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
 
-            characters.Add(new Character("Fire Cat B", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Cat), 64, true));
+            characters.Add(new Character("Fire Cat B", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Cat), 64, true));
             characterPositions.Add(EnemyPositions.BACK_MID_RIGHT);
         }
 
         else if (eventType == GameEventType.SNAKE_QUEEN_2)
         {
-            Character snakeQueen = new Character("Snake Queen", DataManager.Instance.GetParsedClassData(Job.King_Left_Hand), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.King_Left_Hand), 70, true);
+            Character snakeQueen = new Character("Snake Queen", DataManager.Instance.GetParsedClassData(Job.King_Left_Hand), DataManager.Instance.GetParsedPortraitData(CharacterNames.King_Left_Hand), 70, true);
             snakeQueen.SetUpTempMaxHP(32000);
 
             characters.Add(snakeQueen);
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("Fire Wolf A", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Wolf), 70, true));
+            characters.Add(new Character("Fire Wolf A", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Wolf), 70, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("Fire Wolf B", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Wolf), 70, true);
+            Character softTopWaffle = new Character("Fire Wolf B", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Wolf), 70, true);
             characters.Add(softTopWaffle);
             characterPositions.Add(EnemyPositions.LEFT);
 
-            characters.Add(new Character("Elf Fairy A", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Fairy), 70, true));
+            characters.Add(new Character("Elf Fairy A", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Fairy), 70, true));
             characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
 
-            characters.Add(new Character("Elf Fairy B", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Fairy), 70, true));
+            characters.Add(new Character("Elf Fairy B", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Fairy), 70, true));
             characterPositions.Add(EnemyPositions.BACK_MID_RIGHT);
         }
         else if (eventType == GameEventType.KING)
         {
             // Single-boss fights put only the boss at MIDDLE, so both lists hold one entry.
-            Character pandemoniumKing = new Character("Pandemonium King", DataManager.Instance.GetParsedClassData(Job.Pandemonium_King), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_King), 72, true);
+            Character pandemoniumKing = new Character("Pandemonium King", DataManager.Instance.GetParsedClassData(Job.Pandemonium_King), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_King), 72, true);
             pandemoniumKing.SetUpTempMaxHP(42000);
 
             characters.Add(pandemoniumKing);
@@ -365,7 +363,7 @@ public class GameEvent
         else if (eventType == GameEventType.KING_2)
         {
             // Second form uses the _2 class and portrait data, at level 74 with 55000 health.
-            Character pandemoniumKing = new Character("Pandemonium King", DataManager.Instance.GetParsedClassData(Job.Pandemonium_King_2), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_King_2), 74, true);
+            Character pandemoniumKing = new Character("Pandemonium King", DataManager.Instance.GetParsedClassData(Job.Pandemonium_King_2), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_King_2), 74, true);
             pandemoniumKing.SetUpTempMaxHP(55000);
 
             characters.Add(pandemoniumKing);
@@ -373,7 +371,7 @@ public class GameEvent
         }
         else if (eventType == GameEventType.DEMON_LUNA)
         {
-            Character demonLuna = new Character("Demon Luna", DataManager.Instance.GetParsedClassData(Job.Demon_Luna), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Demon_Luna), 90, true);
+            Character demonLuna = new Character("Demon Luna", DataManager.Instance.GetParsedClassData(Job.Demon_Luna), DataManager.Instance.GetParsedPortraitData(CharacterNames.Demon_Luna), 90, true);
             demonLuna.SetUpTempMaxHP(65000);
 
             characters.Add(demonLuna);
@@ -381,7 +379,7 @@ public class GameEvent
         }
         else if (eventType == GameEventType.DEMON_RYUU)
         {
-            Character demonRyuu = new Character("Demon Ryuu", DataManager.Instance.GetParsedClassData(Job.Demon_Ryuu), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Demon_Ryuu), 95, true);
+            Character demonRyuu = new Character("Demon Ryuu", DataManager.Instance.GetParsedClassData(Job.Demon_Ryuu), DataManager.Instance.GetParsedPortraitData(CharacterNames.Demon_Ryuu), 95, true);
             demonRyuu.SetUpTempMaxHP(90000);
 
             characters.Add(demonRyuu);
@@ -391,12 +389,12 @@ public class GameEvent
         {
             // Two-unit fight: the guardian stands at MID_RIGHT and its pet at LEFT. The variable
             // is reused for the pet after the guardian has been added.
-            Character fireGuardian = new Character("Fire Guardian", DataManager.Instance.GetParsedClassData(Job.Fire_Guardian), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Guardian), 99, true);
+            Character fireGuardian = new Character("Fire Guardian", DataManager.Instance.GetParsedClassData(Job.Fire_Guardian), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Guardian), 99, true);
             fireGuardian.SetUpTempMaxHP(140000);
             characters.Add(fireGuardian);
             characterPositions.Add(EnemyPositions.MID_RIGHT);
 
-            fireGuardian = new Character("Fire Guardian's Pet", DataManager.Instance.GetParsedClassData(Job.Fire_Guardian_Pet), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Guardian_Pet), 99, true);
+            fireGuardian = new Character("Fire Guardian's Pet", DataManager.Instance.GetParsedClassData(Job.Fire_Guardian_Pet), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Guardian_Pet), 99, true);
             fireGuardian.SetUpTempMaxHP(100000);
             characters.Add(fireGuardian);
             characterPositions.Add(EnemyPositions.LEFT);
@@ -405,17 +403,17 @@ public class GameEvent
         {
             // Three units. The guardian stands at MID_RIGHT; the two mini elves take LEFT and
             // MIDDLE with 90000 health each.
-            Character fireGuardian = new Character("Elf Guardian", DataManager.Instance.GetParsedClassData(Job.Elf_Guardian), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Guardian), 99, true);
+            Character fireGuardian = new Character("Elf Guardian", DataManager.Instance.GetParsedClassData(Job.Elf_Guardian), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Guardian), 99, true);
             fireGuardian.SetUpTempMaxHP(160000);
             characters.Add(fireGuardian);
             characterPositions.Add(EnemyPositions.MID_RIGHT);
 
-            fireGuardian = new Character("Mini Blue Elf", DataManager.Instance.GetParsedClassData(Job.Mini_Blue_Elf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Mini_Blue_Elf), 99, true);
+            fireGuardian = new Character("Mini Blue Elf", DataManager.Instance.GetParsedClassData(Job.Mini_Blue_Elf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Mini_Blue_Elf), 99, true);
             fireGuardian.SetUpTempMaxHP(90000);
             characters.Add(fireGuardian);
             characterPositions.Add(EnemyPositions.LEFT);
 
-            fireGuardian = new Character("Mini Red Elf", DataManager.Instance.GetParsedClassData(Job.Mini_Red_Elf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Mini_Red_Elf), 99, true);
+            fireGuardian = new Character("Mini Red Elf", DataManager.Instance.GetParsedClassData(Job.Mini_Red_Elf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Mini_Red_Elf), 99, true);
             fireGuardian.SetUpTempMaxHP(90000);
             characters.Add(fireGuardian);
             characterPositions.Add(EnemyPositions.MIDDLE);
@@ -424,17 +422,17 @@ public class GameEvent
         {
             // The Demon God uses level 98 and stands at BACK_MID, while its two escorts use level
             // 99 and fixed 15000 health.
-            Character demonGod = new Character("Demon God", DataManager.Instance.GetParsedClassData(Job.Pandemonium_King_2), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_King_2), 98, true);
+            Character demonGod = new Character("Demon God", DataManager.Instance.GetParsedClassData(Job.Pandemonium_King_2), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_King_2), 98, true);
             demonGod.SetUpTempMaxHP(50000);
             characters.Add(demonGod);
             characterPositions.Add(EnemyPositions.BACK_MID);
 
-            demonGod = new Character("Demon Ryuu", DataManager.Instance.GetParsedClassData(Job.Demon_Ryuu), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Demon_Ryuu), 99, true);
+            demonGod = new Character("Demon Ryuu", DataManager.Instance.GetParsedClassData(Job.Demon_Ryuu), DataManager.Instance.GetParsedPortraitData(CharacterNames.Demon_Ryuu), 99, true);
             demonGod.SetUpTempMaxHP(15000);
             characters.Add(demonGod);
             characterPositions.Add(EnemyPositions.LEFT);
 
-            demonGod = new Character("Demon Luna", DataManager.Instance.GetParsedClassData(Job.Demon_Luna), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Demon_Luna), 99, true);
+            demonGod = new Character("Demon Luna", DataManager.Instance.GetParsedClassData(Job.Demon_Luna), DataManager.Instance.GetParsedPortraitData(CharacterNames.Demon_Luna), 99, true);
             demonGod.SetUpTempMaxHP(15000);
             characters.Add(demonGod);
             characterPositions.Add(EnemyPositions.RIGHT);
@@ -442,7 +440,7 @@ public class GameEvent
         else if (eventType == GameEventType.DEMON_GOD_2)
         {
             // Final form: a single unit at MIDDLE with 300000 health.
-            Character demonGod = new Character("Demon God", DataManager.Instance.GetParsedClassData(Job.Pandemonium_King_2), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_King_2), 99, true);
+            Character demonGod = new Character("Demon God", DataManager.Instance.GetParsedClassData(Job.Pandemonium_King_2), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_King_2), 99, true);
             demonGod.SetUpTempMaxHP(300000);
             characters.Add(demonGod);
             characterPositions.Add(EnemyPositions.MIDDLE);
@@ -543,89 +541,89 @@ public class GameEvent
         }
 
 
-        if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Elf_Archer_Soul)
+        if (demonSoul.itemDictionaryKey == ItemNames.Elf_Archer_Soul)
         {
-            demonChar = new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Archer), eventLevel, true);
+            demonChar = new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Archer), eventLevel, true);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Elf_Warrior_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Elf_Warrior_Soul)
         {
-            demonChar = new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), eventLevel, true);
+            demonChar = new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), eventLevel, true);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Elf_Fairy_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Elf_Fairy_Soul)
         {
-            demonChar = new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Fairy), eventLevel, true);
+            demonChar = new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Fairy), eventLevel, true);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Veteran_Elf_Archer_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Veteran_Elf_Archer_Soul)
         {
-            demonChar = new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Archer), eventLevel, true);
+            demonChar = new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Archer), eventLevel, true);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Veteran_Elf_Warrior_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Veteran_Elf_Warrior_Soul)
         {
-            demonChar = new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Warrior), eventLevel, true);
+            demonChar = new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Warrior), eventLevel, true);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Veteran_Elf_Fairy_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Veteran_Elf_Fairy_Soul)
         {
-            demonChar = new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Fairy), eventLevel, true);
+            demonChar = new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Fairy), eventLevel, true);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Master_Elf_Archer_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Master_Elf_Archer_Soul)
         {
-            demonChar = new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Elf_Archer), eventLevel, true);
+            demonChar = new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Elf_Archer), eventLevel, true);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Master_Elf_Warrior_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Master_Elf_Warrior_Soul)
         {
-            demonChar = new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Elf_Warrior), eventLevel, true);
+            demonChar = new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Elf_Warrior), eventLevel, true);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Master_Elf_Fairy_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Master_Elf_Fairy_Soul)
         {
-            demonChar = new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Elf_Fairy), eventLevel, true);
+            demonChar = new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Elf_Fairy), eventLevel, true);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Fire_Fox_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Fire_Fox_Soul)
         {
-            demonChar = new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), eventLevel, true);
+            demonChar = new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), eventLevel, true);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Fire_Cat_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Fire_Cat_Soul)
         {
-            demonChar = new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Cat), eventLevel, true);
+            demonChar = new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), eventLevel, true);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Fire_Wolf_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Fire_Wolf_Soul)
         {
-            demonChar = new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Wolf), eventLevel, true);
+            demonChar = new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Wolf), eventLevel, true);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Veteran_Fire_Fox_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Veteran_Fire_Fox_Soul)
         {
-            demonChar = new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Fox), eventLevel, true);
+            demonChar = new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Fox), eventLevel, true);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Veteran_Fire_Cat_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Veteran_Fire_Cat_Soul)
         {
-            demonChar = new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Cat), eventLevel, true);
+            demonChar = new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Cat), eventLevel, true);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Veteran_Fire_Wolf_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Veteran_Fire_Wolf_Soul)
         {
-            demonChar = new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Wolf), eventLevel, true);
+            demonChar = new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Wolf), eventLevel, true);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Master_Fire_Fox_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Master_Fire_Fox_Soul)
         {
-            demonChar = new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Fire_Fox), eventLevel, true);
+            demonChar = new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Fire_Fox), eventLevel, true);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Master_Fire_Cat_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Master_Fire_Cat_Soul)
         {
-            demonChar = new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Fire_Cat), eventLevel, true);
+            demonChar = new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Fire_Cat), eventLevel, true);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Master_Fire_Wolf_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Master_Fire_Wolf_Soul)
         {
-            demonChar = new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Fire_Wolf), eventLevel, true);
+            demonChar = new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Fire_Wolf), eventLevel, true);
         }
 
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Fire_Guardian_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Fire_Guardian_Soul)
         {
             // Guardian souls ignore eventLevel and always use level 99 with a fixed health value,
             // the same as the FIRE_GUARDIAN and ELF_GUARDIAN fights.
-            demonChar = new Character("Fire Guardian", DataManager.Instance.GetParsedClassData(Job.Fire_Guardian), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Guardian), 99, true);
+            demonChar = new Character("Fire Guardian", DataManager.Instance.GetParsedClassData(Job.Fire_Guardian), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Guardian), 99, true);
             demonChar.SetUpTempMaxHP(140000);
         }
-        else if (demonSoul.itemDictionaryKey == ItemNames.ItemNames.Elf_Guardian_Soul)
+        else if (demonSoul.itemDictionaryKey == ItemNames.Elf_Guardian_Soul)
         {
-            demonChar = new Character("Elf Guardian", DataManager.Instance.GetParsedClassData(Job.Elf_Guardian), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Guardian), 99, true);
+            demonChar = new Character("Elf Guardian", DataManager.Instance.GetParsedClassData(Job.Elf_Guardian), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Guardian), 99, true);
             demonChar.SetUpTempMaxHP(160000);
         }
         else
@@ -843,12 +841,12 @@ public class GameEvent
         int rand = UnityEngine.Random.Range(0, 2);
         if (rand == 0)
         {
-            characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MIDDLE);
         }
         else if (rand == 1)
         {
-            characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MIDDLE);
         }
     }
@@ -864,28 +862,28 @@ public class GameEvent
             rand = UnityEngine.Random.Range(0, 2);
             if (rand == 0)
             {
-                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 characterPositions.Add(EnemyPositions.MID_LEFT);
 
-                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 characterPositions.Add(EnemyPositions.MID_RIGHT);
             }
             else if (rand == 1)
             {
-                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 characterPositions.Add(EnemyPositions.MID_RIGHT);
 
-                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 characterPositions.Add(EnemyPositions.MID_LEFT);
             }
 
         }
         else if (rand == 1)
         {
-            characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MID_LEFT);
 
-            characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MID_RIGHT);
         }
     }
@@ -901,11 +899,11 @@ public class GameEvent
             int rand = UnityEngine.Random.Range(0, 2);
             if (rand == 0)
             {
-                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             }
             else
             {
-                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             }
         }
 
@@ -930,11 +928,11 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
@@ -949,18 +947,18 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
             characterPositions.Add(EnemyPositions.LEFT);
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Fairy), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Fairy), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MIDDLE);
         }
     }
@@ -978,11 +976,11 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
@@ -997,18 +995,18 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
             characterPositions.Add(EnemyPositions.LEFT);
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Fairy), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Fairy), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MIDDLE);
         }
     }
@@ -1027,11 +1025,11 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
@@ -1057,21 +1055,21 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
             characterPositions.Add(EnemyPositions.LEFT);
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Fairy), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Fairy), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Fairy), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Fairy), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             if (UnityEngine.Random.Range(0, 2) == 0)
             {
                 characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
@@ -1096,11 +1094,11 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
@@ -1124,21 +1122,21 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
             characterPositions.Add(EnemyPositions.LEFT);
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Fairy), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Fairy), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Fairy), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Fairy), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             if (UnityEngine.Random.Range(0, 2) == 0)
             {
                 characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
@@ -1163,11 +1161,11 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
@@ -1191,21 +1189,21 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Archer), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
             characterPositions.Add(EnemyPositions.LEFT);
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Fairy), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Fairy), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Fairy), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Fairy), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             if (UnityEngine.Random.Range(0, 2) == 0)
             {
                 characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
@@ -1230,15 +1228,15 @@ public class GameEvent
             int rand = UnityEngine.Random.Range(0, 3);
             if (rand == 0)
             {
-                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Elf_Archer), 80, true));
+                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Elf_Archer), 80, true));
             }
             else if (rand == 1)
             {
-                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Elf_Warrior), 80, true));
+                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Elf_Warrior), 80, true));
             }
             else if (rand == 2)
             {
-                characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Elf_Fairy), 80, true));
+                characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Elf_Fairy), 80, true));
             }
         }
 
@@ -1263,15 +1261,15 @@ public class GameEvent
             int rand = UnityEngine.Random.Range(0, 3);
             if (rand == 0)
             {
-                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Elf_Archer), 85, true));
+                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Elf_Archer), 85, true));
             }
             else if (rand == 1)
             {
-                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Elf_Warrior), 85, true));
+                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Elf_Warrior), 85, true));
             }
             else if (rand == 2)
             {
-                characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Elf_Fairy), 85, true));
+                characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Elf_Fairy), 85, true));
             }
         }
 
@@ -1295,15 +1293,15 @@ public class GameEvent
             int rand = UnityEngine.Random.Range(0, 3);
             if (rand == 0)
             {
-                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Elf_Archer), 92, true));
+                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Elf_Archer), 92, true));
             }
             else if (rand == 1)
             {
-                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Elf_Warrior), 92, true));
+                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Elf_Warrior), 92, true));
             }
             else if (rand == 2)
             {
-                characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Elf_Fairy), 92, true));
+                characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Elf_Fairy), 92, true));
             }
         }
 
@@ -1327,15 +1325,15 @@ public class GameEvent
             int rand = UnityEngine.Random.Range(0, 3);
             if (rand == 0)
             {
-                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Elf_Archer), 99, true));
+                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Elf_Archer), 99, true));
             }
             else if (rand == 1)
             {
-                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Elf_Warrior), 99, true));
+                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Elf_Warrior), 99, true));
             }
             else if (rand == 2)
             {
-                characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Elf_Fairy), 99, true));
+                characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Master_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Elf_Fairy), 99, true));
             }
         }
 
@@ -1418,12 +1416,12 @@ public class GameEvent
         int rand = UnityEngine.Random.Range(0, 2);
         if (rand == 0)
         {
-            characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MIDDLE);
         }
         else if (rand == 1)
         {
-            characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MIDDLE);
         }
     }
@@ -1438,28 +1436,28 @@ public class GameEvent
             rand = UnityEngine.Random.Range(0, 2);
             if (rand == 0)
             {
-                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 characterPositions.Add(EnemyPositions.MID_LEFT);
 
-                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 characterPositions.Add(EnemyPositions.MID_RIGHT);
             }
             else if (rand == 1)
             {
-                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 characterPositions.Add(EnemyPositions.MID_LEFT);
 
-                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 characterPositions.Add(EnemyPositions.MID_RIGHT);
             }
 
         }
         else if (rand == 1)
         {
-            characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MID_LEFT);
 
-            characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MID_RIGHT);
         }
     }
@@ -1473,11 +1471,11 @@ public class GameEvent
             int rand = UnityEngine.Random.Range(0, 2);
             if (rand == 0)
             {
-                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             }
             else
             {
-                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             }
         }
 
@@ -1500,11 +1498,11 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
@@ -1519,18 +1517,18 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
             characterPositions.Add(EnemyPositions.LEFT);
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Wolf), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Wolf), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MIDDLE);
         }
     }
@@ -1547,11 +1545,11 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
@@ -1566,18 +1564,18 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
             characterPositions.Add(EnemyPositions.LEFT);
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Wolf), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Wolf), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MIDDLE);
         }
     }
@@ -1594,11 +1592,11 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
@@ -1622,11 +1620,11 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
@@ -1635,10 +1633,10 @@ public class GameEvent
 
             // Two wolves in place of the elf tower's two fairies; the second one takes a random
             // back-middle slot.
-            characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Wolf), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Wolf), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Wolf), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Wolf), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             if (UnityEngine.Random.Range(0, 2) == 0)
             {
                 characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
@@ -1662,11 +1660,11 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
@@ -1690,21 +1688,21 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
             characterPositions.Add(EnemyPositions.LEFT);
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Wolf), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Wolf), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Wolf), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Wolf), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             if (UnityEngine.Random.Range(0, 2) == 0)
             {
                 characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
@@ -1728,11 +1726,11 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
@@ -1756,21 +1754,21 @@ public class GameEvent
                 rand = UnityEngine.Random.Range(0, 2);
                 if (rand == 0)
                 {
-                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
                 else
                 {
-                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+                    characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
                 }
             }
 
             characterPositions.Add(EnemyPositions.LEFT);
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Wolf), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Wolf), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Fire_Wolf), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
+            characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Wolf), ((_floorNumber == 1 ? _floorNumber : _floorNumber * 2) + tempLv), true));
             if (UnityEngine.Random.Range(0, 2) == 0)
             {
                 characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
@@ -1792,15 +1790,15 @@ public class GameEvent
             int rand = UnityEngine.Random.Range(0, 3);
             if (rand == 0)
             {
-                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Fire_Cat), 80, true));
+                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Fire_Cat), 80, true));
             }
             else if (rand == 1)
             {
-                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Fire_Fox), 80, true));
+                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Fire_Fox), 80, true));
             }
             else if (rand == 2)
             {
-                characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Fire_Wolf), 80, true));
+                characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Fire_Wolf), 80, true));
             }
         }
 
@@ -1824,15 +1822,15 @@ public class GameEvent
             int rand = UnityEngine.Random.Range(0, 3);
             if (rand == 0)
             {
-                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Fire_Cat), 85, true));
+                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Fire_Cat), 85, true));
             }
             else if (rand == 1)
             {
-                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Fire_Fox), 85, true));
+                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Fire_Fox), 85, true));
             }
             else if (rand == 2)
             {
-                characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Fire_Wolf), 85, true));
+                characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Fire_Wolf), 85, true));
             }
         }
 
@@ -1855,15 +1853,15 @@ public class GameEvent
             int rand = UnityEngine.Random.Range(0, 3);
             if (rand == 0)
             {
-                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Fire_Cat), 92, true));
+                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Fire_Cat), 92, true));
             }
             else if (rand == 1)
             {
-                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Fire_Fox), 92, true));
+                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Fire_Fox), 92, true));
             }
             else if (rand == 2)
             {
-                characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Fire_Wolf), 92, true));
+                characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Fire_Wolf), 92, true));
             }
         }
 
@@ -1887,15 +1885,15 @@ public class GameEvent
             int rand = UnityEngine.Random.Range(0, 3);
             if (rand == 0)
             {
-                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Fire_Cat), 99, true));
+                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Fire_Cat), 99, true));
             }
             else if (rand == 1)
             {
-                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Fire_Fox), 99, true));
+                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Fire_Fox), 99, true));
             }
             else if (rand == 2)
             {
-                characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Master_Fire_Wolf), 99, true));
+                characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Master_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Fire_Wolf), 99, true));
             }
         }
 
@@ -1951,23 +1949,23 @@ public class GameEvent
         {
             if(!PlayerController.Instance.playerData.HasSeenEvent(ConvoKeys.PANDEMONIUM_00021))
             {
-                Character officerLovette = new Character("P-Officer", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 52, true);
+                Character officerLovette = new Character("P-Officer", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 52, true);
                 officerLovette.SetUpTempMaxHP(13200);
 
                 characters.Add(officerLovette);
                 characterPositions.Add(EnemyPositions.MIDDLE);
 
-                characters.Add(new Character("Elf Warrior A", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Warrior), 52, true));
+                characters.Add(new Character("Elf Warrior A", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Warrior), 52, true));
                 characterPositions.Add(EnemyPositions.RIGHT);
 
-                Character softTopWaffle = new Character("Elf Warrior B", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Warrior), 52, true);
+                Character softTopWaffle = new Character("Elf Warrior B", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Warrior), 52, true);
                 characters.Add(softTopWaffle);
                 characterPositions.Add(EnemyPositions.LEFT);
 
-                characters.Add(new Character("Elf Fairy A", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Fairy), 52, true));
+                characters.Add(new Character("Elf Fairy A", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Fairy), 52, true));
                 characterPositions.Add(EnemyPositions.BACK_MID_LEFT);
 
-                characters.Add(new Character("Elf Fairy B", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Fairy), 52, true));
+                characters.Add(new Character("Elf Fairy B", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Fairy), 52, true));
                 characterPositions.Add(EnemyPositions.BACK_MID_RIGHT);
 
                 // Returns so the random elite spawn below is not added on top of the scripted
@@ -1983,11 +1981,11 @@ public class GameEvent
             int rand = UnityEngine.Random.Range(0, 2);
             if (rand == 0)
             {
-                characters.Add(new Character("P-Elite Defender", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 50, true));
+                characters.Add(new Character("P-Elite Defender", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 50, true));
             }
             else
             {
-                characters.Add(new Character("P-Elite Guard", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 50, true));
+                characters.Add(new Character("P-Elite Guard", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 50, true));
             }
         }
 
@@ -2013,23 +2011,23 @@ public class GameEvent
             int rand = UnityEngine.Random.Range(0, 5);
             if (rand == 0)
             {
-                characters.Add(new Character("P-Elite Defender", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 54, true));
+                characters.Add(new Character("P-Elite Defender", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 54, true));
             }
             else if (rand == 1)
             {
-                characters.Add(new Character("P-Elite Guard", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 54, true));
+                characters.Add(new Character("P-Elite Guard", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 54, true));
             }
             else if (rand == 2)
             {
-                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Archer), 54, true));
+                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Archer), 54, true));
             }
             else if (rand == 3)
             {
-                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Warrior), 54, true));
+                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Warrior), 54, true));
             }
             else if (rand == 4)
             {
-                characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Fairy), 54, true));
+                characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Fairy), 54, true));
             }
         }
 
@@ -2054,35 +2052,35 @@ public class GameEvent
             int rand = UnityEngine.Random.Range(0, 8);
             if (rand == 0)
             {
-                characters.Add(new Character("P-Elite Defender", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 60, true));
+                characters.Add(new Character("P-Elite Defender", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 60, true));
             }
             else if (rand == 1)
             {
-                characters.Add(new Character("P-Elite Guard", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 60, true));
+                characters.Add(new Character("P-Elite Guard", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 60, true));
             }
             else if (rand == 2)
             {
-                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Archer), 60, true));
+                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Archer), 60, true));
             }
             else if (rand == 3)
             {
-                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Warrior), 60, true));
+                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Warrior), 60, true));
             }
             else if (rand == 4)
             {
-                characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Fairy), 60, true));
+                characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Fairy), 60, true));
             }
             else if (rand == 5)
             {
-                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Fox), 60, true));
+                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Fox), 60, true));
             }
             else if (rand == 6)
             {
-                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Cat), 60, true));
+                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Cat), 60, true));
             }
             else if (rand == 7)
             {
-                characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Wolf), 60, true));
+                characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Wolf), 60, true));
             }
         }
 
@@ -2106,35 +2104,35 @@ public class GameEvent
             int rand = UnityEngine.Random.Range(0, 8);
             if (rand == 0)
             {
-                characters.Add(new Character("P-Elite Defender", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_F), 66, true));
+                characters.Add(new Character("P-Elite Defender", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 66, true));
             }
             else if (rand == 1)
             {
-                characters.Add(new Character("P-Elite Guard", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Pandemonium_Guard_M), 66, true));
+                characters.Add(new Character("P-Elite Guard", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 66, true));
             }
             else if (rand == 2)
             {
-                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Archer), 66, true));
+                characters.Add(new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Archer), 66, true));
             }
             else if (rand == 3)
             {
-                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Warrior), 66, true));
+                characters.Add(new Character("Elf Warrior", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Warrior), 66, true));
             }
             else if (rand == 4)
             {
-                characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Elf_Fairy), 66, true));
+                characters.Add(new Character("Elf Fairy", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Fairy), 66, true));
             }
             else if (rand == 5)
             {
-                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Fox), 66, true));
+                characters.Add(new Character("Fire Fox", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Fox), 66, true));
             }
             else if (rand == 6)
             {
-                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Cat), 66, true));
+                characters.Add(new Character("Fire Cat", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Cat), 66, true));
             }
             else if (rand == 7)
             {
-                characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Veteran_Fire_Wolf), 66, true));
+                characters.Add(new Character("Fire Wolf", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Wolf), 66, true));
             }
         }
 
@@ -2151,13 +2149,13 @@ public class GameEvent
 
     private void TestHallwayBattles()
     {
-        characters.Add(new Character("Random Name 1", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), 1, true));
+        characters.Add(new Character("Random Name 1", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), 1, true));
         characterPositions.Add(EnemyPositions.MIDDLE);
 
-        characters.Add(new Character("Random Name 2", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), 1, true));
+        characters.Add(new Character("Random Name 2", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), 1, true));
         characterPositions.Add(EnemyPositions.BACK_LEFT);
 
-        characters.Add(new Character("Random Name 3", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), 1, true));
+        characters.Add(new Character("Random Name 3", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), 1, true));
         characterPositions.Add(EnemyPositions.BACK_RIGHT);
     }
 
@@ -2172,24 +2170,24 @@ public class GameEvent
         // result.
         if (rand == 0)
         {
-            characters.Add(new Character("Random Name 1", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), 1, true));
+            characters.Add(new Character("Random Name 1", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), 1, true));
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("Random Name 2", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), 1, true));
+            characters.Add(new Character("Random Name 2", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), 1, true));
             characterPositions.Add(EnemyPositions.BACK_LEFT);
 
-            characters.Add(new Character("Random Name 3", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), 1, true));
+            characters.Add(new Character("Random Name 3", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), 1, true));
             characterPositions.Add(EnemyPositions.BACK_RIGHT);
         }
         else
         {
-            characters.Add(new Character("Random Name 1", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), 1, true));
+            characters.Add(new Character("Random Name 1", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), 1, true));
             characterPositions.Add(EnemyPositions.MIDDLE);
 
-            characters.Add(new Character("Random Name 2", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), 1, true));
+            characters.Add(new Character("Random Name 2", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), 1, true));
             characterPositions.Add(EnemyPositions.BACK_LEFT);
 
-            characters.Add(new Character("Random Name 3", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.CharacterNames.Elf_Warrior), 1, true));
+            characters.Add(new Character("Random Name 3", DataManager.Instance.GetParsedClassData(Job.Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Warrior), 1, true));
             characterPositions.Add(EnemyPositions.BACK_RIGHT);
         }
     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using TileTypes;
 
 /// <summary>
 /// Headquarters menu; builds its option list from quest state and opens a greeting conversation
@@ -29,9 +28,9 @@ public class HeadquartersMenu : Menu
     }
 
 	#region Public Delegates
-	public delegate void OnPressEvent(MIRINORTextMesh txtBtn);
+	public delegate void OnPressEvent(WSGTextMesh txtBtn);
 	
-	public delegate void OnHoverEvent(MIRINORTextMesh txtBtn);
+	public delegate void OnHoverEvent(WSGTextMesh txtBtn);
 	#endregion
 	
 	/// <summary>
@@ -52,7 +51,7 @@ public class HeadquartersMenu : Menu
 	#endregion
 	
 	protected void OnPressMenuItem(
-		MIRINORTextMesh txtBtn
+		WSGTextMesh txtBtn
 	) {
 		if(menuItemEvent != null) {
 			menuItemEvent(txtBtn);
@@ -60,7 +59,7 @@ public class HeadquartersMenu : Menu
 	}
 	
 	protected void OnHoverMenuItem(
-		MIRINORTextMesh txtBtn
+		WSGTextMesh txtBtn
 	) {
 		if(menuHoverEvent != null) {
 			menuHoverEvent(txtBtn);
@@ -82,7 +81,7 @@ public class HeadquartersMenu : Menu
             
             // The loop index is cast back to HeadquartersMenuItems, so the enum values must run
             // from zero without gaps.
-            for(int i=0;i<MIRINORUtility.GetEnumLength(typeof(HeadquartersMenuItems));++i){
+            for(int i=0;i<WSGUtility.GetEnumLength(typeof(HeadquartersMenuItems));++i){
 
                 if(i == (int)HeadquartersMenuItems.Chat){
                     Quest q = PlayerController.Instance.GetQuest(Quest.QuestID.DEFEND_THE_GATE);
@@ -153,7 +152,7 @@ public class HeadquartersMenu : Menu
 	
 	protected override void InRayCast (Transform target) //for mouse move events
 	{
-		MIRINORTextMesh txtBtn = target.GetComponent<MIRINORTextMesh>();
+		WSGTextMesh txtBtn = target.GetComponent<WSGTextMesh>();
 		if(txtBtn != null){
 			OnHoverMenuItem(txtBtn);
 			

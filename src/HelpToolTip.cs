@@ -1,5 +1,4 @@
 using UnityEngine;
-using TileTypes;
 
 /// <summary>
 /// Shared help bar; each visual part is created lazily by its property and released again in
@@ -26,12 +25,12 @@ public class HelpToolTip : MonoBehaviour
 	}
     
     [SerializeField]
-    private MIRINORSprite _helpIcon;
+    private WSGSprite _helpIcon;
 
-    public MIRINORSprite helpIcon{
+    public WSGSprite helpIcon{
         get{
             if(_helpIcon == null){
-                _helpIcon = MIRINORSpriteManager.CreateSprite();
+                _helpIcon = WSGSpriteManager.CreateSprite();
                 _helpIcon.MyTransform.parent = MyTransform;
             }
 
@@ -40,13 +39,13 @@ public class HelpToolTip : MonoBehaviour
     }
 
     [SerializeField]
-    private MIRINORTextMesh _helpTM;
+    private WSGTextMesh _helpTM;
 
-    public MIRINORTextMesh helpTM{
+    public WSGTextMesh helpTM{
         get{
             if(_helpTM == null){
 
-                _helpTM = MIRINORSpriteManager.CreateTextMesh();
+                _helpTM = WSGSpriteManager.CreateTextMesh();
                 _helpTM.MyTransform.parent = MyTransform;
                 // The text is placed a fixed padding to the right of the icon, so the icon is
                 // created first by reading helpIcon.
@@ -69,13 +68,13 @@ public class HelpToolTip : MonoBehaviour
     }
 
     [SerializeField]
-    private MIRINORSlicedSprite _tooltipBG;
+    private WSGSlicedSprite _tooltipBG;
 
-    public MIRINORSlicedSprite tooltipBG{
+    public WSGSlicedSprite tooltipBG{
         get{
             if(_tooltipBG == null){
 
-                _tooltipBG = MIRINORSpriteManager.CreateSlicedSprite();
+                _tooltipBG = WSGSpriteManager.CreateSlicedSprite();
 
                 _tooltipBG.Init(
                     "GUI01_whitesquare",

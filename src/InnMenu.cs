@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using TileTypes;
 
 /// <summary>
 /// Inn menu; the same class also serves the Pandemonium entrance, where Exit is swapped for Back
@@ -22,9 +21,9 @@ public class InnMenu : Menu
 	}
 
 	#region Public Delegates
-	public delegate void OnPressEvent(MIRINORTextMesh txtBtn);
+	public delegate void OnPressEvent(WSGTextMesh txtBtn);
 	
-	public delegate void OnHoverEvent(MIRINORTextMesh txtBtn);
+	public delegate void OnHoverEvent(WSGTextMesh txtBtn);
 	#endregion
 	
 	#region Public Events
@@ -34,7 +33,7 @@ public class InnMenu : Menu
 	#endregion
 	
 	protected void OnPressMenuItem(
-		MIRINORTextMesh txtBtn
+		WSGTextMesh txtBtn
 		) {
 		if(menuItemEvent != null) {
 			menuItemEvent(txtBtn);
@@ -42,7 +41,7 @@ public class InnMenu : Menu
 	}
 	
 	protected void OnHoverMenuItem(
-		MIRINORTextMesh txtBtn
+		WSGTextMesh txtBtn
 		) {
 		if(menuHoverEvent != null) {
 			menuHoverEvent(txtBtn);
@@ -57,7 +56,7 @@ public class InnMenu : Menu
     ){
 		ClearTextLists();
 		
-		for(int i=0;i<MIRINORUtility.GetEnumLength(typeof(InnMenuItems));++i){
+		for(int i=0;i<WSGUtility.GetEnumLength(typeof(InnMenuItems));++i){
             if(i == (int)InnMenuItems.Chat){
                 Quest q = PlayerController.Instance.GetQuest(Quest.QuestID.DEFEND_THE_GATE);
                 Quest q2 = PlayerController.Instance.GetQuest(Quest.QuestID.BATTLE_OF_PANDEMONIUM);
@@ -217,7 +216,7 @@ public class InnMenu : Menu
 	
 	protected override void InRayCast (Transform target) //for mouse move events
 	{
-		MIRINORTextMesh txtBtn = target.GetComponent<MIRINORTextMesh>();
+		WSGTextMesh txtBtn = target.GetComponent<WSGTextMesh>();
 		if(txtBtn != null){
 			OnHoverMenuItem(txtBtn);
 			

@@ -1,44 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public enum ItemTypes {
-	Weapon,
-	Armor,
-	Accessory,
-	Headgear,
-	Gloves,
-	Shoes,
-	Use,
-	Material
-}
-
-public enum Stats {
-	MAX_HP,
-	MAX_MP,
-	ATK,
-	MAG,
-	DEF,
-	SPD,
-	STR,
-	STR_ATK_MODIFIER,
-	STR_DEF_MODIFIER,
-	INTEL,
-	INTEL_MAG_MODIFIER,
-	INTEL_MP_MODIFIER,
-	VIT,
-	VIT_HP_MODIFIER,
-	VIT_DEF_MODIFIER,
-	DEX,
-	DEX_ATK_MODIFIER,
-	AGI,
-	AGI_SPD_MODIFIER,
-	LUK,
-	LUK_CRIT_MODIFIER,
-	CRIT,
-	CRIT_DAMAGE,
-	AILMENT_RES
-}
-
 [System.Serializable] //allows Unity to see this class
 public class Item {
 
@@ -128,7 +90,7 @@ public class Item {
 	public int sellPrice{ get { return Mathf.RoundToInt(value/3.0f) ; } }
 	
 	/// <summary>
-	/// Use and Material are the only types that cannot be equipped.
+	/// Consumable, Soul and Misc are the only types that cannot be equipped.
 	/// </summary>
 	public bool isEquipment { 
 		get {

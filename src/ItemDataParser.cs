@@ -353,7 +353,7 @@ public static class ItemDataParser {
 	/// rather than throwing.
 	/// </summary>
 	public static ItemNames GetItemNamesEnum( string itemName ) {
-		for ( int i = 0 ; i < MIRINORUtility.GetEnumLength(typeof(ItemNames)) ; i++ ) {
+		for ( int i = 0 ; i < WSGUtility.GetEnumLength(typeof(ItemNames)) ; i++ ) {
 			if ( ( ( ItemNames ) i ).ToString().ToUpper().Equals ( itemName.ToUpper() ) ) {
 				return ( ItemNames ) i;
 			}
@@ -368,7 +368,7 @@ public static class ItemDataParser {
 	/// Otherwise the lookup logs an error and falls back to Accessory.
 	/// </summary>
 	private static ItemTypes GetItemTypeEnum( string itemType ) {
-		for ( int i = 0 ; i < MIRINORUtility.GetEnumLength(typeof(ItemTypes)) ; i++ ) {
+		for ( int i = 0 ; i < WSGUtility.GetEnumLength(typeof(ItemTypes)) ; i++ ) {
 			if ( ( ( ItemTypes ) i ).ToString().ToUpper().Equals ( itemType ) ) {
 				return ( ItemTypes ) i;
 			}

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using TileTypes;
 
 /// <summary>
 /// Item browser for the inventory and for shop buying and selling; button 0 is "All" and button n
@@ -43,9 +42,9 @@ public class ItemMenu : Menu
 	private string _extraInstruction = string.Empty;
 
 	#region Public Delegates
-	public delegate void OnPressEvent(MIRINORTextMesh txtBtn);
+	public delegate void OnPressEvent(WSGTextMesh txtBtn);
 	
-	public delegate void OnHoverEvent(MIRINORTextMesh txtBtn);
+	public delegate void OnHoverEvent(WSGTextMesh txtBtn);
 	#endregion
 	
 	#region Public Events
@@ -54,13 +53,13 @@ public class ItemMenu : Menu
 	public event OnHoverEvent menuHoverEvent;
 	#endregion
 	
-	protected void OnPressMenuItem (MIRINORTextMesh txtBtn) {
+	protected void OnPressMenuItem (WSGTextMesh txtBtn) {
 		if (menuItemEvent != null) {
 			menuItemEvent(txtBtn);
 		}
 	}
 	
-	protected void OnHoverMenuItem(MIRINORTextMesh txtBtn) {
+	protected void OnHoverMenuItem(WSGTextMesh txtBtn) {
 		if(menuHoverEvent != null) {
 			menuHoverEvent(txtBtn);
 		}
@@ -77,7 +76,7 @@ public class ItemMenu : Menu
 
         _extraInstruction = extraInstruction;
 		// Relies on ItemTypes values being contiguous from zero for the cast and the icon name.
-		for(int i=0;i<MIRINORUtility.GetEnumLength(typeof(ItemTypes));++i){
+		for(int i=0;i<WSGUtility.GetEnumLength(typeof(ItemTypes));++i){
             ItemTypes it = (ItemTypes)i;
             AddTextButtonName(it.ToString(), "GUI01_"+it.ToString()+"_Icon");
 		}
@@ -113,7 +112,7 @@ public class ItemMenu : Menu
 	
 	protected override void InRayCast (Transform target) //for mouse move events
 	{
-		MIRINORTextMesh txtBtn = target.GetComponent<MIRINORTextMesh>();
+		WSGTextMesh txtBtn = target.GetComponent<WSGTextMesh>();
 		if(txtBtn != null){
 			OnHoverMenuItem(txtBtn);
 			

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using TileTypes;
 
 [Serializable]
 public class JournalMenu : Menu
@@ -21,9 +20,9 @@ public class JournalMenu : Menu
 	private JournalMenuItems _currentMenu;
 
 	#region Public Delegates
-	public delegate void OnPressEvent(MIRINORTextMesh txtBtn);
+	public delegate void OnPressEvent(WSGTextMesh txtBtn);
 	
-	public delegate void OnHoverEvent(MIRINORTextMesh txtBtn);
+	public delegate void OnHoverEvent(WSGTextMesh txtBtn);
 	#endregion
 	
 	#region Public Events
@@ -33,7 +32,7 @@ public class JournalMenu : Menu
 	#endregion
 	
 	protected void OnPressMenuItem(
-		MIRINORTextMesh txtBtn
+		WSGTextMesh txtBtn
 		) {
 		if (menuItemEvent != null) {
 			menuItemEvent(txtBtn);
@@ -41,7 +40,7 @@ public class JournalMenu : Menu
 	}
 	
 	protected void OnHoverMenuItem(
-		MIRINORTextMesh txtBtn
+		WSGTextMesh txtBtn
 		) {
 		if(menuHoverEvent != null) {
 			menuHoverEvent(txtBtn);
@@ -52,7 +51,7 @@ public class JournalMenu : Menu
 		gameObject.SetActive(true);
 		ClearTextLists();
 
-		for(int i=0;i<MIRINORUtility.GetEnumLength(typeof(JournalMenuItems));++i){
+		for(int i=0;i<WSGUtility.GetEnumLength(typeof(JournalMenuItems));++i){
             // During battle only Combat and GameTerms are listed, so button positions differ from
             // enum values and lookups go by IDString.
             if(BattleManager.Instance.isBattling){
@@ -185,7 +184,7 @@ public class JournalMenu : Menu
 
 	protected override void InRayCast (Transform target) //for mouse move events
 	{
-		MIRINORTextMesh txtBtn = target.GetComponent<MIRINORTextMesh>();
+		WSGTextMesh txtBtn = target.GetComponent<WSGTextMesh>();
 		if(txtBtn != null){
 			OnHoverMenuItem(txtBtn);
 			

@@ -9,11 +9,11 @@ public class MIRINORRectWithStroke : MonoBehaviour {
     [SerializeField] private BoxCollider _myCollider;
     [SerializeField] private bool _isbutton = false;
 
-    [SerializeField] private MIRINORSlicedSprite _contentAreaSlicedSprite;
-    [SerializeField] private MIRINORSprite _spriteContent;
+    [SerializeField] private WSGSlicedSprite _contentAreaSlicedSprite;
+    [SerializeField] private WSGSprite _spriteContent;
 
-    [SerializeField] private MIRINORSlicedSprite _borderAreaSlicedSprite;
-    [SerializeField] private MIRINORSlicedSprite _coverContentAreaSlicedSprite;
+    [SerializeField] private WSGSlicedSprite _borderAreaSlicedSprite;
+    [SerializeField] private WSGSlicedSprite _coverContentAreaSlicedSprite;
 
 
     [SerializeField] private Vector4 _border;
@@ -98,45 +98,45 @@ public class MIRINORRectWithStroke : MonoBehaviour {
         get { return _idString; }
     }
 
-	public MIRINORSlicedSprite contentAreaSlicedSprite
+	public WSGSlicedSprite contentAreaSlicedSprite
 	{
 		get
 		{
 			if(_contentAreaSlicedSprite == null)
-				_contentAreaSlicedSprite = MIRINORSpriteManager.CreateSlicedSprite();
+				_contentAreaSlicedSprite = WSGSpriteManager.CreateSlicedSprite();
 			
 			return _contentAreaSlicedSprite;
 		}
 	}
 
-    public MIRINORSprite spriteContent
+    public WSGSprite spriteContent
     {
         get
         {
             if (_spriteContent == null)
-                _spriteContent = MIRINORSpriteManager.CreateSprite();
+                _spriteContent = WSGSpriteManager.CreateSprite();
 
             return _spriteContent;
         }
     }
 
-	public MIRINORSlicedSprite borderAreaSlicedSprite
+	public WSGSlicedSprite borderAreaSlicedSprite
 	{
 		get
 		{
 			if(_borderAreaSlicedSprite == null)
-				_borderAreaSlicedSprite = MIRINORSpriteManager.CreateSlicedSprite();
+				_borderAreaSlicedSprite = WSGSpriteManager.CreateSlicedSprite();
 			
 			return _borderAreaSlicedSprite;
 		}
 	}
 
-    public MIRINORSlicedSprite coverContentAreaSlicedSprite
+    public WSGSlicedSprite coverContentAreaSlicedSprite
     {
         get
         {
             if (_coverContentAreaSlicedSprite == null)
-                _coverContentAreaSlicedSprite = MIRINORSpriteManager.CreateSlicedSprite();
+                _coverContentAreaSlicedSprite = WSGSpriteManager.CreateSlicedSprite();
 
             return _coverContentAreaSlicedSprite;
         }
@@ -275,14 +275,14 @@ public class MIRINORRectWithStroke : MonoBehaviour {
         _initContentDimensions = _contentAreaSlicedSprite.dimensions;
     }
 
-    protected MIRINORSlicedSprite CreateMIRINORSliceSprite(string slicedSprName, string sortLayer, int sortOrder, Color theColor, Vector2 dimensions, Vector4 border, int gameObjectLayer, tk2dBaseSprite.Anchor anchor)
+    protected WSGSlicedSprite CreateMIRINORSliceSprite(string slicedSprName, string sortLayer, int sortOrder, Color theColor, Vector2 dimensions, Vector4 border, int gameObjectLayer, tk2dBaseSprite.Anchor anchor)
     {
-        MIRINORSlicedSprite createdSlicedSprite = MIRINORSpriteManager.CreateSlicedSprite();
+        WSGSlicedSprite createdSlicedSprite = WSGSpriteManager.CreateSlicedSprite();
         InitSlicedSprite(ref createdSlicedSprite, slicedSprName, sortLayer, sortOrder, theColor, dimensions, border, gameObjectLayer, anchor);
         return createdSlicedSprite;
     }
 
-    protected void InitSlicedSprite(ref MIRINORSlicedSprite slicedSprToReInit, string slicedSprName, string sortLayer, int sortOrder, Color theColor, Vector2 dimensions, Vector4 border, int gameObjectLayer, tk2dBaseSprite.Anchor anchor)
+    protected void InitSlicedSprite(ref WSGSlicedSprite slicedSprToReInit, string slicedSprName, string sortLayer, int sortOrder, Color theColor, Vector2 dimensions, Vector4 border, int gameObjectLayer, tk2dBaseSprite.Anchor anchor)
     {
         slicedSprToReInit.Init(slicedSprName, true, Vector3.zero, sortLayer, sortOrder, theColor, gameObjectLayer);
         slicedSprToReInit.MyTransform.parent = MyTransform;

@@ -47,20 +47,21 @@ public class MapMenu : Menu {
     public const int VERT_HALLWAY_PER_ROW = 3;
     public const int HORZ_HALLWAY_PER_ROW = 4;
     public const float SIZE_OF_MAP_CONTAINER = 574.0f;
+    private const float THEME_BORDER_SIZE = Menu.BORDER_LEFT;
 
     [SerializeField]
-    private List<WSGRectWithStroke> _roomNodes = new List<WSGRectWithStroke>();
-    public List<WSGRectWithStroke> RoomNodeRects {get{return _roomNodes;}}
+    private List<MIRINORRectWithStroke> _roomNodes = new List<MIRINORRectWithStroke>();
+    public List<MIRINORRectWithStroke> RoomNodeRects {get{return _roomNodes;}}
 
     [SerializeField]
-    private List<WSGRectWithStroke> _hallwayNodes = new List<WSGRectWithStroke>();
-    public List<WSGRectWithStroke> HallwayNodeRects {get{return _hallwayNodes;}}
+    private List<MIRINORRectWithStroke> _hallwayNodes = new List<MIRINORRectWithStroke>();
+    public List<MIRINORRectWithStroke> HallwayNodeRects {get{return _hallwayNodes;}}
 
 	[SerializeField]
-	private WSGRectWithStroke _currentNode;
-	public WSGRectWithStroke currentNode{ get{return _currentNode;}}
+	private MIRINORRectWithStroke _currentNode;
+	public MIRINORRectWithStroke currentNode{ get{return _currentNode;}}
 
-    private WSGRectWithStroke _initNode;
+    private MIRINORRectWithStroke _initNode;
 
     [SerializeField]
     private WSGTextMesh _mapHeadingTM;
@@ -78,7 +79,7 @@ public class MapMenu : Menu {
     [SerializeField]
     private bool mapAlreadyCreated = false;
 
-    private WSGRectWithStroke _mapMenuRect;
+    private MIRINORRectWithStroke _mapMenuRect;
 
     /// <summary>
     /// In view-only mode the last index follows the player's current destination type. In selection
@@ -157,7 +158,7 @@ public class MapMenu : Menu {
 
         if(_mapMenuRect == null)
         {
-        	_mapMenuRect = WSGRectWithStroke.CreateWSGRectWithStroke();
+        	_mapMenuRect = MIRINORRectWithStroke.CreateMIRINORRectWithStroke();
         }
 
         MapHeadingTM.Init(headingStr, DemonRebellionStatic.GetFontSize(40.0f, false), "MyraidPro_Bolddata","PopupUI",2,DemonRebellionStatic.MENU_HEADING_COLOR,5,TextAnchor.UpperLeft);
@@ -198,14 +199,14 @@ public class MapMenu : Menu {
         	
         	string iconName = GetMapIconImgName(thisRoom);
 
-            WSGRectWithStroke roomNode;
+            MIRINORRectWithStroke roomNode;
 
             // Rects are reused across floors, and a room is positioned only when its rect is first
             // created. Reused rects keep their grid slot because index i always maps to the same
             // row and column.
             if(RoomNodeRects.Count -1 < i)
             {
-            	roomNode = WSGRectWithStroke.CreateWSGRectWithStroke();
+            	roomNode = MIRINORRectWithStroke.CreateMIRINORRectWithStroke();
             	roomNode.MyTransform.parent = _mapContainer;
             	// The pitch is one room plus one hallway, 82 + 82 = 164. Room index 5 sits at
             	// (164, 164).
@@ -268,10 +269,10 @@ public class MapMenu : Menu {
         		makeVerticalHallway = makeVerticalHallway == HORZ_HALLWAY_PER_ROW ? VERT_HALLWAY_PER_ROW : HORZ_HALLWAY_PER_ROW;
         		hallwayNodeSize = makeVerticalHallway == VERT_HALLWAY_PER_ROW ? horizontalHallwayNodeSize : verticalHallwayNodeSize;
         	}
-        	WSGRectWithStroke hallwayNode;
+        	MIRINORRectWithStroke hallwayNode;
         	if(HallwayNodeRects.Count -1 < i)
             {
-            	hallwayNode = WSGRectWithStroke.CreateWSGRectWithStroke();
+            	hallwayNode = MIRINORRectWithStroke.CreateMIRINORRectWithStroke();
             	hallwayNode.MyTransform.parent = _mapContainer;
             	HallwayNodeRects.Add(hallwayNode);
             }
@@ -438,7 +439,7 @@ public class MapMenu : Menu {
         _currentlySelectedGO = _currentNode.gameObject;
     }
 
-    public WSGRectWithStroke GetRaycastedWSGRect()
+    public MIRINORRectWithStroke GetRaycastedWSGRect()
     {
         // No node is reported while the menu is not in selection state or while the fade is
         // running.
@@ -453,7 +454,7 @@ public class MapMenu : Menu {
             Transform objectHit = hit.transform;
             if(objectHit != null)
             {
-                WSGRectWithStroke wsg = objectHit.GetComponent<WSGRectWithStroke>();
+                MIRINORRectWithStroke wsg = objectHit.GetComponent<MIRINORRectWithStroke>();
                 return wsg;
             }
         }
@@ -462,7 +463,7 @@ public class MapMenu : Menu {
 
     protected override void InRayCast(Transform target)
     {
-        WSGRectWithStroke wsg = target.GetComponent<WSGRectWithStroke>();
+        MIRINORRectWithStroke wsg = target.GetComponent<MIRINORRectWithStroke>();
 
         // The index changes only when the hovered node differs from the current one, so staying
         // over the same node does not replay the navigation sound.

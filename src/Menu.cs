@@ -115,26 +115,26 @@ public abstract class Menu : MonoBehaviour
 	[SerializeField]
 	protected MIRINORRectWithStroke _menuRect;
 	[SerializeField]
-	private MIRINORTextMesh _headingTM;
+	private WSGTextMesh _headingTM;
 	[SerializeField]
-	private MIRINORTextMesh _rightHeadingTM;
+	private WSGTextMesh _rightHeadingTM;
 	[SerializeField]
 	private Transform _menuItemParentTransform;
 	[SerializeField]
 	private Transform _menuContainerTransform;
 	
 	[SerializeField]
-	private List<MIRINORTextMesh> _textButtons = new List<MIRINORTextMesh>();
+	private List<WSGTextMesh> _textButtons = new List<WSGTextMesh>();
 	[SerializeField]
-	private List<MIRINORTextMesh> _rightTexts = new List<MIRINORTextMesh>();
+	private List<WSGTextMesh> _rightTexts = new List<WSGTextMesh>();
 	[SerializeField]
-	private List<MIRINORSprite> _menuIcons = new List<MIRINORSprite>();
+	private List<WSGSprite> _menuIcons = new List<WSGSprite>();
 	[SerializeField]
-	protected MIRINORTextMesh _currentlySelectedTextMenu;
+	protected WSGTextMesh _currentlySelectedTextMenu;
 	[SerializeField]
-	protected MIRINORTextMesh _currentlySelectedRightText;
+	protected WSGTextMesh _currentlySelectedRightText;
 	[SerializeField]
-	protected MIRINORSprite _currentlySelectedIcon;
+	protected WSGSprite _currentlySelectedIcon;
 	[SerializeField]
 	protected GameObject _currentlySelectedGO;
 	
@@ -152,15 +152,15 @@ public abstract class Menu : MonoBehaviour
 	protected string _defaultHeadingString;
 	
 	[SerializeField]
-	private MIRINORSlicedSprite _highlightSlicedSprite;
+	private WSGSlicedSprite _highlightSlicedSprite;
 
 	private float _maxIconWidth = 0f;
 	private float _maxWidthRightSide = 1f;
 
-	protected MIRINORSprite _pageArrowRight;
-	protected MIRINORSprite _pageArrowRightBorder;
-	protected MIRINORSprite _pageArrowLeft;
-	protected MIRINORSprite _pageArrowLeftBorder;
+	protected WSGSprite _pageArrowRight;
+	protected WSGSprite _pageArrowRightBorder;
+	protected WSGSprite _pageArrowLeft;
+	protected WSGSprite _pageArrowLeftBorder;
 
 	[SerializeField]
 	private int _menuIndex = -1;
@@ -174,9 +174,9 @@ public abstract class Menu : MonoBehaviour
 	protected abstract void InRayCast( Transform target );
 
 	public MenuMode MenuMode { get { return _menuMode; } }
-	public List<MIRINORTextMesh> TextButtons { get { return _textButtons; } }
-	public List<MIRINORTextMesh> RightTexts { get { return _rightTexts; } }
-	public List<MIRINORSprite> MenuIcons { get { return _menuIcons; } }
+	public List<WSGTextMesh> TextButtons { get { return _textButtons; } }
+	public List<WSGTextMesh> RightTexts { get { return _rightTexts; } }
+	public List<WSGSprite> MenuIcons { get { return _menuIcons; } }
 	/// <summary>
 	/// Counts only active buttons, so on a short last page the wrap in MenuIndex stops at the last
 	/// visible entry and not at the pooled hidden ones.
@@ -206,25 +206,25 @@ public abstract class Menu : MonoBehaviour
 		}
 	}
 
-	public MIRINORTextMesh HeadingTM
+	public WSGTextMesh HeadingTM
 	{
 		get
 		{
 			if(_headingTM == null)
 			{
-				_headingTM = MIRINORSpriteManager.CreateTextMesh();
+				_headingTM = WSGSpriteManager.CreateTextMesh();
 			}
 			return _headingTM;		
 		}
 	}
 
-	public MIRINORTextMesh RightHeadingTM
+	public WSGTextMesh RightHeadingTM
 	{
 		get
 		{
 			if( _rightHeadingTM == null )
 			{
-				_rightHeadingTM = MIRINORSpriteManager.CreateTextMesh();
+				_rightHeadingTM = WSGSpriteManager.CreateTextMesh();
 			}
 			return _rightHeadingTM;
 		}
@@ -256,7 +256,7 @@ public abstract class Menu : MonoBehaviour
 		}
 	}
 
-	protected virtual MIRINORTextMesh currentlySelectedTextMenu
+	protected virtual WSGTextMesh currentlySelectedTextMenu
 	{
 		get{ return _currentlySelectedTextMenu; }
 		set
@@ -269,7 +269,7 @@ public abstract class Menu : MonoBehaviour
 		}
 	}
 
-	protected virtual MIRINORTextMesh currentlySelectedRightText
+	protected virtual WSGTextMesh currentlySelectedRightText
 	{
 		get{ return _currentlySelectedRightText; }
 		set
@@ -280,7 +280,7 @@ public abstract class Menu : MonoBehaviour
 		}
 	}
 
-	protected virtual MIRINORSprite currentlySelectedIcon
+	protected virtual WSGSprite currentlySelectedIcon
 	{
 		get{ return _currentlySelectedIcon; }
 		set
@@ -325,13 +325,13 @@ public abstract class Menu : MonoBehaviour
 
 	public int MaxItemPerPage { get{ return _maxItemPerPage;} }
 
-	public MIRINORSlicedSprite HighlightSlicedSprite
+	public WSGSlicedSprite HighlightSlicedSprite
 	{
 		get
 		{
 			if( _highlightSlicedSprite == null )
 			{
-				_highlightSlicedSprite = MIRINORSpriteManager.CreateSlicedSprite();
+				_highlightSlicedSprite = WSGSpriteManager.CreateSlicedSprite();
 				_highlightSlicedSprite.MyTransform.parent = MyTransform;
 				_highlightSlicedSprite.Init( "GUI01_whitesquare", true, Vector3.zero, "PopupUI", 1, DemonRebellionStatic.THEME_MAIN_COLOR, 5 );
 				//Set the border sizes as well
@@ -414,7 +414,7 @@ public abstract class Menu : MonoBehaviour
 		{
 			Vector3 pageArrowRightPosition = new Vector3( MenuRect.BorderDimensions.x - 25, -(MenuRect.BorderDimensions.y - 25), 0);
 			//Create page arrow right
-			_pageArrowRight = MIRINORSpriteManager.CreateSprite();
+			_pageArrowRight = WSGSpriteManager.CreateSprite();
 			_pageArrowRight.MyTransform.parent = MenuRect.MyTransform;
 			_pageArrowRight.Init("GUI01_PageArrow", true, pageArrowRightPosition, "PopupUI", 99, 5);
 			// Arrows are drawn slightly translucent, and each has a theme-colored outline sprite
@@ -423,7 +423,7 @@ public abstract class Menu : MonoBehaviour
 			_pageArrowRight.name = "pagearrow_right";
 			
 			//Create pager arrow right border
-			_pageArrowRightBorder = MIRINORSpriteManager.CreateSprite();
+			_pageArrowRightBorder = WSGSpriteManager.CreateSprite();
 			_pageArrowRightBorder.MyTransform.parent = MenuRect.MyTransform;
 			_pageArrowRightBorder.Init("GUI01_PageArrow_Highlight", true, pageArrowRightPosition, "PopupUI", 99, 5);
 			_pageArrowRightBorder.color = DemonRebellionStatic.THEME_MAIN_COLOR;
@@ -435,7 +435,7 @@ public abstract class Menu : MonoBehaviour
 			Vector3 pageArrowLeftPosition = new Vector3( MenuRect.BorderDimensions.x - 70, -(MenuRect.BorderDimensions.y - 25), 0);
 			
 			//Create page arrow left
-			_pageArrowLeft = MIRINORSpriteManager.CreateSprite();
+			_pageArrowLeft = WSGSpriteManager.CreateSprite();
 			_pageArrowLeft.MyTransform.parent = MenuRect.MyTransform;
 			_pageArrowLeft.Init("GUI01_PageArrow", true, pageArrowLeftPosition, "PopupUI", 99, 5);
 			_pageArrowLeft.SetAlpha( 0.88235294117647058823529411764706f );
@@ -443,7 +443,7 @@ public abstract class Menu : MonoBehaviour
 			_pageArrowLeft.name = "pagearrow_left";
 			
 			//Create page arrow left border
-			_pageArrowLeftBorder = MIRINORSpriteManager.CreateSprite();
+			_pageArrowLeftBorder = WSGSpriteManager.CreateSprite();
 			_pageArrowLeftBorder.MyTransform.parent = MenuRect.MyTransform;
 			_pageArrowLeftBorder.Init("GUI01_PageArrow_Highlight", true, pageArrowLeftPosition, "PopupUI", 99, 5);
 			_pageArrowLeftBorder.Rotation = new Vector3(0, 0, 180);
@@ -520,7 +520,7 @@ public abstract class Menu : MonoBehaviour
 		if(currentActiveMenu != ActiveMenuItem.MenuSelect &&
 		   currentActiveMenu != ActiveMenuItem.AllySelect &&
 		   currentActiveMenu != ActiveMenuItem.EnemySelect ||
-		   MenuController.Instance.MIRINORFade.IsTweening ) return;
+		   MenuController.Instance.WSGFade.IsTweening ) return;
 
 		if( MenuController.Instance.CurrentMenu == null || (MenuController.Instance.CurrentMenu != null && MenuController.Instance.CurrentMenu != this) )
 		{
@@ -558,7 +558,7 @@ public abstract class Menu : MonoBehaviour
 				Transform trans = hit.transform;
 				if( trans != null && currentActiveMenu == ActiveMenuItem.MenuSelect )
 				{
-					MIRINORTextMesh textObj = trans.GetComponent<MIRINORTextMesh>();
+					WSGTextMesh textObj = trans.GetComponent<WSGTextMesh>();
 					
 					if( textObj != null )
 					{
@@ -581,9 +581,9 @@ public abstract class Menu : MonoBehaviour
 		}
 	}
 
-	public MIRINORTextMesh GetRaycastedTextMesh()
+	public WSGTextMesh GetRaycastedTextMesh()
 	{
-		if( currentActiveMenu != ActiveMenuItem.MenuSelect || MenuController.Instance.MIRINORFade.IsTweening ) return null;
+		if( currentActiveMenu != ActiveMenuItem.MenuSelect || MenuController.Instance.WSGFade.IsTweening ) return null;
 
 		Ray ray = DemonRebellion.Instance.GUICamera.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hit;
@@ -593,7 +593,7 @@ public abstract class Menu : MonoBehaviour
 			Transform trans = hit.transform;
 			if( trans != null )
 			{
-				MIRINORTextMesh textObj = trans.GetComponent<MIRINORTextMesh>();
+				WSGTextMesh textObj = trans.GetComponent<WSGTextMesh>();
 				return textObj;
 			}
 		}
@@ -604,7 +604,7 @@ public abstract class Menu : MonoBehaviour
 		return null;
 	}
 	
-	public MIRINORSprite GetRaycastedSprite()
+	public WSGSprite GetRaycastedSprite()
 	{
 		Ray ray = DemonRebellion.Instance.GUICamera.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hit;
@@ -614,7 +614,7 @@ public abstract class Menu : MonoBehaviour
 			Transform trans = hit.transform;
 			if( trans != null )
 			{
-				MIRINORSprite sprite = trans.GetComponentInParent<MIRINORSprite>();
+				WSGSprite sprite = trans.GetComponentInParent<WSGSprite>();
 				return sprite;
 			}
 		}
@@ -654,12 +654,12 @@ public abstract class Menu : MonoBehaviour
 		InitHelpToolTip( menuIndex );
 	}
 
-	public MIRINORTextMesh GetMIRINORTextMesh( int menuIndex )
+	public WSGTextMesh GetMIRINORTextMesh( int menuIndex )
 	{
 		return TextButtons[menuIndex];
 	}
 	
-	public MIRINORTextMesh GetCurrentlySelectedTextMenu()
+	public WSGTextMesh GetCurrentlySelectedTextMenu()
 	{
 		return currentlySelectedTextMenu;
 	}
@@ -706,10 +706,10 @@ public abstract class Menu : MonoBehaviour
 	/// </summary>
 	public void AddTextButtonName(string textToAdd, float maxWidth)
 	{
-		MIRINORTextMesh textMesh = MIRINORSpriteManager.CreateTextMesh();
+		WSGTextMesh textMesh = WSGSpriteManager.CreateTextMesh();
 		textMesh.Init(textToAdd, DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperLeft );
 					
-		string formattedString = MIRINORUtility.GetFormatedParagraph( textMesh, maxWidth );
+		string formattedString = WSGUtility.GetFormatedParagraph( textMesh, maxWidth );
 		textMesh.Recycle();
 		
 		textButtonNames.Add(formattedString);
@@ -859,9 +859,9 @@ public abstract class Menu : MonoBehaviour
 
 		for( int i = 0; i < actualLengthToCreate; i++ )
 		{
-			MIRINORTextMesh textMesh = MIRINORSpriteManager.CreateTextMesh();
+			WSGTextMesh textMesh = WSGSpriteManager.CreateTextMesh();
 			textMesh.MyTransform.parent = parent;
-			textMesh.Init( MIRINORUtility.SpaceBtwnCapAndNums( textButtonNames[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperLeft );
+			textMesh.Init( WSGUtility.SpaceBtwnCapAndNums( textButtonNames[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperLeft );
 			textMesh.IsButton = true;
 			textMesh.SetID( textButtonNames[i], i );
 						
@@ -884,8 +884,8 @@ public abstract class Menu : MonoBehaviour
 
 			if( !string.IsNullOrEmpty(iconMenuNames[i]) )
 			{
-				//MIRINORSprite for the left icon
-				MIRINORSprite iconMenuSprite = MIRINORSpriteManager.CreateSprite();
+				//WSGSprite for the left icon
+				WSGSprite iconMenuSprite = WSGSpriteManager.CreateSprite();
 				iconMenuSprite.MyTransform.parent = parent;
 				iconMenuSprite.Init( iconMenuNames[i], true, Vector3.zero, "PopupUI", Menu.MENU_ITEM_SORT_ORDER, 5 );
 				iconMenuSprite.MyTransform.localPosition = new Vector3( Menu.TEXT_PADDING+5, TextButtons[i].MyTransform.localPosition.y - iconMenuSprite.UntrimmedSize.y / 2 - 3, 0 );
@@ -896,11 +896,11 @@ public abstract class Menu : MonoBehaviour
 		//This accounts for differing sized paging
 		if( actualLengthToCreate < textButtonNames.Count )
 		{
-			MIRINORTextMesh sizeTestTextMesh = MIRINORSpriteManager.CreateTextMesh();
+			WSGTextMesh sizeTestTextMesh = WSGSpriteManager.CreateTextMesh();
 			
 			for( int i = actualLengthToCreate; i < textButtonNames.Count; i++ )
 			{
-				sizeTestTextMesh.Init( MIRINORUtility.SpaceBtwnCapAndNums( textButtonNames[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperLeft );
+				sizeTestTextMesh.Init( WSGUtility.SpaceBtwnCapAndNums( textButtonNames[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperLeft );
 				
 				if( maxTextWidth < sizeTestTextMesh.width + _maxIconWidth )
 				{
@@ -918,9 +918,9 @@ public abstract class Menu : MonoBehaviour
 			//Create Right Texts
 			for( int i = 0; i < actualLengthToCreate; i++ )
 			{
-				MIRINORTextMesh rightTextMesh = MIRINORSpriteManager.CreateTextMesh();
+				WSGTextMesh rightTextMesh = WSGSpriteManager.CreateTextMesh();
 				rightTextMesh.MyTransform.parent = parent;
-				rightTextMesh.Init( MIRINORUtility.SpaceBtwnCapAndNums( rightTextStrs[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperRight );				
+				rightTextMesh.Init( WSGUtility.SpaceBtwnCapAndNums( rightTextStrs[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperRight );				
 				RightTexts.Add( rightTextMesh );
 			}
 			
@@ -945,10 +945,10 @@ public abstract class Menu : MonoBehaviour
 		if( _maxWidthRightSide > 0 ) return _maxWidthRightSide;
 		
 		_maxWidthRightSide = -1;
-		MIRINORTextMesh rightTextMesh = MIRINORSpriteManager.CreateTextMesh();
+		WSGTextMesh rightTextMesh = WSGSpriteManager.CreateTextMesh();
 		for( int i = 0; i < rightTextStrs.Count; i++ )
 		{
-			rightTextMesh.Init( MIRINORUtility.SpaceBtwnCapAndNums( rightTextStrs[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperRight );
+			rightTextMesh.Init( WSGUtility.SpaceBtwnCapAndNums( rightTextStrs[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperRight );
 			
 			if( _maxWidthRightSide < rightTextMesh.width )
 			{
@@ -1005,7 +1005,7 @@ public abstract class Menu : MonoBehaviour
 			}
 			
 			TextButtons[i].gameObject.SetActive(true);
-			TextButtons[i].Init( MIRINORUtility.SpaceBtwnCapAndNums( textButtonNames[adj_i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperLeft );
+			TextButtons[i].Init( WSGUtility.SpaceBtwnCapAndNums( textButtonNames[adj_i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperLeft );
 			TextButtons[i].IsButton = true;
 			TextButtons[i].SetID( textButtonNames[adj_i], adj_i );
 			
@@ -1076,7 +1076,7 @@ public abstract class Menu : MonoBehaviour
 				}
 
 				RightTexts[i].gameObject.SetActive(true);
-				RightTexts[i].Init( MIRINORUtility.SpaceBtwnCapAndNums( rightTextStrs[adj_i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperRight );
+				RightTexts[i].Init( WSGUtility.SpaceBtwnCapAndNums( rightTextStrs[adj_i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperRight );
 				actualToCreateCounter++;
 			}
 			

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Easings;
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -468,9 +467,9 @@ public partial class MenuController : MonoBehaviour {
                             // value read here is not used.
                             var bgmLength = WSAudioManager.Instance.GetBGMLength();
 
-                            // On Normal, the track that follows is stitched in with a delay of 0,
+                            // On Full, the track that follows is stitched in with a delay of 0,
                             // while the fade below still uses the full night-track length.
-                            if (DemonRebellion.Instance.ConfigSettings.InnDuration.Equals(InnDuration.Normal))
+                            if (DemonRebellion.Instance.ConfigSettings.InnDuration.Equals(InnDuration.Full))
                             {
                                 // The music after resting depends on progress. Pandemonium
                                 // Entrance always gets evil plans. Elsewhere, evil plans plays
@@ -793,7 +792,7 @@ public partial class MenuController : MonoBehaviour {
                     {
                         // The command text under the current index is passed to the handler, which
                         // decides what to do from that text.
-                        OnBattleMenuItemSelect(_currentMenu.GetWSGTextMesh(_currentMenu.MenuIndex));
+                        OnBattleMenuItemSelect(_currentMenu.GetMIRINORTextMesh(_currentMenu.MenuIndex));
                     }
                 }
                 else if (CurrentMenuTypeString.Equals(typeof(ItemMenu).ToString()))
@@ -1257,7 +1256,7 @@ public partial class MenuController : MonoBehaviour {
                 // The item menu returns to the shop when it was opened from an inn or shop. In
                 // that case the shop owner's name is passed with a "b" appended. From anywhere
                 // else it returns to the profile menu.
-                if (!ItemMenu.CurrentItemMenuMode.Equals(ItemMenu.ItemMenuMode.Inn_Shop) && !ItemMenu.CurrentItemMenuMode.Equals(ItemMenu.ItemMenuMode.Shop_Shop))
+                if (!ItemMenu.CurrentItemMenuMode.Equals(ItemMenu.ItemMenuMode.Sell) && !ItemMenu.CurrentItemMenuMode.Equals(ItemMenu.ItemMenuMode.Buy))
                 {
                     CloseMenu(true);
                     Init(typeof(ProfileMenu).ToString(), MenuMode.READ_WRITE,string.Empty); // close and going to profilemenu

@@ -1,9 +1,7 @@
 using UnityEngine;
-using WSGSpriteManager;
 using System;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using Battle;
 
 public partial class MenuController : MonoBehaviour {
 
@@ -42,13 +40,13 @@ public partial class MenuController : MonoBehaviour {
         // The arrows are created once and kept. Later calls only re-show them, so each sprite is
         // never created twice.
         if (_hallwayRightArrow == null) {
-            _hallwayRightArrow = WSGSpriteManager.WSGSprite.CreateSprite();
+            _hallwayRightArrow = WSGSpriteManager.CreateSprite();
             _hallwayRightArrow.MyTransform.parent = MyTransform;
             _hallwayRightArrow.Init("GUI01_HallwayArrow", true, new Vector3(1848f, -919.6f), "PopupUI", 99, 5);
             _hallwayRightArrow.SetAlpha(0.88235295f, true);
             _hallwayRightArrow.name = "hallway_right";
 
-            _hallwayRightArrowHighlight = WSGSpriteManager.WSGSprite.CreateSprite();
+            _hallwayRightArrowHighlight = WSGSpriteManager.CreateSprite();
             _hallwayRightArrowHighlight.MyTransform.parent = MyTransform;
             _hallwayRightArrowHighlight.Init("GUI01_HallwayArrow_Outline", true, new Vector3(1848f, -919.6f), "PopupUI", 99, 5);
             _hallwayRightArrowHighlight.color = DemonRebellionStatic.THEME_MAIN_COLOR;
@@ -58,7 +56,7 @@ public partial class MenuController : MonoBehaviour {
             _hallwayRightArrowHighlight.gameObject.SetActive(false);
         }
         if (_hallwayLeftArrow == null) {
-            _hallwayLeftArrow = WSGSpriteManager.WSGSprite.CreateSprite();
+            _hallwayLeftArrow = WSGSpriteManager.CreateSprite();
             _hallwayLeftArrow.MyTransform.parent = MyTransform;
             _hallwayLeftArrow.Init("GUI01_HallwayArrow", true, new Vector3(1740f, -919.6f), "PopupUI", 99, 5);
             // A negative x scale mirrors the shared arrow image so it points left.
@@ -66,7 +64,7 @@ public partial class MenuController : MonoBehaviour {
             _hallwayLeftArrow.SetAlpha(0.88235295f, true);
             _hallwayLeftArrow.name = "hallway_left";
 
-            _hallwayLeftArrowHighlight = WSGSpriteManager.WSGSprite.CreateSprite();
+            _hallwayLeftArrowHighlight = WSGSpriteManager.CreateSprite();
             _hallwayLeftArrowHighlight.MyTransform.parent = MyTransform;
             _hallwayLeftArrowHighlight.Init("GUI01_HallwayArrow_Outline", true, new Vector3(1740f, -919.6f), "PopupUI", 99, 5);
             _hallwayLeftArrowHighlight.Scale = new Vector3(-1f, 1f, 1f);
@@ -75,7 +73,7 @@ public partial class MenuController : MonoBehaviour {
             _hallwayLeftArrowHighlight.gameObject.SetActive(false);
         }
         if (_hallwayUpArrow == null) {
-            _hallwayUpArrow = WSGSpriteManager.WSGSprite.CreateSprite();
+            _hallwayUpArrow = WSGSpriteManager.CreateSprite();
             _hallwayUpArrow.MyTransform.parent = MyTransform;
             _hallwayUpArrow.Init("GUI01_HallwayArrow", true, new Vector3(1794.5f, -868.2f), "PopupUI", 99, 5);
             // A 90 degree rotation turns the same image to point up.
@@ -83,7 +81,7 @@ public partial class MenuController : MonoBehaviour {
             _hallwayUpArrow.SetAlpha(0.88235295f, true);
             _hallwayUpArrow.name = "hallway_up";
 
-            _hallwayUpArrowHighlight = WSGSpriteManager.WSGSprite.CreateSprite();
+            _hallwayUpArrowHighlight = WSGSpriteManager.CreateSprite();
             _hallwayUpArrowHighlight.MyTransform.parent = MyTransform;
             _hallwayUpArrowHighlight.Init("GUI01_HallwayArrow_Outline", true, new Vector3(1794.5f, -868.2f), "PopupUI", 99, 5);
             _hallwayUpArrowHighlight.Rotation = new Vector3(0f, 0f, 90f);
@@ -254,7 +252,7 @@ public partial class MenuController : MonoBehaviour {
                 SwitchMenuToPopup(true);
             }
         } else if (menuCommand.Equals(ProfileMenu.ProfileMenuItems.Formation.ToString())) {
-            _profileMenu.InitFormationPopupMenu();
+            _profileMenu.InitFormationPopupMenu(false);
             SwitchMenuToPopup(true);
         } else if (menuCommand.Equals(ProfileMenu.ProfileMenuItems.Journal.ToString())) {
             CloseMenu(false);
@@ -263,7 +261,7 @@ public partial class MenuController : MonoBehaviour {
             // The menu closes fully (true) here, unlike the other profile pages, which close with
             // false before opening a sub-menu.
             CloseMenu(true);
-            _cgSpr = WSGSprite.CreateSprite();
+            _cgSpr = WSGSpriteManager.CreateSprite();
             _cgSpr.Init("BG17_End", true, Vector3.zero, "PopupUI", 99, 5);
             _cgCD = new WSGCooldown(0.1f, 0.1f);
             RevealCharacterPortraits(false);
@@ -397,7 +395,7 @@ public partial class MenuController : MonoBehaviour {
             int numberOfActiveMenuInPopup = _currentMenu.popupMenu.GetActiveTextButtonCount();
             // Entry is blocked only when the single active button is the "Empty" placeholder. Any
             // second button allows it.
-            if (numberOfActiveMenuInPopup > 1 || !_currentMenu.popupMenu.GetWSGTextMesh(0).IDString.Equals("Empty")) {
+            if (numberOfActiveMenuInPopup > 1 || !_currentMenu.popupMenu.GetMIRINORTextMesh(0).IDString.Equals("Empty")) {
                 WSAudioManager.Instance.PlaySFX(WSAudioManager.SfxAudioName.menu_ui_confirm, DemonRebellion.Instance.ConfigSettings.menu_ui_confirm);
                 SwitchMenuToPopup(true);
             } else {

@@ -91,7 +91,7 @@ public partial class MenuController : MonoBehaviour
             } else {
                 options = new string[] { "Buy Item for " + selectedItem.value.ToString() + " Gold", "Cancel" };
             }
-        } else if (selectedItem.itemType == Item.ItemType.Usable) {
+        } else if (selectedItem.itemType == ItemTypes.Consumable) {
             // Discard is left out while the box is opened from battle, so battle gets only Use and
             // Cancel.
             if (PreviousMenuTypeString.Equals(typeof(BattleMenu).ToString())) {
@@ -520,7 +520,7 @@ public partial class MenuController : MonoBehaviour
 
                     // Unlike the sell branches, this checks the current menu's first entry ID. The
                     // match is case-sensitive.
-                    if (_currentMenu.GetActiveTextButtonCount() == 1 && _currentMenu.GetWSGTextMesh(0).IDString.Equals("Empty"))
+                    if (_currentMenu.GetActiveTextButtonCount() == 1 && _currentMenu.GetMIRINORTextMesh(0).IDString.Equals("Empty"))
                         SwitchMenuToPopup(false);
 
                 } else if (txtMesh.IDString.Equals("Cancel") || txtMesh.IDString.Equals("OK")) {

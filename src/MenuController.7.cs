@@ -168,7 +168,7 @@ public partial class MenuController : MonoBehaviour
 						
 						// A single "Empty" entry means the last item was used up, so the popup
 						// closes instead of showing an empty list.
-						if(_currentMenu.GetActiveTextButtonCount() == 1 && _currentMenu.GetWSGTextMesh(0).IDString.Equals("Empty"))
+						if(_currentMenu.GetActiveTextButtonCount() == 1 && _currentMenu.GetMIRINORTextMesh(0).IDString.Equals("Empty"))
 						{
 							SwitchMenuToPopup(false);
 						}

@@ -48,14 +48,14 @@ public partial class MenuController : MonoBehaviour
 
 	
 	[SerializeField]
-	private MIRINORSprite _charSprite;
-	public MIRINORSprite CharSprite
+	private WSGSprite _charSprite;
+	public WSGSprite CharSprite
 	{
 		get
 		{
 			if(_charSprite == null)
 			{
-				_charSprite = MIRINORSpriteManager.CreateSprite();
+				_charSprite = WSGSpriteManager.CreateSprite();
 				_charSprite.MyTransform.parent = MyTransform;
 			}
 			return _charSprite;
@@ -64,14 +64,14 @@ public partial class MenuController : MonoBehaviour
 
 
 	[SerializeField]
-	private MIRINORSprite _bgImage;
-	private MIRINORSprite BGImage
+	private WSGSprite _bgImage;
+	private WSGSprite BGImage
 	{
 		get
 		{
 			if(_bgImage == null)
 			{
-				_bgImage = MIRINORSpriteManager.CreateSprite();
+				_bgImage = WSGSpriteManager.CreateSprite();
 				_bgImage.MyTransform.parent = MyTransform;
 			}
 			return _bgImage;
@@ -544,8 +544,8 @@ public partial class MenuController : MonoBehaviour
 	public int BeforeSwitchMenuIndex{ get { return _beforeSwitchMenuIndex; } }
 
 	[SerializeField]
-	private MIRINORFade _mirinorFade;
-	public MIRINORFade MIRINORFade
+	private WSGFade _mirinorFade;
+	public WSGFade WSGFade
 	{
 		get
 		{
@@ -553,7 +553,7 @@ public partial class MenuController : MonoBehaviour
 			{
 				 // Built once on first use. Init gives the fade its sprite, layer, depth, colour
 				 // and anchor, and it is parented here like the menus.
-				 _mirinorFade = global::MIRINORFade.CreateMIRINORFade();
+				 _mirinorFade = global::WSGFade.CreateWSGFade();
 				_mirinorFade.MyTransform.parent = MyTransform;
 
 				_mirinorFade.Init("GUI01_whitesquare", "PopupUI", 900, Color.black, 5, tk2dBaseSprite.Anchor.UpperLeft);
@@ -563,15 +563,15 @@ public partial class MenuController : MonoBehaviour
 		}
 	}
 
-	private MIRINORSprite _cgSpr;
-	private MIRINORCooldown _cgCD;
-	private MIRINORSprite _hallwayRightArrow = null;
-	private MIRINORSprite _hallwayLeftArrow = null;
-	private MIRINORSprite _hallwayUpArrow = null;
-	private MIRINORSprite _hallwayRightArrowHighlight = null;
-	private MIRINORSprite _hallwayLeftArrowHighlight = null;
-	private MIRINORSprite _hallwayUpArrowHighlight = null;
-	private MIRINORSprite _curHallwayArrow = null;
+	private WSGSprite _cgSpr;
+	private WSGCooldown _cgCD;
+	private WSGSprite _hallwayRightArrow = null;
+	private WSGSprite _hallwayLeftArrow = null;
+	private WSGSprite _hallwayUpArrow = null;
+	private WSGSprite _hallwayRightArrowHighlight = null;
+	private WSGSprite _hallwayLeftArrowHighlight = null;
+	private WSGSprite _hallwayUpArrowHighlight = null;
+	private WSGSprite _curHallwayArrow = null;
 	/// <summary>
 	/// An empty string stands for "no menu", so callers can compare names without a null check.
 	/// </summary>
@@ -618,8 +618,8 @@ public partial class MenuController : MonoBehaviour
 	public bool IsActive{ get { return _isActive; } }
 	
 	[SerializeField]
-	private MIRINORSlicedSprite _dimSlicedSprite;
-	public MIRINORSlicedSprite DimSlicedSprite
+	private WSGSlicedSprite _dimSlicedSprite;
+	public WSGSlicedSprite DimSlicedSprite
 	{
 		get
 		{
@@ -649,7 +649,7 @@ public partial class MenuController : MonoBehaviour
 
 	private bool _disableCharSprite;
 
-	private SaveFile _saveFile = null;
+	private SaveFile _saveFile;
 	
 	/// <summary>
 	/// A second controller, for example from a scene reload, destroys itself so the first one
@@ -786,7 +786,7 @@ public partial class MenuController : MonoBehaviour
 	/// a popup from a popup overwrites _previousMenu, and the first menu can no longer be reached
 	/// this way.
 	/// </summary>
-	public void SwitchMenuToPopup(bool switchToPopupMenu)
+	public void SwitchMenuToPopup(bool switchToPopupMenu = true)
 	{
 		if(switchToPopupMenu)
 		{

@@ -6,10 +6,10 @@ using System.Linq;
 public class OptionsMenu : Menu 
 {	
 	#region Events
-	public delegate void OnPressEvent(MIRINORTextMesh txtBtn);
+	public delegate void OnPressEvent(WSGTextMesh txtBtn);
 	public event OnPressEvent menuItemEvent;
 	
-	public delegate void OnHoverEvent(MIRINORTextMesh txtBtn);
+	public delegate void OnHoverEvent(WSGTextMesh txtBtn);
 	public event OnHoverEvent menuHoverEvent;
 
 	public delegate void OnConfigSuccess();
@@ -49,7 +49,7 @@ public class OptionsMenu : Menu
 		ClearTextLists();
 		
 		//Initialize text menu items
-		for ( int i = 0; i < MIRINORUtility.GetEnumLength(typeof(OptionsMenuItems)); i++ )
+		for ( int i = 0; i < WSGUtility.GetEnumLength(typeof(OptionsMenuItems)); i++ )
 		{
 			// Builds the top-level labels from the enum names, with underscores shown as spaces;
 			// the enum order sets the button order.
@@ -567,7 +567,7 @@ public class OptionsMenu : Menu
 	{
 		// Only objects carrying a text mesh count as menu items; hover fires every frame the ray
 		// hits, and press fires on mouse release.
-		MIRINORTextMesh txtBtn = target.GetComponent<MIRINORTextMesh>();
+		WSGTextMesh txtBtn = target.GetComponent<WSGTextMesh>();
 		if (txtBtn != null)
 		{
 			OnHoverMenuItem (txtBtn);
@@ -578,7 +578,7 @@ public class OptionsMenu : Menu
 		}
 	}
 	
-	protected void OnPressMenuItem(MIRINORTextMesh txtBtn)
+	protected void OnPressMenuItem(WSGTextMesh txtBtn)
 	{
 		if ( menuItemEvent != null ) 
 		{
@@ -586,7 +586,7 @@ public class OptionsMenu : Menu
 		}
 	}
 	
-	protected void OnHoverMenuItem(MIRINORTextMesh txtBtn)
+	protected void OnHoverMenuItem(WSGTextMesh txtBtn)
 	{
 		if ( menuHoverEvent != null ) 
 		{

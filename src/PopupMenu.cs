@@ -34,15 +34,15 @@ public class PopupMenu : Menu
 
     #region events
     public event OnPressEvent menuItemEvent;
-    public delegate void OnPressEvent( MIRINORTextMesh txtBtn );
+    public delegate void OnPressEvent( WSGTextMesh txtBtn );
     public event OnHoverEvent menuHoverEvent;
-    public delegate void OnHoverEvent(MIRINORTextMesh txtBtn);
+    public delegate void OnHoverEvent(WSGTextMesh txtBtn);
     public event OnFinishTypingEvent finishTypingEvent;
     public delegate void OnFinishTypingEvent(string str);
     public event OnTypingEvent typingEvent;
     public delegate void OnTypingEvent(string str);
 
-    protected void OnPressMenuItem( MIRINORTextMesh txtBtn )
+    protected void OnPressMenuItem( WSGTextMesh txtBtn )
     {
         if( menuItemEvent != null )
         {
@@ -50,7 +50,7 @@ public class PopupMenu : Menu
         }
     }
 
-    protected void OnHoverMenuItem(MIRINORTextMesh txtBtn)
+    protected void OnHoverMenuItem(WSGTextMesh txtBtn)
     {
         if( menuHoverEvent != null )
         {
@@ -703,7 +703,7 @@ public class PopupMenu : Menu
 
     protected override void InRayCast( Transform target )
     {
-        MIRINORTextMesh txtBtn = target.GetComponent<MIRINORTextMesh>();
+        WSGTextMesh txtBtn = target.GetComponent<WSGTextMesh>();
 
         if (txtBtn != null)
         {
@@ -733,7 +733,7 @@ public class PopupMenu : Menu
         {
             if( _skills.Count == 0 )
             {
-                MenuController.Instance.InitHelpToolTip( "No skill found. Press " + MIRINORUtility.GetKMKeyString( DemonRebellion.Instance.ConfigSettings.KM_BackKey ) + " to go back." );
+                MenuController.Instance.InitHelpToolTip( "No skill found. Press " + WSGUtility.GetKMKeyString( DemonRebellion.Instance.ConfigSettings.KM_BackKey ) + " to go back." );
             }
 
             else
@@ -1152,7 +1152,7 @@ public class PopupMenu : Menu
 
         else if( currentPopupMenu == PopupMenuItem.Quests )
         {
-            MenuController.Instance.QuestPopupMenu.Init( PlayerController.Instance.GetQuest( MenuIndex ) );
+            MenuController.Instance.QuestPopupMenu.Init( PlayerController.Instance.playerData.quests[ MenuIndex ] );
         }
 
         else if( currentPopupMenu == PopupMenuItem.CharEntries )
@@ -1211,7 +1211,7 @@ public class PopupMenu : Menu
             if( menuIndex > 0 && curAchievement != null )
             {
                 string achievementStatus = curAchievement.isUnlocked ? "Unlocked" : "Locked";
-                helpToolTip = "Achievement " + achievementStatus + ": " + MIRINORUtility.RemoveInlineInitial( GetCurrentlySelectedTextMenu().text );
+                helpToolTip = "Achievement " + achievementStatus + ": " + WSGUtility.RemoveInlineInitial( GetCurrentlySelectedTextMenu().text );
             }
 
             MenuController.Instance.InitHelpToolTip( helpToolTip );

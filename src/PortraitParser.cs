@@ -179,7 +179,7 @@ public static class PortraitParser {
 	/// Compares lower case with underscores as spaces, so "Some_Name" and "some name" both match.
 	/// </summary>
 	public static CharacterNames GetCharacterName( string defName ) {
-		for ( int i = 0 ; i < MIRINORUtility.GetEnumLength(typeof(CharacterNames)) ; i++ ) {
+		for ( int i = 0 ; i < WSGUtility.GetEnumLength(typeof(CharacterNames)) ; i++ ) {
 			string charName = ( ( CharacterNames ) i ).ToString().ToLower().Replace ( "_", " " );
 			string defNameLeftTrimmed = defName.ToLower().Replace ( "_", " " );
 			if ( charName.Equals ( defNameLeftTrimmed ) ) {

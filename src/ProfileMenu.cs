@@ -32,23 +32,23 @@ public class ProfileMenu : Menu {
     }
 
     #region Public Events
-    public delegate void OnPressEvent(MIRINORTextMesh txtBtn);
+    public delegate void OnPressEvent(WSGTextMesh txtBtn);
     public event OnPressEvent menuItemEvent;
 
-    public delegate void OnHoverEvent(MIRINORTextMesh txtBtn);
+    public delegate void OnHoverEvent(WSGTextMesh txtBtn);
     public event OnHoverEvent menuHoverEvent;
 
     #endregion
     
 
     #region Private OnClicks
-    protected void OnPressMenuItem(MIRINORTextMesh txtBtn) {
+    protected void OnPressMenuItem(WSGTextMesh txtBtn) {
         if (menuItemEvent != null) {
             menuItemEvent(txtBtn);
         }
     }
 
-    protected void OnHoverMenuItem(MIRINORTextMesh txtBtn) {
+    protected void OnHoverMenuItem(WSGTextMesh txtBtn) {
         if (menuHoverEvent != null) {
             menuHoverEvent(txtBtn);
         }
@@ -59,7 +59,7 @@ public class ProfileMenu : Menu {
         ClearTextLists();
         // With fifteen values the loop runs i = 0 to 13, covering Items through TitleScreen and
         // excluding CloseMenu.
-        for (int i = 0; i < MIRINORUtility.GetEnumLength(typeof(ProfileMenuItems)) - 1; i++) {
+        for (int i = 0; i < WSGUtility.GetEnumLength(typeof(ProfileMenuItems)) - 1; i++) {
             // Save is left out on Permadeath difficulty.
             if (i == (int) ProfileMenuItems.Save) {
                 if (PlayerController.Instance.playerData.difficulty == Difficulty.Permadeath) {
@@ -122,7 +122,7 @@ public class ProfileMenu : Menu {
     /// frame the left mouse button is released.
     /// </summary>
     protected override void InRayCast(Transform target) {
-        MIRINORTextMesh txtBtn = target.GetComponent<MIRINORTextMesh>();
+        WSGTextMesh txtBtn = target.GetComponent<WSGTextMesh>();
         if (txtBtn != null) {
             OnHoverMenuItem(txtBtn);
             if (Input.GetMouseButtonUp(0)) {

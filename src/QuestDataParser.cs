@@ -103,7 +103,7 @@ public static class QuestDataParser {
 	}
 
 	private static Quest.QuestID GetQuestIDFromString( string key ) {
-		for ( int i = 0 ; i < MIRINORUtility.GetEnumLength(typeof(Quest.QuestID)) ; i++ ) {
+		for ( int i = 0 ; i < WSGUtility.GetEnumLength(typeof(Quest.QuestID)) ; i++ ) {
 			// Only the enum name is upper-cased, so the key must already be upper case. An unknown
 			// key logs an error and returns PROLOGUE.
 			if ( ( ( Quest.QuestID ) i ).ToString().ToUpper().Equals ( key ) ) {
@@ -116,7 +116,7 @@ public static class QuestDataParser {
 	}
 	
 	private static Quest.QuestType GetQuestTypeFromString( string key ) {
-		for ( int i = 0 ; i < MIRINORUtility.GetEnumLength(typeof(Quest.QuestType)) ; i++ ) {
+		for ( int i = 0 ; i < WSGUtility.GetEnumLength(typeof(Quest.QuestType)) ; i++ ) {
 			// Same rule as the ID lookup. An unknown key logs an error and returns SIDE.
 			if ( ( ( Quest.QuestType ) i ).ToString().ToUpper().Equals ( key ) ) {
 				return ( Quest.QuestType ) i;

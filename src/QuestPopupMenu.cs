@@ -8,23 +8,23 @@ public class QuestPopupMenu : Menu {
     private Quest _currentQuest;
 
     #region Public Events
-    public delegate void OnPressEvent(MIRINORTextMesh txtBtn);
+    public delegate void OnPressEvent(WSGTextMesh txtBtn);
     public event OnPressEvent menuItemEvent;
 
-    public delegate void OnHoverEvent(MIRINORTextMesh txtBtn);
+    public delegate void OnHoverEvent(WSGTextMesh txtBtn);
     public event OnHoverEvent menuHoverEvent;
 
     #endregion
 
 
     #region Private OnClicks
-    protected void OnPressMenuItem(MIRINORTextMesh txtBtn) {
+    protected void OnPressMenuItem(WSGTextMesh txtBtn) {
         if (menuItemEvent != null) {
             menuItemEvent(txtBtn);
         }
     }
 
-    protected void OnHoverMenuItem(MIRINORTextMesh txtBtn) {
+    protected void OnHoverMenuItem(WSGTextMesh txtBtn) {
         if (menuHoverEvent != null) {
             menuHoverEvent(txtBtn);
         }
@@ -81,7 +81,7 @@ public class QuestPopupMenu : Menu {
 
 
     protected override void InRayCast(Transform target) {
-        MIRINORTextMesh txtBtn = target.GetComponent<MIRINORTextMesh>();
+        WSGTextMesh txtBtn = target.GetComponent<WSGTextMesh>();
         if (txtBtn != null) {
             OnHoverMenuItem(txtBtn);
             if (Input.GetMouseButtonUp(0)) {

@@ -136,7 +136,7 @@ public class RoomNode : BaseNode
 			}
 			else if (_roomType == GameEventType.MAGIC_CIRCLE)
 			{
-				((RoomSpriteNode)spriteNode).GenerateMagicCircle(DemonRebellion.Instance.TowerLevelTheme);
+				((RoomSpriteNode)spriteNode).GenerateMagicCircle(DemonRebellion.Instance.TowerLevelTheme, 0);
 			}
 			else if (_roomType == GameEventType.DEMON_CIRCLE)
 			{

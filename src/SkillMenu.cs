@@ -8,23 +8,23 @@ public class SkillMenu : Menu {
     protected Character characterToView;
 
     #region Public Events
-    public delegate void OnPressEvent(MIRINORTextMesh txtBtn);
+    public delegate void OnPressEvent(WSGTextMesh txtBtn);
     public event OnPressEvent menuItemEvent;
 
-    public delegate void OnHoverEvent(MIRINORTextMesh txtBtn);
+    public delegate void OnHoverEvent(WSGTextMesh txtBtn);
     public event OnHoverEvent menuHoverEvent;
 
     #endregion
 
 
     #region Private OnClicks
-    protected void OnPressMenuItem(MIRINORTextMesh txtBtn) {
+    protected void OnPressMenuItem(WSGTextMesh txtBtn) {
         if (menuItemEvent != null) {
             menuItemEvent(txtBtn);
         }
     }
 
-    protected void OnHoverMenuItem(MIRINORTextMesh txtBtn) {
+    protected void OnHoverMenuItem(WSGTextMesh txtBtn) {
         if (menuHoverEvent != null) {
             menuHoverEvent(txtBtn);
         }
@@ -69,7 +69,7 @@ public class SkillMenu : Menu {
     }
 
     protected override void InRayCast(Transform target) {
-        MIRINORTextMesh txtBtn = target.GetComponent<MIRINORTextMesh>();
+        WSGTextMesh txtBtn = target.GetComponent<WSGTextMesh>();
         if (txtBtn != null) {
             OnHoverMenuItem(txtBtn);
             if (Input.GetMouseButtonUp(0)) {
@@ -97,11 +97,11 @@ public class SkillMenu : Menu {
         if (characterToView.currentHP > 0 && characterToView.canAct) {
             // RemoveInlineInitial takes the colour prefix off a greyed name before it goes into
             // the tooltip.
-            MenuController.Instance.InitHelpToolTip("Use " + MIRINORUtility.RemoveInlineInitial(textButtonNames[menuIndex]) + "'s Support skills.");
+            MenuController.Instance.InitHelpToolTip("Use " + WSGUtility.RemoveInlineInitial(textButtonNames[menuIndex]) + "'s Support skills.");
         } else if (characterToView.currentHP > 0 && !characterToView.canAct) {
-            MenuController.Instance.InitHelpToolTip(MIRINORUtility.RemoveInlineInitial(textButtonNames[menuIndex]) + "'s skills are disabled due to status ailment effect.");
+            MenuController.Instance.InitHelpToolTip(WSGUtility.RemoveInlineInitial(textButtonNames[menuIndex]) + "'s skills are disabled due to status ailment effect.");
         } else {
-            MenuController.Instance.InitHelpToolTip(MIRINORUtility.RemoveInlineInitial(textButtonNames[menuIndex]) + " is unconscious.");
+            MenuController.Instance.InitHelpToolTip(WSGUtility.RemoveInlineInitial(textButtonNames[menuIndex]) + " is unconscious.");
         }        
     }
 }

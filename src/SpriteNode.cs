@@ -9,7 +9,7 @@ using System.Collections.Generic;
 public abstract class SpriteNode : MonoBehaviour {
 
     [SerializeField] List<MarkedPosition> _markedPositions;
-    [SerializeField] List<MIRINORSprite> _mPSprites;
+    [SerializeField] List<WSGSprite> _mPSprites;
     
     Transform _myTransform;
     
@@ -34,10 +34,10 @@ public abstract class SpriteNode : MonoBehaviour {
         }
     }
 
-    public List<MIRINORSprite> MPSprites{
+    public List<WSGSprite> MPSprites{
         get{
             if(_mPSprites == null){
-                _mPSprites = new List<MIRINORSprite>();
+                _mPSprites = new List<WSGSprite>();
             }
 
             return _mPSprites;
@@ -108,7 +108,7 @@ public abstract class SpriteNode : MonoBehaviour {
 
         for(int i = 0; i < MarkedPositions.Count; i++){
             MarkedPosition mp = MarkedPositions[i];
-            MIRINORSprite mpSprite = MIRINORSpriteManager.CreateSprite();
+            WSGSprite mpSprite = WSGSpriteManager.CreateSprite();
 
             string mpSpriteName = mp.GetSpriteName(random);
             // Positions that roll an empty name give their pooled sprite straight back, so
@@ -139,7 +139,7 @@ public abstract class SpriteNode : MonoBehaviour {
             }
 
             if(mp.IsCustomSpriteNameSet){
-                MIRINORSprite mpSprite = MPSprites[mpSpritesIndex];
+                WSGSprite mpSprite = MPSprites[mpSpritesIndex];
                 mpSprite.Init(mpSpriteName, true, 
                               mp.Position, "Default", 
                               _defaultSortOrder + mp.SortOrder);
@@ -158,8 +158,8 @@ public abstract class SpriteNode : MonoBehaviour {
         return newMarkPos;
     }
 
-    public MIRINORSprite GetMainSprite(){
-        MIRINORSprite mpSprite = MPSprites.Count == 0? 
+    public WSGSprite GetMainSprite(){
+        WSGSprite mpSprite = MPSprites.Count == 0? 
                               null : MPSprites[0];
 
         return mpSprite;
@@ -170,11 +170,11 @@ public abstract class SpriteNode : MonoBehaviour {
     /// its size and is then recycled. This needs at least one marked position.
     /// </summary>
     public Vector3 GetMainSpriteSize(){
-        MIRINORSprite mpSprite = MPSprites.Count == 0? 
+        WSGSprite mpSprite = MPSprites.Count == 0? 
                               null : MPSprites[0];
 
         if(mpSprite == null){
-            mpSprite = MIRINORSpriteManager.CreateSprite();
+            mpSprite = WSGSpriteManager.CreateSprite();
             mpSprite.SetSprite(MarkedPositions[0].GetSpriteName(false), true, false);
             mpSprite.Recycle();
         }
@@ -216,7 +216,7 @@ public abstract class SpriteNode : MonoBehaviour {
     
     protected void RecycleMPSprites(){
         for(int i = 0; i < MPSprites.Count; i++){
-            MIRINORSprite mpSprite = MPSprites[i];
+            WSGSprite mpSprite = MPSprites[i];
             mpSprite.Recycle();
         }
         

@@ -5,10 +5,10 @@ public class StatusMenu: Menu {
 #region Enums and Events
 	public enum MenuFocus {CharacterSelect, Equipment, Skill, Spoils, StatusEffect};
 
-	public delegate void OnPressEvent(MIRINORTextMesh txtBtn);
+	public delegate void OnPressEvent(WSGTextMesh txtBtn);
 	public event OnPressEvent menuItemEvent;
 
-	public delegate void OnHoverEvent(MIRINORTextMesh txtBtn);
+	public delegate void OnHoverEvent(WSGTextMesh txtBtn);
 	public event OnHoverEvent menuHoverEvent;
 #endregion
 
@@ -19,13 +19,13 @@ public class StatusMenu: Menu {
 		}
 	}
 	
-	protected void OnPressMenuItem(MIRINORTextMesh txtBtn) {
+	protected void OnPressMenuItem(WSGTextMesh txtBtn) {
 		if(menuItemEvent != null) {
 			menuItemEvent(txtBtn);
 		}
 	}
 	
-	protected void OnHoverMenuItem(MIRINORTextMesh txtBtn) {
+	protected void OnHoverMenuItem(WSGTextMesh txtBtn) {
 		if(menuHoverEvent != null) {
 			menuHoverEvent(txtBtn);
 		}
@@ -33,10 +33,10 @@ public class StatusMenu: Menu {
 
 	// For Inspect
 	[SerializeField] protected MIRINORRectWithStroke statusMenuRect;
-	[SerializeField] private MIRINORTextMesh _statusHeadingTM; // Menu Text
-	[SerializeField] private MIRINORSlicedSprite _statusLine;
-	[SerializeField] private List<MIRINORTextMesh> _statusTitleList = new List<MIRINORTextMesh>();	// Character Title
-	[SerializeField] protected List<MIRINORTextMesh> _statusValueList = new List<MIRINORTextMesh>();	// Status Value
+	[SerializeField] private WSGTextMesh _statusHeadingTM; // Menu Text
+	[SerializeField] private WSGSlicedSprite _statusLine;
+	[SerializeField] private List<WSGTextMesh> _statusTitleList = new List<WSGTextMesh>();	// Character Title
+	[SerializeField] protected List<WSGTextMesh> _statusValueList = new List<WSGTextMesh>();	// Status Value
 
 	[SerializeField] protected bool dontCreateEquipMenu = false;
 	[SerializeField] protected bool dontCreateSkillMenu = false;
@@ -222,7 +222,7 @@ public class StatusMenu: Menu {
 		}
 
 		if(_statusLine == null) {
-			_statusLine = MIRINORSpriteManager.CreateSlicedSprite();
+			_statusLine = WSGSpriteManager.CreateSlicedSprite();
 		}
 		_statusLine.MyTransform.parent = statusMenuRect.borderAreaSlicedSprite.MyTransform;
 		// The divider sits under the MP row (index 2) and spans the full border width. Column A,
@@ -281,7 +281,7 @@ public class StatusMenu: Menu {
 
 	protected void UpdateTitle() {
 		if(_statusHeadingTM == null) {
-			_statusHeadingTM = MIRINORSpriteManager.CreateTextMesh();
+			_statusHeadingTM = WSGSpriteManager.CreateTextMesh();
 		}
 
 		string name = string.Empty;
@@ -309,9 +309,9 @@ public class StatusMenu: Menu {
 	protected void CreateStatusTM(int index, ref MIRINORRectWithStroke statusMenuRect, string titleText, string valueText, Vector3 localPosOffset) {
 		// Status Titles
 		if(index >= _statusTitleList.Count) {	// If not found, add a new one
-			_statusTitleList.Add(MIRINORSpriteManager.CreateTextMesh());
+			_statusTitleList.Add(WSGSpriteManager.CreateTextMesh());
 		} else if(_statusTitleList[index] == null) {// If found but null then create a new one
-			_statusTitleList[index] = MIRINORSpriteManager.CreateTextMesh();
+			_statusTitleList[index] = WSGSpriteManager.CreateTextMesh();
 		}
 
 		_statusTitleList[index].name = titleText;
@@ -321,9 +321,9 @@ public class StatusMenu: Menu {
 
 		// Character Status Values
 		if(index >= _statusValueList.Count) { // If not found, add a new one
-			_statusValueList.Add(MIRINORSpriteManager.CreateTextMesh());
+			_statusValueList.Add(WSGSpriteManager.CreateTextMesh());
 		} else if(_statusValueList[index] == null) { // If found but null then create a new one
-			_statusValueList[index] = MIRINORSpriteManager.CreateTextMesh();
+			_statusValueList[index] = WSGSpriteManager.CreateTextMesh();
 		}
 
 		_statusValueList[index].Init(valueText, DemonRebellionStatic.GetFontSize(34), "MyraidPro_BoldItalicdata","PopupUI",2, Color.white, 5, TextAnchor.UpperLeft);
@@ -413,7 +413,7 @@ public class StatusMenu: Menu {
 
 	protected override void InRayCast(Transform target) {
 		
-		MIRINORTextMesh textMesh = target.GetComponent<MIRINORTextMesh>();
+		WSGTextMesh textMesh = target.GetComponent<WSGTextMesh>();
 		if(textMesh != null) {
 			OnHoverMenuItem(textMesh);
 			// A press fires only on mouse release over a text mesh, after its hover event.

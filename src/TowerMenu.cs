@@ -252,7 +252,7 @@ public class TowerMenu : Menu
 		{
 			// Tooltips are chosen by button ID, so any text shown here must match the enum names
 			// used in Init.
-			string sourceStr = GetWSGTextMesh (menuIndex).IDString;
+			string sourceStr = GetMIRINORTextMesh (menuIndex).IDString;
 			if (TowerMenuItems.InspectChest.ToString ().Equals (sourceStr)) {
 				MenuController.Instance.InitHelpToolTip ("Inspect the treasure chest.");
 			}	else if (TowerMenuItems.InspectDemonCircle.ToString ().Equals (sourceStr)) {

@@ -102,7 +102,7 @@ public class TowerSelectMenu : Menu
 
 	protected override void InitHelpToolTip (int menuIndex)
 	{
-		string sourceStr = GetWSGTextMesh (menuIndex).IDString;
+		string sourceStr = GetMIRINORTextMesh (menuIndex).IDString;
 		if (TowerSelectMenuItems.EnterLeftDoor.ToString ().Equals (sourceStr)) {
 			MenuController.Instance.InitHelpToolTip ("Enter the left door.");
 		}	else if (TowerSelectMenuItems.EnterRightDoor.ToString ().Equals (sourceStr)) {

@@ -88,7 +88,7 @@ public class UpgradeSkillMenu : Menu
 	public override void SelectMenu (int menuIndex)
 	{
 		base.SelectMenu (menuIndex);
-		TextMenu selectedMenu = GetCurrentlySelectedTextMenu();
+		WSGTextMesh selectedMenu = GetCurrentlySelectedTextMenu();
 		// The selected button's ID is used as an index into the party list.
 		characterToView = PlayerController.Instance.allPartyMembers[selectedMenu.ID];
 		// The skill popup is closed before it is rebuilt, so the new character's skills replace

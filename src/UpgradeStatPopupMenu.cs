@@ -42,7 +42,7 @@ public class UpgradeStatPopupMenu : Menu
 		/// Init this instance.
 		/// </summary>
 		/// <param name="otherMenu">Other menu.</param>
-		public void Init(WSGRectWithStroke otherMenu){
+		public void Init(MIRINORRectWithStroke otherMenu){
 			ClearTextLists();
 			AddTextButtonName("STR");
 			AddTextButtonName("INT");

@@ -153,8 +153,8 @@ public class WSAudioManager : MonoBehaviour
 	public List<Audio> _sfxAudios;
 	private List<Audio> _sfxAlwaysAudios;
 	private Stack<Audio> _sfxStackAudioSources;
-	private List<MIRINORCooldown> _sfxCoolDowns;
-	private List<MIRINORCooldown> _sfxAlwaysUpdateCoolDowns;
+	private List<WSGCooldown> _sfxCoolDowns;
+	private List<WSGCooldown> _sfxAlwaysUpdateCoolDowns;
 
 	private bool _audioSourcesPaused;
 	private bool _isSFXMute;
@@ -170,7 +170,7 @@ public class WSAudioManager : MonoBehaviour
 	private float _bgmVolumeScale;
 	private float _additionalVolumeScale;
 
-	private MIRINORCooldown _cdToResumeOriginalBGM;
+	private WSGCooldown _cdToResumeOriginalBGM;
 	private float _extraFadeDelay;
 
 	private BgmAudioName _delayedClip;
@@ -179,7 +179,7 @@ public class WSAudioManager : MonoBehaviour
 	private float _delayedStitchClipVolScale;
 	private float _delayedExtraFadeDelay;
 
-	private MIRINORCooldown _cdToPlayFadeStitch;
+	private WSGCooldown _cdToPlayFadeStitch;
 
 	public bool IsBGMLooping
 	{
@@ -254,8 +254,8 @@ public class WSAudioManager : MonoBehaviour
 
 			_sfxAudios = new List<Audio>();
 			_sfxStackAudioSources = new Stack<Audio>();
-			_sfxCoolDowns = new List<MIRINORCooldown>();
-			_sfxAlwaysUpdateCoolDowns = new List<MIRINORCooldown>();
+			_sfxCoolDowns = new List<WSGCooldown>();
+			_sfxAlwaysUpdateCoolDowns = new List<WSGCooldown>();
 			_sfxAlwaysAudios = new List<Audio>();
 
 			// Kept across scene loads so music and pooled effects continue.
@@ -682,7 +682,7 @@ public class WSAudioManager : MonoBehaviour
 
 		if(_cdToPlayFadeStitch == null)
 		{
-			_cdToPlayFadeStitch = new MIRINORCooldown("FadeStitch", extraWhenToPlayFadeStitch, extraWhenToPlayFadeStitch);
+			_cdToPlayFadeStitch = new WSGCooldown("FadeStitch", extraWhenToPlayFadeStitch, extraWhenToPlayFadeStitch);
 		}
 		else
 		{
@@ -727,7 +727,7 @@ public class WSAudioManager : MonoBehaviour
 			}
 			else
 			{
-				_cdToResumeOriginalBGM = new MIRINORCooldown(clip.ToString(), timeToResumeCD, timeToResumeCD);
+				_cdToResumeOriginalBGM = new WSGCooldown(clip.ToString(), timeToResumeCD, timeToResumeCD);
 			}
 
            _additionalBGMAudioSource.Play();
@@ -756,12 +756,12 @@ public class WSAudioManager : MonoBehaviour
 	{
 		Audio sfx = null;
 
-		MIRINORCooldown cd = null;
+		WSGCooldown cd = null;
 		bool canPlayNewSound = true;
 
 		if (!playThoughPause)
 		{
-			foreach (MIRINORCooldown currCD in _sfxCoolDowns)
+			foreach (WSGCooldown currCD in _sfxCoolDowns)
 			{
 				if (currCD.Name.Equals(clip.ToString()))
 				{
@@ -782,7 +782,7 @@ public class WSAudioManager : MonoBehaviour
 		}
 		else
 		{
-			foreach (MIRINORCooldown currCD in _sfxAlwaysUpdateCoolDowns)
+			foreach (WSGCooldown currCD in _sfxAlwaysUpdateCoolDowns)
 			{
 				if (currCD.Name.Equals(clip.ToString()))
 				{
@@ -881,7 +881,7 @@ public class WSAudioManager : MonoBehaviour
 
 				if (!added)
 				{
-					cd = new MIRINORCooldown(clip.ToString(), 0.05f, 0.05f);
+					cd = new WSGCooldown(clip.ToString(), 0.05f, 0.05f);
 
 					if (!DemonRebellion.Instance.IsPaused)
 					{
@@ -999,7 +999,7 @@ public class WSAudioManager : MonoBehaviour
 	/// </summary>
 	public static SfxAudioName GetSFXAudioNameEnum(string audioName)
 	{
-		for(int i = 0; i < MIRINORUtility.GetEnumLength(typeof(SfxAudioName)); i++)
+		for(int i = 0; i < WSGUtility.GetEnumLength(typeof(SfxAudioName)); i++)
 		{
 			if(((SfxAudioName)i).ToString().ToUpper().Equals(audioName.ToUpper()))
 			{

@@ -202,7 +202,7 @@ public class WSGTextMesh : MonoBehaviour
 
     public void Init(string txt, Vector3 scale, string fontData, string sortLayerName, int sortOrder, int gameObjectLayer = 0, TextAnchor textAnchor = TextAnchor.UpperLeft)
     {
-        Init(txt, scale, fontData, defaultColor, sortLayerName, sortOrder, gameObjectLayer, textAnchor);
+        Init(txt, scale, fontData, sortLayerName, sortOrder, defaultColor, gameObjectLayer, textAnchor);
     }
 
     public void Init(string txt, Vector3 scale, string fontData, string sortLayerName, int sortOrder, Color txtColor, int gameObjectLayer = 0, TextAnchor textAnchor = TextAnchor.UpperLeft)

@@ -1,0 +1,413 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Decides what the player sees after every move: the pending story event of the current location
+/// if there is one, else the location's menu. The town, world_map and battle_map scenes each hold
+/// one, which checks once its scene has loaded; in other scenes Instance makes one.
+/// </summary>
+public class EventManager : MonoBehaviour
+{
+	private static EventManager instance;
+
+	public static EventManager Instance
+	{
+		get
+		{
+			if (instance == null)
+			{
+				GameObject go = GameObject.Find("EventManager");
+				if (go == null)
+				{
+					instance = new GameObject("EventManager").AddComponent<EventManager>();
+				}
+				else
+				{
+					instance = go.GetComponent<EventManager>();
+				}
+			}
+			return instance;
+		}
+	}
+
+	/// <summary>
+	/// A quest's story battles in the order they are fought. Once all are won the quest is
+	/// completed.
+	/// </summary>
+	private static readonly Dictionary<Quest.QuestID, GameEventType[]> QUEST_BATTLES = new Dictionary<Quest.QuestID, GameEventType[]>
+	{
+		{ Quest.QuestID.SAVE_NIXI, new GameEventType[] { GameEventType.NIXI_MASTER_BATTLE } },
+		{ Quest.QuestID.A_STRANGE_INCARNATE, new GameEventType[] { GameEventType.NEW_INCARNATE_BATTLE_1, GameEventType.NEW_INCARNATE_BATTLE_2 } },
+		{ Quest.QuestID.AMBUSH_ATTACK, new GameEventType[] { GameEventType.AMBUSH_BATTLE } },
+		{ Quest.QuestID.DEFEND_THE_GATE, new GameEventType[] { GameEventType.DEFEND_GATE_1, GameEventType.DEFEND_GATE_2, GameEventType.DEFEND_GATE_3 } },
+		{ Quest.QuestID.DEMON_CIVIL_WAR, new GameEventType[] { GameEventType.ROAD_TO_PANDEMONIUM_1, GameEventType.ROAD_TO_PANDEMONIUM_2 } },
+		{ Quest.QuestID.BATTLE_OF_PANDEMONIUM, new GameEventType[] { GameEventType.KING, GameEventType.KING_2 } }
+	};
+
+	/// <summary>
+	/// Each speaker's chat, indexed by the latest quest's Quest.QuestID (PROLOGUE through
+	/// UNEXPECTED_REALITY). NONE means the speaker has nothing to say then.
+	/// </summary>
+	private static readonly Dictionary<CharacterNames, ConvoKeys[]> CHATS = new Dictionary<CharacterNames, ConvoKeys[]>
+	{
+		{ CharacterNames.Stacie, new ConvoKeys[] { ConvoKeys.NONE, ConvoKeys.NONE, ConvoKeys.STACIE_TRAINING_CHAT_00001, ConvoKeys.STACIE_FIND_LILY_CHAT_00001,
+			ConvoKeys.STACIE_SAVE_NIXI_CHAT_00001, ConvoKeys.STACIE_NEW_INCARNATE_CHAT_00001, ConvoKeys.STACIE_AMBUSHED_CHAT_00001, ConvoKeys.STACIE_FIND_MEDICINE_CHAT_00001,
+			ConvoKeys.STACIE_DEFEND_GATE_CHAT_00001, ConvoKeys.STACIE_CIVIL_WAR_CHAT_00001, ConvoKeys.STACIE_PANDEMONIUM_PRE_CHAT_00001, ConvoKeys.STACIE_POST_GAME_CHAT_00001 } },
+		{ CharacterNames.Luna, new ConvoKeys[] { ConvoKeys.NONE, ConvoKeys.NONE, ConvoKeys.LUNA_TRAINING_CHAT_00001, ConvoKeys.LUNA_FIND_LILY_CHAT_00001,
+			ConvoKeys.LUNA_SAVE_NIXI_CHAT_00001, ConvoKeys.LUNA_NEW_INCARNATE_CHAT_00001, ConvoKeys.LUNA_AMBUSHED_CHAT_00001, ConvoKeys.LUNA_FIND_MEDICINE_CHAT_00001,
+			ConvoKeys.LUNA_DEFEND_GATE_CHAT_00001, ConvoKeys.LUNA_CIVIL_WAR_CHAT_00001, ConvoKeys.LUNA_PANDEMONIUM_PRE_CHAT_00001, ConvoKeys.LUNA_POST_GAME_CHAT_00001 } },
+		{ CharacterNames.Ryuu, new ConvoKeys[] { ConvoKeys.NONE, ConvoKeys.NONE, ConvoKeys.RYUU_TRAINING_CHAT_00001, ConvoKeys.RYUU_FIND_LILY_CHAT_00001,
+			ConvoKeys.RYUU_SAVE_NIXI_CHAT_00001, ConvoKeys.RYUU_NEW_INCARNATE_CHAT_00001, ConvoKeys.RYUU_AMBUSHED_CHAT_00001, ConvoKeys.RYUU_FIND_MEDICINE_CHAT_00001,
+			ConvoKeys.RYUU_DEFEND_GATE_CHAT_00001, ConvoKeys.RYUU_CIVIL_WAR_CHAT_00001, ConvoKeys.RYUU_PANDEMONIUM_PRE_CHAT_00001, ConvoKeys.RYUU_POST_GAME_CHAT_00001 } },
+		{ CharacterNames.Lily, new ConvoKeys[] { ConvoKeys.NONE, ConvoKeys.NONE, ConvoKeys.NONE, ConvoKeys.NONE,
+			ConvoKeys.LILY_SAVE_NIXI_CHAT_00001, ConvoKeys.LILY_NEW_INCARNATE_CHAT_00001, ConvoKeys.LILY_AMBUSHED_CHAT_00001, ConvoKeys.LILY_FIND_MEDICINE_CHAT_00001,
+			ConvoKeys.LILY_DEFEND_GATE_CHAT_00001, ConvoKeys.LILY_CIVIL_WAR_CHAT_00001, ConvoKeys.LILY_PANDEMONIUM_PRE_CHAT_00001, ConvoKeys.LILY_POST_GAME_CHAT_00001 } },
+		{ CharacterNames.Nikki, new ConvoKeys[] { ConvoKeys.NIKKI_CHAT_PROLOGUE_00001, ConvoKeys.NIKKI_INN_DEFAULT_00001, ConvoKeys.NIKKI_CHAT_TRAINING_00001, ConvoKeys.NIKKI_INN_DEFAULT_00001,
+			ConvoKeys.NIKKI_SAVE_NIXI_CHAT_00001, ConvoKeys.NIKKI_INN_DEFAULT_00001, ConvoKeys.NIKKI_INN_DEFAULT_00001, ConvoKeys.NIKKI_INN_DEFAULT_00001,
+			ConvoKeys.NIKKI_DEFEND_GATE_CHAT_00001, ConvoKeys.NIKKI_INN_DEFAULT_00001, ConvoKeys.NIKKI_PANDEMONIUM_CHAT_00001, ConvoKeys.NIKKI_POST_GAME_CHAT_00001 } },
+		{ CharacterNames.Store_Lady, new ConvoKeys[] { ConvoKeys.STORE_LADY_DEFAULT_00001, ConvoKeys.STORE_LADY_DEFAULT_00001, ConvoKeys.STORE_LADY_DEFAULT_00001, ConvoKeys.STORE_FIND_LILY_CHAT_00001,
+			ConvoKeys.STORE_SAVE_NIXI_CHAT_00001, ConvoKeys.STORE_LADY_DEFAULT_00001, ConvoKeys.STORE_LADY_DEFAULT_00001, ConvoKeys.STORE_LADY_DEFAULT_00001,
+			ConvoKeys.STORE_LADY_DEFEND_GATE_CHAT_00001, ConvoKeys.STORE_LADY_DEFAULT_00001, ConvoKeys.STORE_LADY_PANDEMONIUM_CHAT_00001, ConvoKeys.STORE_LADY_POST_GAME_CHAT_00001 } },
+		{ CharacterNames.Rebellion_Guard_F, new ConvoKeys[] { ConvoKeys.NONE, ConvoKeys.NONE, ConvoKeys.R_GUARD_HQ_TRAINING_00001, ConvoKeys.NONE,
+			ConvoKeys.NONE, ConvoKeys.NONE, ConvoKeys.GUARD_AMBUSHED_CHAT_00001, ConvoKeys.NONE,
+			ConvoKeys.NONE, ConvoKeys.NONE, ConvoKeys.NONE, ConvoKeys.NONE } }
+	};
+
+	/// <summary>
+	/// The chat that replaces a quest's chat once that quest is completed.
+	/// </summary>
+	private static readonly Dictionary<ConvoKeys, ConvoKeys> AFTER_CHATS = new Dictionary<ConvoKeys, ConvoKeys>
+	{
+		{ ConvoKeys.STACIE_TRAINING_CHAT_00001, ConvoKeys.STACIE_AFTER_TRAINING_CHAT_00001 },
+		{ ConvoKeys.LUNA_TRAINING_CHAT_00001, ConvoKeys.LUNA_AFTER_TRAINING_CHAT_00001 },
+		{ ConvoKeys.RYUU_TRAINING_CHAT_00001, ConvoKeys.RYUU_AFTER_TRAINING_CHAT_00001 },
+		{ ConvoKeys.NIKKI_CHAT_TRAINING_00001, ConvoKeys.NIKKI_AFTER_TRAINING_CHAT_00001 },
+		{ ConvoKeys.R_GUARD_HQ_TRAINING_00001, ConvoKeys.R_GUARD_HQ_AFTER_TRAINING_CHAT_00001 },
+		{ ConvoKeys.STACIE_DEFEND_GATE_CHAT_00001, ConvoKeys.STACIE_AFTER_DEFEND_GATE_CHAT_00001 },
+		{ ConvoKeys.LUNA_DEFEND_GATE_CHAT_00001, ConvoKeys.LUNA_AFTER_DEFEND_GATE_CHAT_00001 },
+		{ ConvoKeys.RYUU_DEFEND_GATE_CHAT_00001, ConvoKeys.RYUU_AFTER_DEFEND_GATE_CHAT_00001 },
+		{ ConvoKeys.LILY_DEFEND_GATE_CHAT_00001, ConvoKeys.LILY_AFTER_DEFEND_GATE_CHAT_00001 }
+	};
+
+	/// <summary>
+	/// Set by CheckEvents, so Start does not check again in a scene where a check already ran (the
+	/// copy Instance makes during TowerController.Start, for one).
+	/// </summary>
+	private bool _hasChecked;
+
+	/// <summary>
+	/// Nothing else checks on arriving in a scene, so the scene's own copy does, closing the menus
+	/// left from the last scene and fading in as TowerController.Start does for the tower.
+	/// </summary>
+	private void Start()
+	{
+		if (!_hasChecked)
+		{
+			MenuController.Instance.CloseMenu(true);
+			CheckEvents();
+			MenuController.Instance.WSGFade.FadeIn(0.5f);
+		}
+	}
+
+	public void CheckEvents()
+	{
+		_hasChecked = true;
+		foreach (KeyValuePair<Quest.QuestID, GameEventType[]> questBattles in QUEST_BATTLES)
+		{
+			Quest quest = PlayerController.Instance.GetQuest(questBattles.Key);
+			if (quest != null && !quest.IsCompleted && FirstNotWon(questBattles.Value) == GameEventType.NONE)
+			{
+				quest.IsCompleted = true;
+			}
+		}
+
+		Location location = DemonRebellion.Instance.CurrentLocation;
+		// A new game lands on the plaza, where the prologue plays before the town opens.
+		if (location == Location.Plaza && !PlayerController.Instance.IsGameEventCompleted(GameEventType.PROLOGUE))
+		{
+			StartCoroutine(Prologue());
+			return;
+		}
+
+		GameEventType battle = GetStoryBattle(location);
+		if (battle != GameEventType.NONE)
+		{
+			if (location == Location.Rebellion_Entrance)
+			{
+				MenuController.Instance.ChangeBGImage(location.ToString());
+			}
+			StartBattle(battle);
+			return;
+		}
+		OpenLocationMenu(location);
+	}
+
+	public void CheckConvos(CharacterNames who, string extraInstruction)
+	{
+		StartCoroutine(Chat(who, extraInstruction));
+	}
+
+	/// <summary>
+	/// No chest or fountain event is due, so this goes back to the tower menu.
+	/// </summary>
+	public void CheckChestAndFountainEvents(Menu.PopupMenuItem popupMenuItem)
+	{
+		CheckEvents();
+	}
+
+	// No door, floor or castle event is due, so each of these carries on with the move at once.
+	public IEnumerator CheckLeftDoorEvent()
+	{
+		MenuController.Instance.EnterLeftDoor();
+		yield break;
+	}
+
+	public IEnumerator CheckRightDoorEvent()
+	{
+		MenuController.Instance.EnterRightDoor();
+		yield break;
+	}
+
+	public IEnumerator CheckNextFloorEvent()
+	{
+		MenuController.Instance.EnterNextFloor();
+		yield break;
+	}
+
+	public IEnumerator CheckSameFloorEvent()
+	{
+		MenuController.Instance.EnterSameFloor();
+		yield break;
+	}
+
+	public IEnumerator CheckEnterCastleEvents()
+	{
+		MenuController.Instance.FadeToCastle();
+		yield break;
+	}
+
+	/// <summary>
+	/// The opening chats lead into PROLOGUE_BATTLE; once that is won (OnEXPRewardScreenSelect
+	/// records it and checks again) the last chat plays, the prologue is recorded and the town opens.
+	/// </summary>
+	private IEnumerator Prologue()
+	{
+		if (!PlayerController.Instance.IsGameEventCompleted(GameEventType.PROLOGUE_BATTLE))
+		{
+			new GameEvent(ConvoKeys.PROLOGUE_00001, GameEventType.PROLOGUE);
+			while (MenuController.Instance.ChatMenu.IsActive)
+			{
+				yield return null;
+			}
+			new GameEvent(ConvoKeys.PROLOGUE_00010, GameEventType.PROLOGUE);
+			while (MenuController.Instance.ChatMenu.IsActive)
+			{
+				yield return null;
+			}
+			StartBattle(GameEventType.PROLOGUE_BATTLE);
+			yield break;
+		}
+		new GameEvent(ConvoKeys.PROLOGUE_00200, GameEventType.PROLOGUE);
+		while (MenuController.Instance.ChatMenu.IsActive)
+		{
+			yield return null;
+		}
+		PlayerController.Instance.playerData.AddCompletedGameEvent(GameEventType.PROLOGUE);
+		Quest prologue = PlayerController.Instance.GetQuest(Quest.QuestID.PROLOGUE);
+		if (prologue != null)
+		{
+			prologue.IsCompleted = true;
+		}
+		CheckEvents();
+	}
+
+	/// <summary>
+	/// The caller has closed its menu, so the chat closes itself at its end; then the menu the chat
+	/// came from opens again: the shop for a shopkeeper, else the location's menu.
+	/// </summary>
+	private IEnumerator Chat(CharacterNames who, string extraInstruction)
+	{
+		ConvoKeys key = GetChatKey(who, extraInstruction);
+		if (key != ConvoKeys.NONE)
+		{
+			MenuController.Instance.ChatMenu.Init(DataManager.Instance.GetParsedConvoData(key));
+			while (MenuController.Instance.ChatMenu.IsActive)
+			{
+				yield return null;
+			}
+		}
+		if (extraInstruction == "shop" || who == CharacterNames.Store_Lady)
+		{
+			MenuController.Instance.Init(typeof(ShopMenu).ToString(), MenuMode.READ_WRITE, who + "b");
+		}
+		else
+		{
+			CheckEvents();
+		}
+	}
+
+	private static ConvoKeys GetChatKey(CharacterNames who, string extraInstruction)
+	{
+		if (who == CharacterNames.Rebellion_Guard_F && extraInstruction == "shop")
+		{
+			return ConvoKeys.REBELLION_SHOP_CHAT_00001;
+		}
+		ConvoKeys[] chats;
+		if (!CHATS.TryGetValue(who, out chats))
+		{
+			return ConvoKeys.NONE;
+		}
+		// The latest quest given, so that a completed one gives its after chat.
+		List<Quest> quests = PlayerController.Instance.playerData.quests;
+		Quest quest = quests.Count == 0 ? null : quests[quests.Count - 1];
+		ConvoKeys key = chats[quest == null ? 0 : (int)quest.questID];
+		ConvoKeys after;
+		if (quest != null && quest.IsCompleted && AFTER_CHATS.TryGetValue(key, out after))
+		{
+			key = after;
+		}
+		return key;
+	}
+
+	/// <summary>
+	/// The battle due at this location: the gate's at the Rebellion entrance, the current quest's at
+	/// the battlegrounds, the king's (castle) or the Demon God's (floor 15) in the throne room, the
+	/// new incarnate's at floor 10's magic circle, and a gated boss in its boss room.
+	/// </summary>
+	private static GameEventType GetStoryBattle(Location location)
+	{
+		DemonRebellion dr = DemonRebellion.Instance;
+		if (location == Location.Rebellion_Entrance)
+		{
+			return NextBattle(Quest.QuestID.DEFEND_THE_GATE);
+		}
+		if (location == Location.Battleground)
+		{
+			Quest quest = PlayerController.Instance.currentQuest;
+			if (quest == null || quest.questID == Quest.QuestID.DEFEND_THE_GATE || quest.questID == Quest.QuestID.BATTLE_OF_PANDEMONIUM || quest.questID == Quest.QuestID.A_STRANGE_INCARNATE)
+			{
+				return GameEventType.NONE;
+			}
+			return NextBattle(quest.questID);
+		}
+		if (location == Location.Throne_Room)
+		{
+			return dr.IsCastle ? NextBattle(Quest.QuestID.BATTLE_OF_PANDEMONIUM) : FirstNotWon(GameEventType.DEMON_GOD_1, GameEventType.DEMON_GOD_2);
+		}
+		if (location != Location.Tower || dr.PlayerCurrentRoom == null)
+		{
+			return GameEventType.NONE;
+		}
+		GameEventType roomType = dr.PlayerCurrentRoom.GetGameEvent().gameEventType;
+		if (roomType == GameEventType.MAGIC_CIRCLE)
+		{
+			return NextBattle(Quest.QuestID.A_STRANGE_INCARNATE);
+		}
+		if (roomType != GameEventType.BOSS)
+		{
+			return GameEventType.NONE;
+		}
+		// GameEvent leaves these boss rooms empty until the named fight is won, so that fight is
+		// the boss.
+		int floor = dr.FloorNumber;
+		if (dr.TowerLevelTheme == LevelTheme.CASTLE)
+		{
+			return FirstNotWon(floor == 2 ? GameEventType.JOEY_2 : floor == 3 ? GameEventType.WEREWOLF_2 : floor == 4 ? GameEventType.SNAKE_QUEEN_2 : GameEventType.NONE);
+		}
+		return FirstNotWon(floor == 12 ? GameEventType.DEMON_LUNA : floor == 13 ? GameEventType.DEMON_RYUU : floor != 14 ? GameEventType.NONE
+			: dr.TowerLevelTheme == LevelTheme.ELF ? GameEventType.ELF_GUARDIAN : GameEventType.FIRE_GUARDIAN);
+	}
+
+	/// <summary>
+	/// NONE once the quest is completed; the quest need not have been given yet.
+	/// </summary>
+	private static GameEventType NextBattle(Quest.QuestID questID)
+	{
+		Quest quest = PlayerController.Instance.GetQuest(questID);
+		GameEventType[] battles;
+		if ((quest != null && quest.IsCompleted) || !QUEST_BATTLES.TryGetValue(questID, out battles))
+		{
+			return GameEventType.NONE;
+		}
+		return FirstNotWon(battles);
+	}
+
+	private static GameEventType FirstNotWon(params GameEventType[] battles)
+	{
+		foreach (GameEventType battle in battles)
+		{
+			if (!PlayerController.Instance.IsGameEventCompleted(battle))
+			{
+				return battle;
+			}
+		}
+		return GameEventType.NONE;
+	}
+
+	/// <summary>
+	/// The GameEvent constructor marks it an event fight, so winning it records it; it is relabelled
+	/// BATTLE so that InitGameEvent spawns its characters.
+	/// </summary>
+	private static void StartBattle(GameEventType battle)
+	{
+		GameEvent gameEvent = new GameEvent(battle);
+		gameEvent.ChangeGameEventType(GameEventType.BATTLE);
+		DemonRebellion.Instance.InitGameEvent(gameEvent);
+	}
+
+	private static void OpenLocationMenu(Location location)
+	{
+		MenuController menuController = MenuController.Instance;
+		switch (location)
+		{
+		case Location.Plaza:
+			menuController.Init(typeof(TownMenu).ToString());
+			break;
+		case Location.Inn:
+			menuController.Init(typeof(InnMenu).ToString());
+			break;
+		case Location.Headquarters:
+			menuController.ChangeBGImage(TownMenu.TownMenuItems.Headquarters.ToString());
+			menuController.Init(typeof(HeadquartersMenu).ToString());
+			break;
+		case Location.Shop:
+			menuController.ChangeBGImage(TownMenu.TownMenuItems.Store.ToString());
+			menuController.Init(typeof(ShopMenu).ToString(), MenuMode.READ_WRITE, CharacterNames.Store_Lady.ToString());
+			break;
+		case Location.Black_Market:
+			menuController.ChangeBGImage(location.ToString());
+			menuController.Init(typeof(ShopMenu).ToString(), MenuMode.READ_WRITE, CharacterNames.Pandemonium_Guard_M.ToString());
+			break;
+		case Location.Pandemonium_Entrance:
+			menuController.ChangeBGImage(location.ToString());
+			menuController.Init(typeof(PandemoniumMenu).ToString());
+			break;
+		case Location.Battleground:
+			// The battlegrounds have no menu of their own; the world map's leads on from there.
+			DemonRebellion.Instance.CurrentLocation = Location.World_Map;
+			menuController.Init(typeof(WorldMapMenu).ToString());
+			break;
+		case Location.World_Map:
+			menuController.Init(typeof(WorldMapMenu).ToString());
+			break;
+		case Location.TowerSelection:
+			menuController.Init(typeof(TowerSelectMenu).ToString());
+			break;
+		case Location.Tower:
+			// In a hallway no menu opens, so the player can walk.
+			if (DemonRebellion.Instance.PlayerTowerDestination == TowerDestination.ROOM)
+			{
+				menuController.Init(typeof(TowerMenu).ToString());
+			}
+			break;
+		case Location.Rebellion_Entrance:
+			DemonRebellion.Instance.CurrentLocation = Location.Plaza;
+			menuController.Init(typeof(TownMenu).ToString());
+			break;
+		case Location.Throne_Room:
+			menuController.FadetoTown();
+			break;
+		}
+	}
+}
