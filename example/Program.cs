@@ -69,7 +69,7 @@ public static class Program
 	}
 
 	/// <summary>
-	/// Runs frames until the screen has not changed for a while, and returns it.
+	/// Runs frames until no tween moves and the screen has not changed for a while, and returns it.
 	/// </summary>
 	public static string Settle()
 	{
@@ -79,7 +79,7 @@ public static class Program
 		{
 			EngineHost.RunFrame();
 			string next = PrintScreen();
-			same = next == screen ? same + 1 : 0;
+			same = next == screen && DG.Tweening.DOTween.TotalPlayingTweens() == 0 ? same + 1 : 0;
 			screen = next;
 		}
 		return screen;
@@ -99,7 +99,7 @@ public static class Program
 		IEnumerable<string> texts = VisibleTexts()
 			.OrderByDescending(t => Math.Round(t.transform.position.y, 1))
 			.ThenBy(t => t.transform.position.x)
-			.Select(t => "  " + t.text.Replace("\n", " / "));
+			.Select(t => "  " + WSGUtility.RemoveInlineInitial(t.text).Replace("\n", " / "));
 		return header + Environment.NewLine + string.Join(Environment.NewLine, texts);
 	}
 

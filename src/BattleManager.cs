@@ -244,6 +244,7 @@ public class BattleManager : MonoBehaviour {
         {
             party[i].UpdateEndOfCombat();
         }
+        this.battleMenu.turnListPortraits.ForEach(p => p.DeInit());
         MenuController.Instance.CloseMenu();
         MenuController.Instance.EndBattle();
     }

@@ -84,6 +84,12 @@ public class ChatMenu : Menu
         _convoData = convoData;
         this.name = "Chat Menu";
 
+        // Every node shown is recorded, so HasSeenEvent can ask about any point of a chain.
+        if (convoData != null && !PlayerController.Instance.playerData.HasSeenEvent(convoData.key))
+        {
+            PlayerController.Instance.playerData.seenEvents.Add(convoData.key);
+        }
+
         // A null node still renders, showing the literal text "null" for both name and body.
         string textToWrite = convoData == null ? "null" : convoData.text;
         string convoName = convoData == null ? "null" : convoData.displayName;

@@ -504,14 +504,14 @@ public partial class MenuController : MonoBehaviour {
         CloseMenu(true);
         RecycleBGImage();
         PlayerController.Instance.NewPlayerData(Difficulty.Experienced, 0);
-        _battleMenu.SetBattlePortraitsVisible(false);
+        BattleMenu.SetBattlePortraitsVisible(false);
         DemonRebellion.Instance.LoadLevel("title");
         WSGFade.FadeIn(0.5f);
     }
 
     private void OnLoadComplete() {
         WSGFade.fadeOutCompleteEvent -= OnLoadComplete;
-        _profileMenu.BackIndex = 0;
+        ProfileMenu.BackIndex = 0;
         // Only three saved level names are recognised. Anything else loads town at the Plaza.
         string levelToLoad = PlayerController.Instance.playerData.locationLoadingDetails;
         if (levelToLoad.Equals("elf_floor")) {

@@ -465,7 +465,7 @@ public class PlayerController : MonoBehaviour
 			SaveFile saveFile = first + i;
 			PlayerData data = ReadPlayerData(saveFile);
 			slots[i, 0] = saveFile.ToString().Replace("_", " ") + ": Empty";
-			slots[i, 1] = string.Empty;
+			slots[i, 1] = "--:--:--";
 			if (data != null)
 			{
 				SaveInfo info = new SaveInfo(data.partyMembers[0].level, data.difficulty, data.Achievements.GetAchievementCompletionPercent(), data.playTime);

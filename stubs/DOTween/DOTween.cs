@@ -197,6 +197,12 @@ namespace DG.Tweening
                 (a, b, t) => new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t)));
         }
 
+        // The tweens still moving: the host waits for them before it calls the screen settled.
+        public static int TotalPlayingTweens()
+        {
+            return _driver == null ? 0 : _tweens.FindAll(t => t.active && t.playing && !t.complete).Count;
+        }
+
         internal static T Add<T>(T tween) where T : Tween
         {
             // A driver that was destroyed (the engine was reset) takes its tweens with it.

@@ -233,6 +233,7 @@ namespace UnityEngine
             Component comp = obj as Component;
             if ((object)go != null)
             {
+                SendOnDestroy(go);
                 go.transform.SetParentRaw(null);
                 MarkDestroyed(go);
             }
@@ -240,11 +241,23 @@ namespace UnityEngine
                 Debug.LogError("Destroying the transform component is not allowed.");
             else if ((object)comp != null)
             {
+                if (comp is MonoBehaviour && ((MonoBehaviour)comp)._awoken)
+                    Send((MonoBehaviour)comp, "OnDestroy");
                 comp._destroyed = true;
                 comp.gameObject._components.Remove(comp);
             }
             else
                 obj._destroyed = true;
+        }
+
+        // OnDestroy on every awoken behaviour of go and its children, as Unity sends it before they go.
+        private static void SendOnDestroy(GameObject go)
+        {
+            foreach (Component c in go._components.ToArray())
+                if (c is MonoBehaviour && !c._destroyed && ((MonoBehaviour)c)._awoken)
+                    Send((MonoBehaviour)c, "OnDestroy");
+            for (int i = 0; i < go.transform.childCount; i++)
+                SendOnDestroy(go.transform.GetChild(i).gameObject);
         }
 
         private static void MarkDestroyed(GameObject go)
