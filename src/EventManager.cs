@@ -219,6 +219,7 @@ public class EventManager : MonoBehaviour
 		{
 			prologue.IsCompleted = true;
 		}
+		PlayerController.Instance.SavePermaDeath();
 		CheckEvents();
 	}
 

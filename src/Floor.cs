@@ -97,7 +97,8 @@ public class Floor : MonoBehaviour
 		fountainRoom = 0;
 		treasureRooms = new int[UnityEngine.Random.Range(3, 6)];
 		incarnateCircleRoom = 0;
-		if (DemonRebellion.Instance.FloorNumber == 10 && !PlayerController.Instance.GetQuest(Quest.QuestID.A_STRANGE_INCARNATE).IsCompleted)
+		Quest strangeIncarnate = PlayerController.Instance.GetQuest(Quest.QuestID.A_STRANGE_INCARNATE);
+		if (DemonRebellion.Instance.FloorNumber == 10 && strangeIncarnate != null && !strangeIncarnate.IsCompleted)
 		{
 			AssignRoomNumber(ref incarnateCircleRoom);
 		}

@@ -51,6 +51,7 @@ public partial class MenuController : MonoBehaviour {
 	private void OnExitToTowerSelect() {
 		WSGFade.fadeOutCompleteEvent -= OnExitToTowerSelect;
 		DemonRebellion.Instance.CurrentLocation = Location.Tower;
+		DemonRebellion.Instance.IsCastle = false;
 		DemonRebellion.Instance.LoadLevel("elf_floor");
 	}
 

@@ -354,13 +354,9 @@ public class PlayerController : MonoBehaviour
 
 	#region Saves
 
-	/// <summary>
-	/// Starts a new game. A permadeath run overwrites its slot at once.
-	/// </summary>
 	public void NewPlayerData(Difficulty difficulty, int saveSlot = 0)
 	{
 		_playerData = new PlayerData(difficulty, saveSlot);
-		SavePermaDeath();
 	}
 
 	private static string GetSaveFilePath(SaveFile saveFile)
@@ -394,9 +390,12 @@ public class PlayerController : MonoBehaviour
 	/// <summary>
 	/// A permadeath run saves itself to its own slot; other runs save only from the Save menu.
 	/// </summary>
+	/// <summary>
+	/// A permadeath run saves itself, but only once its prologue is complete.
+	/// </summary>
 	public void SavePermaDeath()
 	{
-		if (_playerData.difficulty == Difficulty.Permadeath)
+		if (_playerData.difficulty == Difficulty.Permadeath && IsGameEventCompleted(GameEventType.PROLOGUE))
 		{
 			SavePlayerData((SaveFile)_playerData.saveSlot);
 		}

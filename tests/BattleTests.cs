@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -100,6 +99,8 @@ public class BattleTests : GameTest
 		// Permadeath is the difficulty list's last row; its first save slot.
 		ToPrologueBattle("UpArrow", "Return");
 		Assert.DoesNotContain("ESCAPE", Program.PrintScreen());
+		// A permadeath run saves itself only once its prologue is complete.
+		Data.AddCompletedGameEvent(GameEventType.PROLOGUE);
 		LeaveOneHP();
 		ConfirmUntilBattleEnds();
 		Keys("wait 60");

@@ -56,9 +56,11 @@ public class TitleTests : GameTest
 	public void PermadeathNewGameOverridesTheChosenSlot()
 	{
 		PlayerController.Instance.NewPlayerData(Difficulty.Permadeath, (int)SaveFile.PERMADEATH_SAVE_SLOT_1);
+		Data.AddCompletedGameEvent(GameEventType.PROLOGUE);
+		PlayerController.Instance.SavePermaDeath();
 		Assert.Contains("PERMADEATH SAVE SLOTS", Keys("Return", "UpArrow", "Return"));
 		Assert.Contains("OVERRIDE PERMADEATH SAVE SLOT 1?", Keys("Return"));
-		Keys("DownArrow", "Return", "wait 60");
+		Keys("DownArrow", "Return");
 		Assert.Equal("town", SceneManager.GetActiveScene().name);
 		Assert.Equal(Difficulty.Permadeath, Data.difficulty);
 		Assert.Equal((int)SaveFile.PERMADEATH_SAVE_SLOT_1, Data.saveSlot);
@@ -73,14 +75,14 @@ public class TitleTests : GameTest
 		Assert.Contains("SAVE COMPLETE", Keys("Return", "DownArrow", "Return"));
 		Assert.True(File.Exists(Path.Combine(SaveFolder, "SAVE_SLOT_1.xml")));
 		Restart();
-		string screen = Keys("DownArrow", "Return", "Return", "DownArrow", "Return", "Return", "wait 60");
+		string screen = Keys("DownArrow", "Return", "Return", "DownArrow", "Return", "Return");
 		Assert.IsType<TownMenu>(CurrentMenu);
 		Assert.DoesNotContain("TITLE SCREEN", screen);
 		Assert.Equal(gold, Data.gold);
 		Assert.True(PlayerController.Instance.IsGameEventCompleted(GameEventType.PROLOGUE_BATTLE));
 		// Profile → Title Screen → Yes: a fresh profile, and the title menu reads the keys again.
 		Profile(TITLE_SCREEN);
-		Keys("DownArrow", "Return", "wait 60");
+		Keys("DownArrow", "Return");
 		Assert.Equal("title", SceneManager.GetActiveScene().name);
 		Assert.False(PlayerController.Instance.IsGameEventCompleted(GameEventType.PROLOGUE_BATTLE));
 		Assert.Contains("DIFFICULTY", Keys("Return"));
@@ -95,7 +97,7 @@ public class TitleTests : GameTest
 		Data.gold = gold + 500;
 		Profile(LOAD);
 		Assert.Contains("LOAD COMPLETE", Keys("DownArrow", "Return", "DownArrow", "Return"));
-		Keys("Return", "wait 60");
+		Keys("Return");
 		Assert.IsType<TownMenu>(CurrentMenu);
 		Assert.Equal(gold, Data.gold);
 	}
@@ -104,12 +106,13 @@ public class TitleTests : GameTest
 	public void DeadPermadeathSaveRefusesToLoad()
 	{
 		PlayerController.Instance.NewPlayerData(Difficulty.Permadeath, (int)SaveFile.PERMADEATH_SAVE_SLOT_1);
+		Data.AddCompletedGameEvent(GameEventType.PROLOGUE);
 		Data.isPermaDead = true;
 		PlayerController.Instance.SavePermaDeath();
 		Keys("DownArrow", "Return", "DownArrow", "DownArrow", "DownArrow");
 		Assert.Contains("FAILED TO LOAD - PERMADEATH", Keys("Return", "DownArrow", "Return"));
 		Assert.False(PlayerController.Instance.LoadGame(SaveFile.PERMADEATH_SAVE_SLOT_1));
-		Keys("Return", "wait 60");
+		Keys("Return");
 		Assert.Equal("title", SceneManager.GetActiveScene().name);
 	}
 
