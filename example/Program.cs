@@ -107,10 +107,15 @@ public static class Program
 	{
 		GameObject controller = GameObject.Find("MenuController");
 		Menu menu = controller == null ? null : controller.GetComponent<MenuController>().CurrentMenu;
-		if (menu == null)
+		if (menu == null || !menu.gameObject.activeInHierarchy)
 		{
 			GameObject title = GameObject.Find("_titleScreenManager");
 			menu = title == null ? null : title.GetComponent<TitleScreenManager>().popupMenu;
+		}
+		if (menu == null || !menu.gameObject.activeInHierarchy)
+		{
+			GameObject titleMenu = GameObject.Find("Title Menu");
+			menu = titleMenu == null ? null : titleMenu.GetComponent<Menu>();
 		}
 		return menu != null && menu.gameObject.activeInHierarchy ? menu : null;
 	}
