@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -9,6 +8,11 @@ using Xunit;
 /// </summary>
 public class TowerTests : GameTest
 {
+	public TowerTests()
+	{
+		Random.InitState(7);
+	}
+
 	static TowerController Tower { get { return DemonRebellion.Instance.TowerController; } }
 
 	static int Start { get { return Tower.floor.startingRoomNumber; } }
@@ -300,7 +304,12 @@ public class TowerTests : GameTest
 		EnterCastle();
 		Assert.Contains("MENU - F4", Program.PrintScreen());
 		Assert.Contains("Floor 5", Keys("DownArrow", "DownArrow", "Z"));
-		Keys("Z", "wait 60");
+		Program.Feed("Z");
+		for (int i = 0; i < 120 && DemonRebellion.Instance.CurrentLocation != Location.Throne_Room; i++)
+		{
+			EngineHost.RunFrame();
+		}
 		Assert.Equal(Location.Throne_Room, DemonRebellion.Instance.CurrentLocation);
+		Assert.True(BattleManager.Instance.isBattling);
 	}
 }
