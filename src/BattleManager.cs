@@ -202,6 +202,8 @@ public class BattleManager : MonoBehaviour {
             List<Character> turnList = new List<Character>();
             turnList.Add(character);
             turnList.AddRange(this._turnOrder.FindAll(c => c.currentHP > 0f));
+            // Those who have acted this round follow, in the next round's order.
+            turnList.AddRange(GetAliveParty().Concat(GetAliveEnemies()).OrderByDescending(c => c.spd).Except(turnList).ToList());
             this.battleMenu.DrawTurnOrderList(turnList);
 
             if (character.isEnemy || !character.canAct || character.confused)

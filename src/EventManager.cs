@@ -42,7 +42,56 @@ public class EventManager : MonoBehaviour
 		{ Quest.QuestID.AMBUSH_ATTACK, new GameEventType[] { GameEventType.AMBUSH_BATTLE } },
 		{ Quest.QuestID.DEFEND_THE_GATE, new GameEventType[] { GameEventType.DEFEND_GATE_1, GameEventType.DEFEND_GATE_2, GameEventType.DEFEND_GATE_3 } },
 		{ Quest.QuestID.DEMON_CIVIL_WAR, new GameEventType[] { GameEventType.ROAD_TO_PANDEMONIUM_1, GameEventType.ROAD_TO_PANDEMONIUM_2 } },
-		{ Quest.QuestID.BATTLE_OF_PANDEMONIUM, new GameEventType[] { GameEventType.KING, GameEventType.KING_2 } }
+		{ Quest.QuestID.BATTLE_OF_PANDEMONIUM, new GameEventType[] { GameEventType.KING, GameEventType.KING_2 } },
+		{ Quest.QuestID.UNEXPECTED_REALITY, new GameEventType[] { GameEventType.DEMON_GOD_1, GameEventType.DEMON_GOD_2 } }
+	};
+
+	/// <summary>
+	/// The chat each quest opens with, played at the plaza while that quest is the current one. A
+	/// quest with no story battles is completed once its chat has been seen.
+	/// </summary>
+	private static readonly Dictionary<Quest.QuestID, ConvoKeys> OPENING_CHATS = new Dictionary<Quest.QuestID, ConvoKeys>
+	{
+		{ Quest.QuestID.PROLOGUE_2, ConvoKeys.PROLOGUE2_00001 },
+		{ Quest.QuestID.TRAINING_1, ConvoKeys.TRAINING_00001 },
+		{ Quest.QuestID.FIND_LILY, ConvoKeys.FIND_LILY_00001 },
+		{ Quest.QuestID.SAVE_NIXI, ConvoKeys.SAVE_NIXI_00001 },
+		{ Quest.QuestID.A_STRANGE_INCARNATE, ConvoKeys.NEW_INCARNATE_00001 },
+		{ Quest.QuestID.AMBUSH_ATTACK, ConvoKeys.AMBUSH_00001 },
+		{ Quest.QuestID.FIND_THE_MEDICINE, ConvoKeys.MEDICINE_00001 },
+		{ Quest.QuestID.DEFEND_THE_GATE, ConvoKeys.DEFEND_00001 },
+		{ Quest.QuestID.DEMON_CIVIL_WAR, ConvoKeys.CIVIL_WAR_00001 },
+		{ Quest.QuestID.BATTLE_OF_PANDEMONIUM, ConvoKeys.PANDEMONIUM_00001 },
+		{ Quest.QuestID.UNEXPECTED_REALITY, ConvoKeys.POST_GAME_00001 }
+	};
+
+	/// <summary>
+	/// Unlocked when the quest is completed.
+	/// </summary>
+	private static readonly Dictionary<Quest.QuestID, Achievement.AchievementName> QUEST_ACHIEVEMENTS = new Dictionary<Quest.QuestID, Achievement.AchievementName>
+	{
+		{ Quest.QuestID.PROLOGUE, Achievement.AchievementName.ACH_A_NEW_BEGINNING },
+		{ Quest.QuestID.FIND_LILY, Achievement.AchievementName.ACH_LILY_WAIT_UP },
+		{ Quest.QuestID.SAVE_NIXI, Achievement.AchievementName.ACH_ILL_SAVE_YOU_NIXI },
+		{ Quest.QuestID.A_STRANGE_INCARNATE, Achievement.AchievementName.ACH_ANOTHER_INCARNATE },
+		{ Quest.QuestID.FIND_THE_MEDICINE, Achievement.AchievementName.ACH_I_WONT_LET_YOU_DOWN },
+		{ Quest.QuestID.DEFEND_THE_GATE, Achievement.AchievementName.ACH_DEFENDED_REBELLION },
+		{ Quest.QuestID.DEMON_CIVIL_WAR, Achievement.AchievementName.ACH_WELCOME_TO_PANDEMONIUM },
+		{ Quest.QuestID.BATTLE_OF_PANDEMONIUM, Achievement.AchievementName.ACH_BATTLE_OF_PANDEMONIUM },
+		{ Quest.QuestID.UNEXPECTED_REALITY, Achievement.AchievementName.ACH_THE_TRUTH_UNVEILED }
+	};
+
+	/// <summary>
+	/// Unlocked once the fight is won.
+	/// </summary>
+	private static readonly Dictionary<GameEventType, Achievement.AchievementName> FIGHT_ACHIEVEMENTS = new Dictionary<GameEventType, Achievement.AchievementName>
+	{
+		{ GameEventType.WEREWOLF_2, Achievement.AchievementName.ACH_GOOD_FIGHT_WEREWOLF },
+		{ GameEventType.SNAKE_QUEEN_2, Achievement.AchievementName.ACH_GOOD_FIGHT_SNAKE_QUEEN },
+		{ GameEventType.JOEY_2, Achievement.AchievementName.ACH_FAREWELL_TRAITOR },
+		{ GameEventType.ELF_GUARDIAN, Achievement.AchievementName.ACH_DANCING_WITH_THE_ELF_GUARDIAN },
+		{ GameEventType.FIRE_GUARDIAN, Achievement.AchievementName.ACH_DANCING_WITH_THE_FIRE_GUARDIAN },
+		{ GameEventType.DEMON_GOD_2, Achievement.AchievementName.ACH_DANCING_WITH_THE_DEMON_GOD }
 	};
 
 	/// <summary>
@@ -118,7 +167,14 @@ public class EventManager : MonoBehaviour
 			Quest quest = PlayerController.Instance.GetQuest(questBattles.Key);
 			if (quest != null && !quest.IsCompleted && FirstNotWon(questBattles.Value) == GameEventType.NONE)
 			{
-				quest.IsCompleted = true;
+				CompleteQuest(quest);
+			}
+		}
+		foreach (KeyValuePair<GameEventType, Achievement.AchievementName> fight in FIGHT_ACHIEVEMENTS)
+		{
+			if (PlayerController.Instance.IsGameEventCompleted(fight.Key))
+			{
+				PlayerController.Instance.playerData.Achievements.UnlockAchievement(fight.Value);
 			}
 		}
 
@@ -127,6 +183,13 @@ public class EventManager : MonoBehaviour
 		if (location == Location.Plaza && !PlayerController.Instance.IsGameEventCompleted(GameEventType.PROLOGUE))
 		{
 			StartCoroutine(Prologue());
+			return;
+		}
+		Quest current = PlayerController.Instance.currentQuest;
+		ConvoKeys opening;
+		if (location == Location.Plaza && current != null && OPENING_CHATS.TryGetValue(current.questID, out opening) && !PlayerController.Instance.playerData.HasSeenEvent(opening))
+		{
+			StartCoroutine(StoryChat(current, opening));
 			return;
 		}
 
@@ -217,15 +280,59 @@ public class EventManager : MonoBehaviour
 		Quest prologue = PlayerController.Instance.GetQuest(Quest.QuestID.PROLOGUE);
 		if (prologue != null)
 		{
-			prologue.IsCompleted = true;
+			CompleteQuest(prologue);
 		}
 		PlayerController.Instance.SavePermaDeath();
-		CheckEvents();
+		OpenLocationMenu(Location.Plaza);
+	}
+
+	/// <summary>
+	/// One story chat an arrival at the plaza, then the plaza menu. A quest with no story battles
+	/// is completed by its chat.
+	/// </summary>
+	private IEnumerator StoryChat(Quest quest, ConvoKeys key)
+	{
+		new GameEvent(key, quest.questID == Quest.QuestID.PROLOGUE_2 ? GameEventType.PROLOGUE_2_CHAT : GameEventType.PROLOGUE);
+		while (MenuController.Instance.ChatMenu.IsActive)
+		{
+			yield return null;
+		}
+		if (!QUEST_BATTLES.ContainsKey(quest.questID))
+		{
+			CompleteQuest(quest);
+		}
+		OpenLocationMenu(Location.Plaza);
+	}
+
+	/// <summary>
+	/// Unlocks the quest's achievement and gives the next quest of the story; Lily joins the party
+	/// once she is found.
+	/// </summary>
+	private static void CompleteQuest(Quest quest)
+	{
+		PlayerData playerData = PlayerController.Instance.playerData;
+		quest.IsCompleted = true;
+		Achievement.AchievementName achievement;
+		if (QUEST_ACHIEVEMENTS.TryGetValue(quest.questID, out achievement))
+		{
+			playerData.Achievements.UnlockAchievement(achievement);
+		}
+		if (quest.questID == Quest.QuestID.FIND_LILY)
+		{
+			playerData.partyMembers.Add(new Character(DataManager.Instance.GetParsedClassData(Classes.Job.Succubus_Mage), DataManager.Instance.GetParsedPortraitData(CharacterNames.Lily)));
+			playerData.charEntries.Add(CharacterNames.Lily);
+			MenuController.Instance.BattleMenu.CreateOrRenewPortraits();
+		}
+		Quest.QuestID next = quest.questID + 1;
+		if (quest.questID != Quest.QuestID.UNEXPECTED_REALITY && PlayerController.Instance.GetQuest(next) == null)
+		{
+			playerData.quests.Add(new Quest(next));
+		}
 	}
 
 	/// <summary>
 	/// The caller has closed its menu, so the chat closes itself at its end; then the menu the chat
-	/// came from opens again: the shop for a shopkeeper, else the location's menu.
+	/// came from opens again: the shop for a shopkeeper, the inn for Nikki, else the location's menu.
 	/// </summary>
 	private IEnumerator Chat(CharacterNames who, string extraInstruction)
 	{
@@ -242,9 +349,14 @@ public class EventManager : MonoBehaviour
 		{
 			MenuController.Instance.Init(typeof(ShopMenu).ToString(), MenuMode.READ_WRITE, who + "b");
 		}
+		else if (who == CharacterNames.Nikki)
+		{
+			// Nikki keeps both inns, the town's and the one at the Pandemonium entrance.
+			MenuController.Instance.Init(typeof(InnMenu).ToString());
+		}
 		else
 		{
-			CheckEvents();
+			OpenLocationMenu(DemonRebellion.Instance.CurrentLocation);
 		}
 	}
 
@@ -286,7 +398,7 @@ public class EventManager : MonoBehaviour
 		if (location == Location.Battleground)
 		{
 			Quest quest = PlayerController.Instance.currentQuest;
-			if (quest == null || quest.questID == Quest.QuestID.DEFEND_THE_GATE || quest.questID == Quest.QuestID.BATTLE_OF_PANDEMONIUM || quest.questID == Quest.QuestID.A_STRANGE_INCARNATE)
+			if (quest == null || quest.questID == Quest.QuestID.DEFEND_THE_GATE || quest.questID == Quest.QuestID.BATTLE_OF_PANDEMONIUM || quest.questID == Quest.QuestID.A_STRANGE_INCARNATE || quest.questID == Quest.QuestID.UNEXPECTED_REALITY)
 			{
 				return GameEventType.NONE;
 			}
@@ -393,7 +505,11 @@ public class EventManager : MonoBehaviour
 			menuController.Init(typeof(WorldMapMenu).ToString());
 			break;
 		case Location.TowerSelection:
-			menuController.Init(typeof(TowerSelectMenu).ToString());
+			// A castle floor goes straight on to the next one; only the tower has a select screen.
+			if (!DemonRebellion.Instance.IsCastle)
+			{
+				menuController.Init(typeof(TowerSelectMenu).ToString());
+			}
 			break;
 		case Location.Tower:
 			// In a hallway no menu opens, so the player can walk.

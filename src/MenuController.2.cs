@@ -1121,6 +1121,12 @@ public partial class MenuController : MonoBehaviour {
                 SwitchMenuToPopup(false);
                 JournalMenu.ClosePopupMenu();
             }
+            else if (_currentMenu.currentPopupMenu.Equals(Menu.PopupMenuItem.Achievements))
+            {
+                WSAudioManager.Instance.PlaySFX(WSAudioManager.SfxAudioName.menu_ui_back, DemonRebellion.Instance.ConfigSettings.menu_ui_back, false, false, false);
+                SwitchMenuToPopup(false);
+                JournalMenu.ClosePopupMenu();
+            }
             else if (_currentMenu.currentPopupMenu.Equals(Menu.PopupMenuItem.ViewSkill) || _currentMenu.currentPopupMenu.Equals(Menu.PopupMenuItem.AilmentView))
             {
                 WSAudioManager.Instance.PlaySFX(WSAudioManager.SfxAudioName.menu_ui_back, DemonRebellion.Instance.ConfigSettings.menu_ui_back, false, false, false);

@@ -528,10 +528,9 @@ public partial class MenuController : MonoBehaviour {
             levelToLoad = "town";
             DemonRebellion.Instance.CurrentLocation = Location.Plaza;
         }
-        // The battle menu may not exist yet on a load, so portraits are renewed only when it does.
-        if (_battleMenu != null) {
-            _battleMenu.CreateOrRenewPortraits();
-        }
+        // A load from the title has had no battle yet, so this makes the party's portraits as a
+        // new game's first battle does.
+        BattleMenu.CreateOrRenewPortraits();
         DemonRebellion.Instance.LoadLevel(levelToLoad);
     }
     #endregion

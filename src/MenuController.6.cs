@@ -161,6 +161,10 @@ public partial class MenuController : MonoBehaviour
         // Chat choices are moved again after Init, because the height depends on the box's own
         // measured height. The box sits just above the conversation panel.
         if (confirmationFor_ == ConfirmationBox.ConfirmationFor.ChatChoice) {
+            // A chat plays with no menu open; the box takes the input until a choice is picked,
+            // from the next frame on.
+            _isActive = true;
+            _stopUpdateOnce = true;
             if (_chatMenu != null && _chatMenu.IsActive) {
                 pos = new Vector3(15f, _chatMenu.convoBGSprite.dimensions.y + ConfirmationBox.MenuRect.Height - ConfirmationBox.MenuRect.BorderTop + 10f, 0f);
                 ConfirmationBox.MenuRect.MyTransform.position = pos;
@@ -298,6 +302,7 @@ public partial class MenuController : MonoBehaviour
         } else if (ConfirmationBox.confirmationFor == ConfirmationBox.ConfirmationFor.ChatChoice) {
             WSAudioManager.Instance.PlaySFX(WSAudioManager.SfxAudioName.menu_ui_confirm, DemonRebellion.Instance.ConfigSettings.menu_ui_confirm, false, false, false);
             ChatMenu.SelectChoice(_confirmationBox.MenuIndex);
+            CloseMenu();
         } else if (ConfirmationBox.confirmationFor == ConfirmationBox.ConfirmationFor.Formation) {
             // Choosing the same slot as the one already selected would swap a member with itself,
             // so it only plays the error sound.

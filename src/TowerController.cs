@@ -128,6 +128,9 @@ public class TowerController : MonoBehaviour
                 if(_currentFloorNumber == 11) {
                         PlayerController.Instance.playerData.Achievements.UnlockAchievement(Achievement.AchievementName.ACH_UNVISITED_FLOOR);
                 }
+                if(_currentFloorNumber == 2) {
+                        PlayerController.Instance.playerData.Achievements.UnlockAchievement(Achievement.AchievementName.ACH_TO_THE_NEXT_FLOOR);
+                }
         }
 
         public void EnterPreviousRoom(){

@@ -663,10 +663,10 @@ public class WSDCWSettings
     {
 		Dictionary<string, string[]> soundControlSettingList = new Dictionary<string, string[]>();
 		soundControlSettingList.Add("BGM_Volume",
-			new string[] { (BGMVolume * 100) + "%", DEFAULT_BGM_VOLUME.ToString(),
+			new string[] { Mathf.RoundToInt(BGMVolume * 100) + "%", DEFAULT_BGM_VOLUME.ToString(),
 				"BGM Volume", "BGM Volume: Affects only the background music"});
 		soundControlSettingList.Add("SFX_Volume",
-			new string[] { (SFXVolume * 100) + "%", DEFAULT_SFX_VOLUME.ToString(),
+			new string[] { Mathf.RoundToInt(SFXVolume * 100) + "%", DEFAULT_SFX_VOLUME.ToString(),
 				"SFX Volume", "SFX Volume: Affects only sound effects"});
 		soundControlSettingList.Add("RecoverySFX",
 			new string[] { RecoverySFX.GetYesOrNo(), true.GetYesOrNo(),
@@ -908,8 +908,6 @@ public class WSDCWSettings
     {
 		DemonRebellion.Instance.OptionHasChanged = true;
 
-		// Codes that ApplySettings handles but this switch does not, such as RecoverySFX and the
-		// stick inversions, fall through to the log message and are not reset.
 		switch (configSettingCode)
 		{
 			case "Controller":
@@ -920,6 +918,12 @@ public class WSDCWSettings
 				break;
 			case "ControllerInvertX":
 				invertDPadControllerX = false;
+				break;
+			case "ControllerInvertYStick":
+				invertLeftStickYAxis = false;
+				break;
+			case "ControllerInvertXStick":
+				invertLeftStickXAxis = false;
 				break;
 			case "KM_UpKey":
 				KM_UpKey = MOVE_UP_KEY;
@@ -944,6 +948,9 @@ public class WSDCWSettings
 				break;
 			case "SFX_Volume":
 				SFXVolume = DEFAULT_SFX_VOLUME;
+				break;
+			case "RecoverySFX":
+				RecoverySFX = true;
 				break;
 			case "RunInBackground":
 				RunInBackground = RUN_IN_BACKGROUND;

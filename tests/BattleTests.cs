@@ -147,7 +147,7 @@ public class BattleTests : GameTest
 	[Fact]
 	public void HealWorksInAndOutOfBattle()
 	{
-		// No member who joins learns Heal, so Luna is taught it.
+		// Luna is taught Heal, so the prologue battle can use it.
 		ToPrologueBattle();
 		Character luna = Party[0];
 		luna.skills.Add(new Skill(SkillNames.Heal, 1));
@@ -212,5 +212,19 @@ public class BattleTests : GameTest
 		Assert.Equal(Menu.ActiveMenuItem.MenuSelect, MenuController.Instance.BattleMenu.currentActiveMenu);
 		Assert.True(Party[0].currentHP < hp);
 		Assert.True(Battle.isBattling);
+	}
+
+	[Fact]
+	public void InspectListsEveryLivingFighterAfterOneHasActed()
+	{
+		ToPrologueBattle();
+		// Luna attacks; on Ryuu's turn, Inspect.
+		Keys("Z", "Z", "DownArrow", "DownArrow", "DownArrow", "Z");
+		Assert.Same(Party[1], Turn);
+		List<string> names = CurrentMenu.textButtonNames;
+		List<Enemy> enemies = EnemyManager.Instance.GetAliveEngagedEnemies();
+		Assert.Equal(Party.Count + enemies.Count, names.Count);
+		Party.ForEach(c => Assert.Contains(c.charDisplayName, names));
+		enemies.ForEach(e => Assert.Contains(e.character.charDisplayName, names));
 	}
 }

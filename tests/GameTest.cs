@@ -49,6 +49,15 @@ public abstract class GameTest : IDisposable
 	protected void NewGame()
 	{
 		Keys("Return", "Return");
+		ToTownMenu();
+	}
+
+	/// <summary>
+	/// Confirms through the chats (a story chat plays on each arrival at the plaza) until the town
+	/// menu opens.
+	/// </summary>
+	protected void ToTownMenu()
+	{
 		for (int i = 0; i < 60 && !(CurrentMenu is TownMenu); i++)
 		{
 			Keys("Z");

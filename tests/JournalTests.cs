@@ -56,7 +56,7 @@ public class JournalTests : GameTest
 		Keys(Downs(7));
 		Keys("Return");
 		Assert.IsType<JournalMenu>(CurrentMenu);
-		Assert.Equal(new[] { "Prologue" }, Section(0));
+		Assert.Equal(new[] { "Prologue", "Prologue 2" }, Section(0));
 		Assert.Equal(new[] { "Luna", "Ryuu" }, Section(1));
 		Assert.Equal("Attack", Section(1)[0]);
 		Assert.Equal("HP", Section(1)[0]);

@@ -76,7 +76,7 @@ public class TitleTests : GameTest
 		Assert.True(File.Exists(Path.Combine(SaveFolder, "SAVE_SLOT_1.xml")));
 		Restart();
 		string screen = Keys("DownArrow", "Return", "Return", "DownArrow", "Return", "Return");
-		Assert.IsType<TownMenu>(CurrentMenu);
+		ToTownMenu();
 		Assert.DoesNotContain("TITLE SCREEN", screen);
 		Assert.Equal(gold, Data.gold);
 		Assert.True(PlayerController.Instance.IsGameEventCompleted(GameEventType.PROLOGUE_BATTLE));
@@ -89,6 +89,23 @@ public class TitleTests : GameTest
 	}
 
 	[Fact]
+	public void APotionIsUsedRightAfterALoadFromTheTitle()
+	{
+		NewGame();
+		Data.storageItems.Add(new Item { _itemName = ItemNames.S_RedPotion });
+		Data.partyMembers[0].TakeDamage(100f, true);
+		PlayerController.Instance.SavePlayerData(SaveFile.SAVE_SLOT_1);
+		Restart();
+		Keys("DownArrow", "Return", "Return", "DownArrow", "Return", "Return");
+		ToTownMenu();
+		float hp = Data.partyMembers[0].currentHP;
+		// Profile, Items, Consumable, the potion, Use Item, Luna.
+		Keys("DownArrow", "Z", "Z", "DownArrow", "Z", "Z", "Z", "Z");
+		Assert.Equal(hp + 50f, Data.partyMembers[0].currentHP);
+		Assert.Equal(2, MenuController.Instance.BattleMenu.battlePortraits.Count);
+	}
+
+	[Fact]
 	public void LoadInGameRestoresTheSave()
 	{
 		NewGame();
@@ -98,7 +115,7 @@ public class TitleTests : GameTest
 		Profile(LOAD);
 		Assert.Contains("LOAD COMPLETE", Keys("DownArrow", "Return", "DownArrow", "Return"));
 		Keys("Return");
-		Assert.IsType<TownMenu>(CurrentMenu);
+		ToTownMenu();
 		Assert.Equal(gold, Data.gold);
 	}
 

@@ -291,6 +291,8 @@ public class TowerTests : GameTest
 		Assert.IsType<PandemoniumMenu>(CurrentMenu);
 		Keys("UpArrow", "Z", "wait 60", "DownArrow", "Z", "wait 60");
 		Assert.IsType<TowerSelectMenu>(CurrentMenu);
+		// The castle's floors leave the tower's highest floor as it was.
+		Assert.Equal(1, Data.HighestTowerFloor);
 	}
 
 	/// <summary>

@@ -32,16 +32,17 @@ public class TownTests : GameTest
 		Assert.Equal(Location.Shop, Here);
 		Assert.Equal(CharacterNames.Store_Lady, Assert.IsType<ShopMenu>(CurrentMenu).shopOwner);
 		Keys("X", "Z", "wait 60");
-		Assert.IsType<TownMenu>(CurrentMenu);
+		ToTownMenu();
 		Select("Inn");
 		Assert.Equal(Location.Inn, Here);
 		Assert.IsType<InnMenu>(CurrentMenu);
 		Keys("X", "Z", "wait 60");
+		ToTownMenu();
 		Select("Headquarters");
 		Assert.Equal(Location.Headquarters, Here);
 		Assert.IsType<HeadquartersMenu>(CurrentMenu);
 		Keys("X", "Z", "wait 60");
-		Assert.IsType<TownMenu>(CurrentMenu);
+		ToTownMenu();
 		Assert.Equal(Location.Plaza, Here);
 	}
 
@@ -53,6 +54,7 @@ public class TownTests : GameTest
 		Data.AddCompletedGameEvent(GameEventType.DEFEND_GATE_1);
 		Select("Inn");
 		Select("Exit");
+		ToTownMenu();
 		Select("DefendGate");
 		Assert.IsType<BattleMenu>(CurrentMenu);
 		Assert.Equal(GameEventType.DEFEND_GATE_2, DemonRebellion.Instance.EventFightType);
@@ -66,6 +68,7 @@ public class TownTests : GameTest
 		Data.quests.Add(gate);
 		Select("Inn");
 		Select("Exit");
+		ToTownMenu();
 		Data.AddCompletedGameEvent(GameEventType.DEFEND_GATE_1);
 		Data.AddCompletedGameEvent(GameEventType.DEFEND_GATE_2);
 		Data.AddCompletedGameEvent(GameEventType.DEFEND_GATE_3);
@@ -80,11 +83,11 @@ public class TownTests : GameTest
 	{
 		NewGame();
 		Select("Inn");
-		string chat = DataManager.Instance.GetParsedConvoData(ConvoKeys.NIKKI_CHAT_PROLOGUE_00001).text;
+		string chat = DataManager.Instance.GetParsedConvoData(ConvoKeys.NIKKI_INN_DEFAULT_00001).text;
 		Assert.Contains(chat, Select("Chat"));
 		Assert.DoesNotContain(chat, Keys("Z", "wait 60"));
 		Assert.IsType<InnMenu>(CurrentMenu);
-		Assert.True(Data.HasSeenEvent(ConvoKeys.NIKKI_CHAT_PROLOGUE_00001));
+		Assert.True(Data.HasSeenEvent(ConvoKeys.NIKKI_INN_DEFAULT_00001));
 	}
 
 	[Fact]
@@ -163,6 +166,10 @@ public class TownTests : GameTest
 			member.currentMP = 0;
 		}
 		int gold = Data.gold;
+		// Rest opens once the second prologue's chat has played at the plaza.
+		Select("Inn");
+		Select("Exit");
+		ToTownMenu();
 		Select("Inn");
 		Select("Rest");
 		Select("Yes");
@@ -198,7 +205,7 @@ public class TownTests : GameTest
 		// The prologue has run, so the plaza opens the town menu.
 		Select("RebellionTown");
 		Assert.Equal(Location.Plaza, Here);
-		Assert.IsType<TownMenu>(CurrentMenu);
+		ToTownMenu();
 	}
 
 	[Fact]
@@ -220,5 +227,35 @@ public class TownTests : GameTest
 		Assert.Equal("elf_floor", SceneManager.GetActiveScene().name);
 		Assert.True(DemonRebellion.Instance.IsCastle);
 		Assert.IsType<TowerMenu>(CurrentMenu);
+	}
+	[Fact]
+	public void EachArrivalAtThePlazaPlaysTheCurrentQuestsChatAndGivesTheNext()
+	{
+		NewGame();
+		Assert.Equal(Quest.QuestID.PROLOGUE_2, PlayerController.Instance.currentQuest.questID);
+		Assert.True(Data.Achievements.IsAchievementUnlocked(Achievement.AchievementName.ACH_A_NEW_BEGINNING));
+		Select("Inn");
+		Assert.Contains(DataManager.Instance.GetParsedConvoData(ConvoKeys.PROLOGUE2_00001).text, Select("Exit"));
+		ToTownMenu();
+		Assert.True(Data.HasSeenEvent(ConvoKeys.PROLOGUE2_00002));
+		Assert.Equal(Quest.QuestID.TRAINING_1, PlayerController.Instance.currentQuest.questID);
+		// The training's chat on the next arrival, then Lily's: she is found and joins.
+		for (int i = 0; i < 2; i++)
+		{
+			Select("Inn");
+			Select("Exit");
+			ToTownMenu();
+		}
+		Assert.Equal(Quest.QuestID.SAVE_NIXI, PlayerController.Instance.currentQuest.questID);
+		Character lily = Data.partyMembers[2];
+		Assert.Equal(CharacterNames.Lily, lily.portraitID);
+		Assert.Contains(CharacterNames.Lily, Data.charEntries);
+		// Her point goes to Heal; Profile, Skills, Lily, Heal, Luna.
+		Assert.True(lily.UpgradeSkill(lily.skills.Find(s => s.skillDictionaryKey == SkillNames.Heal)));
+		Data.partyMembers[0].TakeDamage(100f, true);
+		float hp = Data.partyMembers[0].currentHP;
+		Keys("DownArrow", "Z", "DownArrow", "Z", "DownArrow", "DownArrow", "Z", "Z", "Z");
+		Assert.True(Data.partyMembers[0].currentHP > hp);
+		Assert.True(lily.currentMP < lily.maxMP);
 	}
 }
