@@ -62,14 +62,15 @@ public class JournalTests : GameTest
 		Assert.Equal("HP", Section(1)[0]);
 
 		// An unlock the save holds but Steam never heard of is pushed when the list opens.
-		Data.Achievements.GetAchievement(BEGINNING).isUnlocked = true;
+		Data.Achievements.GetAchievement(Achievement.AchievementName.ACH_TO_THE_NEXT_FLOOR).isUnlocked = true;
 		Keys("DownArrow", "Return");
 		List<string> achievements = CurrentMenu.textButtonNames;
 		Assert.Equal(20, achievements.Count);
 		Assert.Equal("View on Steam", achievements[0]);
+		// The prologue unlocked A New Beginning.
 		Assert.Equal("A New Beginning", achievements[2]);
 		Assert.Equal("^C979797FFTrue End", achievements[1]);
-		Assert.True(OnSteam(BEGINNING));
+		Assert.True(OnSteam(Achievement.AchievementName.ACH_TO_THE_NEXT_FLOOR));
 
 		Keys("Return");
 		Assert.Equal("achievements", SteamFriends.LastOverlayDialog);

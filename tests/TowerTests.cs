@@ -268,6 +268,8 @@ public class TowerTests : GameTest
 		Assert.IsType<TowerSelectMenu>(CurrentMenu);
 		Assert.Contains("TOWER OF INCARNATION - F2", Program.PrintScreen());
 		Assert.Equal(2, Data.HighestTowerFloor);
+		Keys("Z", "wait 60");
+		Assert.True(Data.Achievements.IsAchievementUnlocked(Achievement.AchievementName.ACH_TO_THE_NEXT_FLOOR));
 	}
 
 	/// <summary>

@@ -258,4 +258,18 @@ public class TownTests : GameTest
 		Assert.True(Data.partyMembers[0].currentHP > hp);
 		Assert.True(lily.currentMP < lily.maxMP);
 	}
+	[Fact]
+	public void TheLastStoryWinCompletesAQuestGivesTheNextAndUnlocksTheAchievements()
+	{
+		NewGame();
+		Data.quests.Add(new Quest(Quest.QuestID.SAVE_NIXI));
+		Data.AddCompletedGameEvent(GameEventType.NIXI_MASTER_BATTLE);
+		Data.AddCompletedGameEvent(GameEventType.JOEY_2);
+		Select("Inn");
+		Select("Exit");
+		Assert.True(PlayerController.Instance.GetQuest(Quest.QuestID.SAVE_NIXI).IsCompleted);
+		Assert.Equal(Quest.QuestID.A_STRANGE_INCARNATE, PlayerController.Instance.currentQuest.questID);
+		Assert.True(Data.Achievements.IsAchievementUnlocked(Achievement.AchievementName.ACH_ILL_SAVE_YOU_NIXI));
+		Assert.True(Data.Achievements.IsAchievementUnlocked(Achievement.AchievementName.ACH_FAREWELL_TRAITOR));
+	}
 }
