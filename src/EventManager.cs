@@ -124,22 +124,6 @@ public class EventManager : MonoBehaviour
 	};
 
 	/// <summary>
-	/// The chat that replaces a quest's chat once that quest is completed.
-	/// </summary>
-	private static readonly Dictionary<ConvoKeys, ConvoKeys> AFTER_CHATS = new Dictionary<ConvoKeys, ConvoKeys>
-	{
-		{ ConvoKeys.STACIE_TRAINING_CHAT_00001, ConvoKeys.STACIE_AFTER_TRAINING_CHAT_00001 },
-		{ ConvoKeys.LUNA_TRAINING_CHAT_00001, ConvoKeys.LUNA_AFTER_TRAINING_CHAT_00001 },
-		{ ConvoKeys.RYUU_TRAINING_CHAT_00001, ConvoKeys.RYUU_AFTER_TRAINING_CHAT_00001 },
-		{ ConvoKeys.NIKKI_CHAT_TRAINING_00001, ConvoKeys.NIKKI_AFTER_TRAINING_CHAT_00001 },
-		{ ConvoKeys.R_GUARD_HQ_TRAINING_00001, ConvoKeys.R_GUARD_HQ_AFTER_TRAINING_CHAT_00001 },
-		{ ConvoKeys.STACIE_DEFEND_GATE_CHAT_00001, ConvoKeys.STACIE_AFTER_DEFEND_GATE_CHAT_00001 },
-		{ ConvoKeys.LUNA_DEFEND_GATE_CHAT_00001, ConvoKeys.LUNA_AFTER_DEFEND_GATE_CHAT_00001 },
-		{ ConvoKeys.RYUU_DEFEND_GATE_CHAT_00001, ConvoKeys.RYUU_AFTER_DEFEND_GATE_CHAT_00001 },
-		{ ConvoKeys.LILY_DEFEND_GATE_CHAT_00001, ConvoKeys.LILY_AFTER_DEFEND_GATE_CHAT_00001 }
-	};
-
-	/// <summary>
 	/// Set by CheckEvents, so Start does not check again in a scene where a check already ran (the
 	/// copy Instance makes during TowerController.Start, for one).
 	/// </summary>
@@ -190,6 +174,13 @@ public class EventManager : MonoBehaviour
 		if (location == Location.Plaza && current != null && OPENING_CHATS.TryGetValue(current.questID, out opening) && !PlayerController.Instance.playerData.HasSeenEvent(opening))
 		{
 			StartCoroutine(StoryChat(current, opening));
+			return;
+		}
+		// After the king the party wakes at the inn, where the ending plays once.
+		Quest pandemonium = PlayerController.Instance.GetQuest(Quest.QuestID.BATTLE_OF_PANDEMONIUM);
+		if (location == Location.Inn && pandemonium != null && pandemonium.IsCompleted && !PlayerController.Instance.playerData.HasSeenEvent(ConvoKeys.END_00218))
+		{
+			StartCoroutine(StoryChat(pandemonium, ConvoKeys.END_00001));
 			return;
 		}
 
@@ -287,8 +278,8 @@ public class EventManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// One story chat an arrival at the plaza, then the plaza menu. A quest with no story battles
-	/// is completed by its chat.
+	/// One story chat an arrival, then the location's menu. A quest with no story battles is
+	/// completed by its chat.
 	/// </summary>
 	private IEnumerator StoryChat(Quest quest, ConvoKeys key)
 	{
@@ -301,7 +292,7 @@ public class EventManager : MonoBehaviour
 		{
 			CompleteQuest(quest);
 		}
-		OpenLocationMenu(Location.Plaza);
+		OpenLocationMenu(DemonRebellion.Instance.CurrentLocation);
 	}
 
 	/// <summary>
@@ -371,16 +362,10 @@ public class EventManager : MonoBehaviour
 		{
 			return ConvoKeys.NONE;
 		}
-		// The latest quest given, so that a completed one gives its after chat.
+		// The latest quest given.
 		List<Quest> quests = PlayerController.Instance.playerData.quests;
 		Quest quest = quests.Count == 0 ? null : quests[quests.Count - 1];
-		ConvoKeys key = chats[quest == null ? 0 : (int)quest.questID];
-		ConvoKeys after;
-		if (quest != null && quest.IsCompleted && AFTER_CHATS.TryGetValue(key, out after))
-		{
-			key = after;
-		}
-		return key;
+		return chats[quest == null ? 0 : (int)quest.questID];
 	}
 
 	/// <summary>
@@ -469,6 +454,12 @@ public class EventManager : MonoBehaviour
 		DemonRebellion.Instance.InitGameEvent(gameEvent);
 	}
 
+	private static IEnumerator ToTown()
+	{
+		yield return null;
+		MenuController.Instance.FadetoTown();
+	}
+
 	private static void OpenLocationMenu(Location location)
 	{
 		MenuController menuController = MenuController.Instance;
@@ -523,7 +514,9 @@ public class EventManager : MonoBehaviour
 			menuController.Init(typeof(TownMenu).ToString());
 			break;
 		case Location.Throne_Room:
-			menuController.FadetoTown();
+			// No fight is due, so the party goes back to town. A new floor fades in right after its
+			// check, which would replace this fade-out, so it starts a frame later.
+			Instance.StartCoroutine(ToTown());
 			break;
 		}
 	}

@@ -316,4 +316,28 @@ public class TowerTests : GameTest
 		Assert.Equal(Location.Throne_Room, DemonRebellion.Instance.CurrentLocation);
 		Assert.True(BattleManager.Instance.isBattling);
 	}
+
+	/// <summary>
+	/// After the king no fight is due in the throne room: the party goes back to town and wakes
+	/// at the inn, where the ending plays once before the inn's menu.
+	/// </summary>
+	[Fact]
+	public void ThroneRoomAfterTheKingLeadsToTheEndingAtTheInn()
+	{
+		ToWorldMap();
+		Data.quests.Add(new Quest(Quest.QuestID.BATTLE_OF_PANDEMONIUM) { IsCompleted = true });
+		Data.AddCompletedGameEvent(GameEventType.KING);
+		Data.AddCompletedGameEvent(GameEventType.KING_2);
+		Data.HighestCastleTowerFloor = 5;
+		EnterCastle();
+		Keys("DownArrow", "DownArrow", "Z");
+		Assert.Contains("The king has fallen.", Keys("Z", "wait 60", "wait 60"));
+		Assert.Equal(Location.Inn, DemonRebellion.Instance.CurrentLocation);
+		Assert.Contains("It is over.", Keys("Z"));
+		Keys("Z");
+		Assert.IsType<InnMenu>(CurrentMenu);
+		Assert.Single(Data.seenEvents, ConvoKeys.END_00218);
+		EventManager.Instance.CheckEvents();
+		Assert.IsType<InnMenu>(CurrentMenu);
+	}
 }
