@@ -176,7 +176,12 @@ public class AchievementHandler
 
 	public bool IsAchievementUnlocked(Achievement.AchievementName achievementName)
 	{
-		return GetAchievement (achievementName).isUnlocked;
+		Achievement temp = GetAchievement (achievementName);
+		if (temp == null) {
+			PatchAchievements ();
+			temp = GetAchievement (achievementName);
+		}
+		return temp.isUnlocked;
 	}
 
 	public Achievement GetAchievement(Achievement.AchievementName achievementName)
