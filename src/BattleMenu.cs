@@ -371,7 +371,12 @@ public class BattleMenu : Menu
             _currentBattlePortrait.HideBorder();
         }
 
-        // The list is emptied but the entry objects are left in place.
+        // The entry objects are destroyed and the list is emptied.
+        for (int i = 0; i < turnListPortraits.Count; i++) {
+            if (turnListPortraits[i] != null)
+                MonoBehaviour.Destroy(turnListPortraits[i].gameObject);
+        }
+        _selectedTurnListPortraits.Clear();
         turnListPortraits.Clear();
     }
     public void SetBattlePortraitsVisible(bool isVisible) {
