@@ -602,7 +602,7 @@ public class Character
 
 	public float critDmgModifier
 	{
-		get { return critDmgModifierWithNoEquip + (GetAllEquipStat(Stats.CRIT_DAMAGE)); }
+		get { return critDmgModifierWithNoEquip; }
 	}
 
 	public float critDmgModifierWithNoEquip
@@ -3099,6 +3099,7 @@ public class Character
         ApplyStatusEffect(StatusEffect.PARALYZED, 0, 0);
         ApplyStatusEffect(StatusEffect.DEFEND, 0, 0);
 		ApplyStatusEffect(StatusEffect.BERSERK, 0, 0);
+		ApplyStatusEffect(StatusEffect.CONFUSED, 0, 0);
 		ApplyStatusEffect(StatusEffect.STOP, 0, 0);
         ApplyStatusEffect(StatusEffect.PROVOKED, 0, 0, null);
     }

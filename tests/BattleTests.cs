@@ -204,7 +204,10 @@ public class BattleTests : GameTest
 	{
 		ToPrologueBattle();
 		Character ryuu = Party[1];
+		ryuu.ApplyStatusEffect(StatusEffect.CONFUSED, 1, 3);
 		ryuu.TakeDamage(ryuu.currentHP, true);
+		// Death clears the ailments, so a revived member is not still confused.
+		Assert.False(ryuu.confused);
 		float hp = Party[0].currentHP;
 		// Luna attacks; with Ryuu skipped, the enemies act on Luna and the next command is hers.
 		Keys("Z", "Z");
