@@ -92,7 +92,7 @@ public class DataManager : MonoBehaviour
     /// </summary>
     public void Awake()
     {
-        if (instance == null)
+        if (instance == null || instance == this)
         {
             instance = this;
             // auto load for the first time
@@ -195,11 +195,19 @@ public class DataManager : MonoBehaviour
 
     #region Reload Dictionaries
     /// <summary>
-    /// Needs the dictionaries to be empty beforehand. Calling it again without clearing them throws
-    /// on the first repeated key. Callers such as ReloadAllData clear each dictionary first.
+    /// Clears every dictionary first and then rebuilds it from the parsed lists, so it can be
+    /// called again. A repeated key within one list still throws.
     /// </summary>
     public void ReloadAllDictionaries()
     {
+        _parsedClassDatasDict.Clear();
+        _parsedSkillDatasDict.Clear();
+        _parsedItemDatasDict.Clear();
+        _parsedConvoDatasDict.Clear();
+        _parsedPortraitDatasDict.Clear();
+        _parsedQuestDatasDict.Clear();
+        _parsedCombatEntriesDatasDict.Clear();
+        _parsedGameTermEntriesDatasDict.Clear();
         ReloadClassDictionary();
         ReloadSkillDictionary();
         ReloadItemDictionary();
