@@ -83,7 +83,7 @@ public class EnemyManager : MonoBehaviour {
     {
         // Keeps a single manager across scene loads; duplicates that load with a new scene destroy
         // themselves.
-        if (instance != null)
+        if (instance != null && instance != this)
         {
             Destroy(gameObject);
         }
@@ -151,11 +151,11 @@ public class EnemyManager : MonoBehaviour {
 
         // Row is chosen by the enum name's first letter, so every back-row value must start with
         // 'B' and no front value may.
-        if (enemyPos_.ToString()[0] == 'B') //B == BACK
+        if (enemyToAdd != null && enemyPos_.ToString()[0] == 'B') //B == BACK
         {
             this.backRowEnemies.Add(enemyToAdd);
         }
-        else
+        else if (enemyToAdd != null)
         {
             this.frontRowEnemies.Add(enemyToAdd);
         }
@@ -417,13 +417,13 @@ public class EnemyManager : MonoBehaviour {
     public int RemoveDeadEnemies()
     {
         int notCompleteDead = 0;
-        for (int i = 0; i < this.engagedEnemies.Count; i++)
+        for (int i = this.engagedEnemies.Count - 1; i >= 0; i--)
         {
             Enemy enemy = this.engagedEnemies[i];
             if (enemy.character.currentHP <= 0f && !enemy.IsBusyTweening)
             {
-                // PlayDeathAnimation removes the enemy from engagedEnemies, so the element after
-                // it shifts into index i and is not checked this pass.
+                // PlayDeathAnimation removes the enemy from engagedEnemies; walking backwards
+                // keeps the entries not yet checked at their indexes.
                 PlayDeathAnimation(enemy);
             }
             else if (enemy.character.currentHP <= 0f && enemy.IsBusyTweening)
