@@ -110,7 +110,7 @@ public static class LootTable {
 			AddReward(ref reward,90.0f, viewOnly, new Item(DataManager.Instance.GetParsedItemData(ItemNames.Abnormal_Arrow)));
 			// Each tier swaps the whole gear set for three items at 15% each. With all three
 			// rolled, the chance of at least one is 1 − 0.85^3 ≈ 38.6%.
-			if (character.level >= 80 && character.level < 84)
+			if (character.level >= 80 && character.level < 85)
 			{
 				reward.gold = 1600;
 				reward.exp = 1200;
@@ -228,7 +228,7 @@ public static class LootTable {
 #region Master Elf Warrior
 		case Classes.Job.Master_Elf_Warrior:
 			AddReward(ref reward,90.0f, viewOnly, new Item(DataManager.Instance.GetParsedItemData(ItemNames.Abnormal_Spear)));
-			if (character.level >= 80 && character.level < 84)
+			if (character.level >= 80 && character.level < 85)
 			{
 				reward.gold = 1600;
 				reward.exp = 1200;
@@ -332,7 +332,7 @@ public static class LootTable {
 #region Master Elf Fairy Wise
 		case Classes.Job.Master_Elf_Fairy:
 			AddReward(ref reward,90.0f, viewOnly, new Item(DataManager.Instance.GetParsedItemData(ItemNames.Abnormal_Fairy_Dust)));
-			if (character.level >= 80 && character.level < 84)
+			if (character.level >= 80 && character.level < 85)
 			{
 				reward.gold = 1600;
 				reward.exp = 1200;
@@ -448,7 +448,7 @@ public static class LootTable {
 #region Master Fire Fox
 		case Classes.Job.Master_Fire_Fox:
 			AddReward(ref reward,90.0f, viewOnly, new Item(DataManager.Instance.GetParsedItemData(ItemNames.Abnormal_Fox_Fur)));
-			if (character.level >= 80 && character.level < 84)
+			if (character.level >= 80 && character.level < 85)
 			{
 				reward.gold = 1600;
 				reward.exp = 1200;
@@ -571,7 +571,7 @@ public static class LootTable {
 #region Master Fire Cat
 		case Classes.Job.Master_Fire_Cat:
 			AddReward(ref reward,90.0f, viewOnly, new Item(DataManager.Instance.GetParsedItemData(ItemNames.Abnormal_Cat_Fur)));
-			if (character.level >= 80 && character.level < 84)
+			if (character.level >= 80 && character.level < 85)
 			{
 				reward.gold = 1600;
 				reward.exp = 1200;
@@ -673,7 +673,7 @@ public static class LootTable {
 		// against 1600 in the first tier, 12000 against 10000 in the last.
 		case Classes.Job.Master_Fire_Wolf:
 			AddReward(ref reward,90.0f, viewOnly, new Item(DataManager.Instance.GetParsedItemData(ItemNames.Abnormal_Wolf_Fur)));
-			if (character.level >= 80 && character.level < 84)
+			if (character.level >= 80 && character.level < 85)
 			{
 				reward.gold = 2000;
 				reward.exp = 1500;

@@ -69,6 +69,12 @@ public class BattleTests : GameTest
 		Assert.Equal(reward.loots.Count, Data.storageItems.Count);
 		Assert.True(Party.TrueForAll(c => c.level > 1));
 		Assert.True(PlayerController.Instance.IsGameEventCompleted(GameEventType.PROLOGUE_BATTLE));
+
+		// A master at the top level of its first tier pays that tier.
+		Character master = new Character("Elf Archer", DataManager.Instance.GetParsedClassData(Classes.Job.Master_Elf_Archer), DataManager.Instance.GetParsedPortraitData(CharacterNames.Master_Elf_Archer), 84, true);
+		Reward masterReward = LootTable.GetRewards(master, true);
+		Assert.Equal(1600, masterReward.gold);
+		Assert.Equal(1200, masterReward.exp);
 	}
 
 	[Fact]
