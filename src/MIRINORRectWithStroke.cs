@@ -73,9 +73,12 @@ public class MIRINORRectWithStroke : MonoBehaviour {
                 if(_myCollider != null)
                     _myCollider.enabled = true;
                 // Reading MyCollider adds a BoxCollider if none exists, so turning a button on
-                // always leaves a collider. It is sized to spriteContent, which is created if
-                // missing.
-                MyCollider.size = spriteContent.Size;
+                // always leaves a collider. It is sized to the content area sliced sprite when one
+                // exists, otherwise to spriteContent, which is created if missing.
+                if (_contentAreaSlicedSprite != null)
+                    MyCollider.size = _contentAreaSlicedSprite.Size;
+                else
+                    MyCollider.size = spriteContent.Size;
                 MyCollider.center = Vector3.zero;
                 
                 gameObject.layer = (int)GameObjectConstants.Layers.UI;
