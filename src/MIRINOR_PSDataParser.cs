@@ -80,15 +80,15 @@ public static class WSGPSDataParser
                 if (!canvasGrabbed)
                 {
                     canvasGrabbed = true;
-                    // Convert.ToSingle parses using the current culture and throws on empty or
+                    // Convert.ToSingle parses using the invariant culture and throws on empty or
                     // malformed text, such as a missing field.
-                    cWidth = System.Convert.ToSingle(canvasWidth);
-                    cHeight = System.Convert.ToSingle(canvasHeight);
+                    cWidth = System.Convert.ToSingle(canvasWidth, System.Globalization.CultureInfo.InvariantCulture);
+                    cHeight = System.Convert.ToSingle(canvasHeight, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else
                 {
                     // Each record copies the canvas size read from the first line.
-                    parsedPSData.Add(new WSGPSData(spriteName, System.Convert.ToSingle(xPos), System.Convert.ToSingle(yPos), cWidth, cHeight));
+                    parsedPSData.Add(new WSGPSData(spriteName, System.Convert.ToSingle(xPos, System.Globalization.CultureInfo.InvariantCulture), System.Convert.ToSingle(yPos, System.Globalization.CultureInfo.InvariantCulture), cWidth, cHeight));
                     spriteName = string.Empty;
                     xPos = string.Empty;
                     yPos = string.Empty;
