@@ -106,7 +106,7 @@ public class MarkedPosition
 		{
 			return string.Empty;
 		}
-		if (!random && _usedSpriteName != null)
+		if (!random && !string.IsNullOrEmpty(_usedSpriteName))
 		{
 			return _usedSpriteName;
 		}
