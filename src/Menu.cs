@@ -967,7 +967,7 @@ public abstract class Menu : MonoBehaviour
 		}
 		else
 		{
-			return iconMenuNames[MenuIndex];
+			return iconMenuNames[MenuIndex + ( CurPage > 0 ? ( (CurPage - 1) * MaxItemPerPage ) : 0 )];
 		}
 	}
 	
