@@ -657,7 +657,7 @@ public partial class MenuController : MonoBehaviour
 	/// </summary>
 	public void Awake()
 	{
-		if (instance != null)
+		if (instance != null && instance != this)
 			Destroy(gameObject);
 		else
 		{
