@@ -75,7 +75,7 @@ public class OptionsMenu : Menu
 	}
 	public string GetGameplaySettingsKey()
 	{
-		return _gameplaySettings.Keys.ToList()[ MenuIndex ];
+		return _gameplaySettings.Keys.ToList()[ popupMenu.MenuIndex ];
 	}
 	
 	public void InitSoundsSettings(bool reInitSettings = false)
