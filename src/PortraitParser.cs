@@ -30,6 +30,7 @@ public static class PortraitParser {
 		int count = 0;
 		int lineCount = 1;
 		bool ignore = false;
+		if ( data.Length > 0 && data[data.Length - 1] != '\n' ) data += "\n";
 
 		for ( int i = 0 ; i < data.Length ; i++ ) {
 			char c = data[i];
