@@ -9,6 +9,10 @@ public static class QuestDataParser {
 	private const int NUMBER_OF_LINES_TO_IGNORE = 1; // Skip past the number of lines for metadata and headers. Update this if the number of rows change.
 	
 	public static List<ParsedQuestData> ParseQuestData( string data ) {
+		// Ensure the final row is terminated so it gets added.
+		if ( !data.EndsWith ( "\n" ) ) {
+			data += "\n";
+		}
 		// Create storage for parsed data.
 		List<ParsedQuestData> woh = new List<ParsedQuestData>();
 
@@ -47,13 +51,13 @@ public static class QuestDataParser {
 				if ( string.IsNullOrEmpty ( questCompleteDesc ) ) {
 					questCompleteDesc = questIncompleteDesc;
 				}
-				// Passes complete before incomplete into a constructor whose parameters are
+				// Passes incomplete before complete into a constructor whose parameters are
 				// incomplete-then-complete.
 				woh.Add ( new ParsedQuestData ( GetQuestIDFromString ( questIDStr ),
 				                                GetQuestTypeFromString ( questTypeStr ),
 				                                questName,
-				                                questCompleteDesc,
-				                                questIncompleteDesc ) );
+				                                questIncompleteDesc,
+				                                questCompleteDesc ) );
 
 				questIDStr = string.Empty;
 				questTypeStr = string.Empty;

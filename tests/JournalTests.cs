@@ -57,6 +57,10 @@ public class JournalTests : GameTest
 		Keys("Return");
 		Assert.IsType<JournalMenu>(CurrentMenu);
 		Assert.Equal(new[] { "Prologue", "Prologue 2" }, Section(0));
+		// A finished quest reads its complete text and the current one its incomplete text.
+		Assert.Contains("Done.", Keys("Return"));
+		Assert.Contains("In progress.", Keys("DownArrow"));
+		Keys("X");
 		Assert.Equal(new[] { "Luna", "Ryuu" }, Section(1));
 		Assert.Equal("Attack", Section(1)[0]);
 		Assert.Equal("HP", Section(1)[0]);
