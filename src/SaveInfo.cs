@@ -18,11 +18,10 @@ public struct SaveInfo
 
     /// <summary>
     /// Writes level, difficulty as its enum number, completion and play time, separated by commas.
-    /// float.ToString follows the current culture, so a comma decimal separator would add extra
-    /// fields.
+    /// Floats are written with the invariant culture, so their decimal separator is always a dot.
     /// </summary>
     public string GetSaveInfo()
     {
-        return level.ToString() + "," + (int)difficulty + "," + completionPercent.ToString() + "," + playTime.ToString();
+        return level.ToString() + "," + (int)difficulty + "," + completionPercent.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + playTime.ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
 }
