@@ -188,7 +188,7 @@ public abstract class SpriteNode : MonoBehaviour {
 
     public void SetFirstMPSpriteImg(string oldMPSpriteName, string newMPSpriteImg){
         // The match runs against each position's non-random name and takes the first one found.
-        MarkedPosition firstMPSprite = MarkedPositions.Find(x => x.GetSpriteName(false).Equals(oldMPSpriteName));
+        MarkedPosition firstMPSprite = MarkedPositions.Find(x => string.Equals(x.GetSpriteName(false), oldMPSpriteName));
         if(firstMPSprite != null){
             firstMPSprite.SetSpriteName(newMPSpriteImg);
         }
