@@ -366,10 +366,10 @@ public class StatusMenu: Menu {
 		// If You are in BATTLE, THEN you need to update whom is in here as well
 		if (_showStatusWindow) {
 			UpdateTitle();
-			// The button ID indexes the turn list in battle and the party list elsewhere, matching
-			// how Init filled textButtonNames.
+			// The button ID counts active turn-list portraits in battle and indexes the party list
+			// elsewhere, matching how Init filled textButtonNames.
 			if(BattleManager.Instance.isBattling) {
-				characterToView = MenuController.Instance.BattleMenu.turnListPortraits[currentlySelectedTextMenu.ID].character;
+				characterToView = GetActiveTurnListCharacter(currentlySelectedTextMenu.ID);
 				
 				// Need to update the turnlisptportraits
 				MenuController.Instance.BattleMenu.UpdateCharacterTurnList(new List<Character>() { characterToView });
@@ -398,6 +398,19 @@ public class StatusMenu: Menu {
 				MenuController.Instance.ShowCharSprite(string.Empty, characterToView.ParsedPortraitData.characterName, "UI", 0);
 			}
 		}
+	}
+
+	private Character GetActiveTurnListCharacter(int buttonID) {
+		int activeIndex = 0;
+		for(int i = 0; i < MenuController.Instance.BattleMenu.turnListPortraits.Count; i++) {
+			if(MenuController.Instance.BattleMenu.turnListPortraits[i].isActiveAndEnabled) {
+				if(activeIndex == buttonID) {
+					return MenuController.Instance.BattleMenu.turnListPortraits[i].character;
+				}
+				activeIndex++;
+			}
+		}
+		return null;
 	}
 
 	/// <summary>
