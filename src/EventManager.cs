@@ -496,11 +496,7 @@ public class EventManager : MonoBehaviour
 			menuController.Init(typeof(WorldMapMenu).ToString());
 			break;
 		case Location.TowerSelection:
-			// A castle floor goes straight on to the next one; only the tower has a select screen.
-			if (!DemonRebellion.Instance.IsCastle)
-			{
-				menuController.Init(typeof(TowerSelectMenu).ToString());
-			}
+			menuController.Init(typeof(TowerSelectMenu).ToString());
 			break;
 		case Location.Tower:
 			// In a hallway no menu opens, so the player can walk.

@@ -71,9 +71,9 @@ public class TowerController : MonoBehaviour
                 PlayerController.Instance.playerData.mapData.ResetMapData();
                 this._currentFloorNumber = floorNumber;
 
-                // The floor-select screen is skipped only for floor 15 in the castle. A normal
-                // floor 15 still shows it before the throne room opens.
-                if (!DemonRebellion.Instance.IsCastle || floorNumber != 15) {
+                // The floor-select screen is skipped in the castle, which the block below handles
+                // instead. A normal floor 15 still shows it before the throne room opens.
+                if (!DemonRebellion.Instance.IsCastle) {
                         PlayerController.Instance.MoveToPosition(TowerSelectMenu.BGPOS);
                         DemonRebellion.Instance.CurrentLocation = Location.TowerSelection;
                         MenuController.Instance.ChangeBGImage("Tower_Select");
@@ -160,14 +160,14 @@ public class TowerController : MonoBehaviour
                 PlayerController.Instance.playerData.MarkMapComplete(towerDestination, this.destinationNumber, true);
         }
         /// <summary>
-        /// Only grid neighbours four apart or one apart are accepted. Row edges are not checked, so
-        /// 4 and 5 also count as neighbours by this rule.
+        /// Only grid neighbours four apart or one apart are accepted. Row edges are checked, so
+        /// 4 and 5 do not count as neighbours by this rule.
         /// </summary>
         public bool ValidateNextRoom(int nextRoomNumberToValidate){
                 return _previousRoomNumber + 4 == nextRoomNumberToValidate ||
                         _previousRoomNumber - 4 == nextRoomNumberToValidate ||
-                        _previousRoomNumber + 1 == nextRoomNumberToValidate ||
-                        _previousRoomNumber - 1 == nextRoomNumberToValidate;
+                        (_previousRoomNumber % 4 != 0 && _previousRoomNumber + 1 == nextRoomNumberToValidate) ||
+                        (_previousRoomNumber % 4 != 1 && _previousRoomNumber - 1 == nextRoomNumberToValidate);
         }
         public bool ValidateFastTravelRoom(int fastTravelRoomNumber){
                 // The room the player is standing in is rejected. In a hallway currentRoomNode is

@@ -165,6 +165,12 @@ public class TowerTests : GameTest
 		Keys("Z", "UpArrow", "UpArrow", "Z");
 		Assert.IsType<MapMenu>(CurrentMenu);
 		Assert.Equal(Start, DemonRebellion.Instance.PlayerCurrentRoom.roomNumber);
+
+		// Room 4 ends the row below room 5's and is not next to it.
+		Tower.EnterRoom(5);
+		Keys("X", "Z", "LeftArrow", "DownArrow", "Z");
+		Assert.IsType<MapMenu>(CurrentMenu);
+		Assert.Equal(5, DemonRebellion.Instance.PlayerCurrentRoom.roomNumber);
 	}
 
 	[Fact]
