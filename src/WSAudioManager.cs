@@ -277,6 +277,7 @@ public class WSAudioManager : MonoBehaviour
             {
                 _cdToResumeOriginalBGM.Name = string.Empty;
                 _additionalBGMAudioSource.Stop();
+                _additionalBGMAudioSource.clip = null;
                 _bgmAudioSource.UnPause();
             }
             else
@@ -340,7 +341,6 @@ public class WSAudioManager : MonoBehaviour
         else if (_isFadePlayIncrease)
         {
             float volTo = DemonRebellion.Instance.ConfigSettings.BGMVolume * _bgmVolumeScale;
-            _bgmAudioSource.volume = DemonRebellion.Instance.ConfigSettings.BGMVolume * _bgmVolumeScale;
             if (_bgmAudioSource.volume != volTo)
             {
                 float newVol = _bgmAudioSource.volume + 1 * Time.deltaTime;
@@ -883,7 +883,7 @@ public class WSAudioManager : MonoBehaviour
 				{
 					cd = new WSGCooldown(clip.ToString(), 0.05f, 0.05f);
 
-					if (!DemonRebellion.Instance.IsPaused)
+					if (!playThoughPause)
 					{
 						_sfxCoolDowns.Add(cd);
 					}
@@ -977,6 +977,7 @@ public class WSAudioManager : MonoBehaviour
 			}
 			else
 			{
+				audio.mute = false;
 				audio.volume = _sfxMasterVolume * (audio.volume / oldVolume);
 			}
 		}
@@ -989,6 +990,7 @@ public class WSAudioManager : MonoBehaviour
 			}
 			else
 			{
+				audio.mute = false;
 				audio.volume = _sfxMasterVolume * (audio.volume / oldVolume);
 			}
 		}
