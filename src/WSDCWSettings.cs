@@ -573,10 +573,10 @@ public class WSDCWSettings
 
 	public string[] GetResolutionForGameplaySettings()
     {
-		// The array size is 4 header slots plus two per resolution. With no resolutions the size
-		// is 4, yet the fallback branch writes two more slots, so an empty list would overflow.
+		// The array size is 4 header slots plus two per resolution. With no resolutions two slots
+		// are still reserved for the fallback entry.
 		// For example, 3 resolutions give 10 slots.
-		string[] resolution = new string[4 + Screen.resolutions.Length * 2];
+		string[] resolution = new string[4 + Mathf.Max(Screen.resolutions.Length, 1) * 2];
 		int ctr = 0;
 
 		Resolution[] res = Screen.resolutions;
