@@ -258,8 +258,9 @@ public class WSGBaseSprite : MonoBehaviour
     {
         if (_fadeTweeener != null)
         {
-            // Complete runs first so the sprite ends at the fade's final alpha; if it was a
-            // recycle fade, its OnComplete fires here.
+            // Complete runs first so the sprite ends at the fade's final alpha; its OnComplete is
+            // cleared beforehand so a recycle fade does not recycle here.
+            _fadeTweeener.OnComplete(null);
             _fadeTweeener.Complete();
             _fadeTweeener.Kill(false);
             _fadeTweeener = null;
