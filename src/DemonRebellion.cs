@@ -197,7 +197,7 @@ public class DemonRebellion : MonoBehaviour
 		{
 			PlayerController.Instance.ResetPosition();
 		}
-		if (DemonRebellion.instance != null)
+		if (DemonRebellion.instance != null && DemonRebellion.instance != this)
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 			return;
