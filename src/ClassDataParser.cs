@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Class table: after one header row, one row per Classes.Job in enum order. Same character-by-
@@ -50,13 +51,13 @@ public static class ClassDataParser {
 				woh.Add ( new ParsedClassData( classID, f[0],
 				                               Convert.ToInt32(f[1]), Convert.ToInt32(f[2]),
 				                               Convert.ToInt32(f[3]), Convert.ToInt32(f[4]), Convert.ToInt32(f[5]), Convert.ToInt32(f[6]),
-				                               Convert.ToInt32(f[7]), Convert.ToSingle(f[8]), Convert.ToSingle(f[9]),
-				                               Convert.ToInt32(f[10]), Convert.ToSingle(f[11]), Convert.ToSingle(f[12]),
-				                               Convert.ToInt32(f[13]), Convert.ToSingle(f[14]), Convert.ToSingle(f[15]),
-				                               Convert.ToInt32(f[16]), Convert.ToSingle(f[17]),
-				                               Convert.ToInt32(f[18]), Convert.ToSingle(f[19]),
-				                               Convert.ToInt32(f[20]), Convert.ToSingle(f[21]),
-				                               Convert.ToSingle(f[22]), Convert.ToSingle(f[23]) ) );
+				                               Convert.ToInt32(f[7]), Convert.ToSingle(f[8], CultureInfo.InvariantCulture), Convert.ToSingle(f[9], CultureInfo.InvariantCulture),
+				                               Convert.ToInt32(f[10]), Convert.ToSingle(f[11], CultureInfo.InvariantCulture), Convert.ToSingle(f[12], CultureInfo.InvariantCulture),
+				                               Convert.ToInt32(f[13]), Convert.ToSingle(f[14], CultureInfo.InvariantCulture), Convert.ToSingle(f[15], CultureInfo.InvariantCulture),
+				                               Convert.ToInt32(f[16]), Convert.ToSingle(f[17], CultureInfo.InvariantCulture),
+				                               Convert.ToInt32(f[18]), Convert.ToSingle(f[19], CultureInfo.InvariantCulture),
+				                               Convert.ToInt32(f[20]), Convert.ToSingle(f[21], CultureInfo.InvariantCulture),
+				                               Convert.ToSingle(f[22], CultureInfo.InvariantCulture), Convert.ToSingle(f[23], CultureInfo.InvariantCulture) ) );
 				// Incremented per row so the next row maps to the next Classes.Job value.
 				classID++;
 				count = 0;

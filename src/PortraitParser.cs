@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Character portrait table. Same character-by-character row scanning as the item parser.
@@ -54,12 +55,12 @@ public static class PortraitParser {
 				count = 0;
 				// A blank X position defaults to 960. Blank offsets default to 0. Any non-blank
 				// value must parse as a float.
-				float mainPortX = string.IsNullOrEmpty(mainPortXStr) ? 960 : Convert.ToSingle(mainPortXStr);
-				float charDmgX = string.IsNullOrEmpty(charDmgXStr) ? 0 : Convert.ToSingle(charDmgXStr);
-				float charDmgY = string.IsNullOrEmpty(charDmgYStr) ? 0 : Convert.ToSingle(charDmgYStr);
+				float mainPortX = string.IsNullOrEmpty(mainPortXStr) ? 960 : Convert.ToSingle(mainPortXStr, CultureInfo.InvariantCulture);
+				float charDmgX = string.IsNullOrEmpty(charDmgXStr) ? 0 : Convert.ToSingle(charDmgXStr, CultureInfo.InvariantCulture);
+				float charDmgY = string.IsNullOrEmpty(charDmgYStr) ? 0 : Convert.ToSingle(charDmgYStr, CultureInfo.InvariantCulture);
 				Vector3 dmgPos = new Vector3 ( charDmgX, charDmgY, 0 );
-				float charCenterX = string.IsNullOrEmpty(charCenterXStr) ? 0 : Convert.ToSingle(charCenterXStr);
-				float charCenterY = string.IsNullOrEmpty(charCenterYStr) ? 0 : Convert.ToSingle(charCenterYStr);
+				float charCenterX = string.IsNullOrEmpty(charCenterXStr) ? 0 : Convert.ToSingle(charCenterXStr, CultureInfo.InvariantCulture);
+				float charCenterY = string.IsNullOrEmpty(charCenterYStr) ? 0 : Convert.ToSingle(charCenterYStr, CultureInfo.InvariantCulture);
 				Vector3 charCenterPos = new Vector3 ( charCenterX, charCenterY, 0 );
 				woh.Add ( new ParsedPortraitData ( GetCharacterName ( defName ),
 				                                   defName, 

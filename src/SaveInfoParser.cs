@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public static class SaveInfoParser {
 	/// <summary>
@@ -50,8 +51,8 @@ public static class SaveInfoParser {
 					// check.
 					woh.Add ( new SaveInfo ( string.IsNullOrEmpty ( saveNumStr ) ? 0 : Convert.ToInt32 ( saveNumStr ),
 				                         ( Difficulty ) ( string.IsNullOrEmpty ( saveDifficultyStr ) ? 0 : Convert.ToInt32 ( saveDifficultyStr ) ),
-				                         string.IsNullOrEmpty ( saveGameTimeStr ) ? 0 : Convert.ToSingle ( saveGameTimeStr ),
-				                         string.IsNullOrEmpty ( saveGoldStr ) ? 0 : Convert.ToSingle ( saveGoldStr ) ) );
+				                         string.IsNullOrEmpty ( saveGameTimeStr ) ? 0 : Convert.ToSingle ( saveGameTimeStr, CultureInfo.InvariantCulture ),
+				                         string.IsNullOrEmpty ( saveGoldStr ) ? 0 : Convert.ToSingle ( saveGoldStr, CultureInfo.InvariantCulture ) ) );
 				} catch {
 					// The fallback is save 0 on Experienced with no time or gold.
 					woh.Add ( new SaveInfo ( 0, Difficulty.Experienced, 0, 0 ) );

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -72,12 +73,12 @@ public static class SkillDataParser
                 // needs column 4.
                 int maxSkillLevel = Convert.ToInt32(maxSkillLevelString);
                 // An empty attack bonus becomes 0.
-                float bonusAttack = string.IsNullOrEmpty(bonusAttackString) ? 0f : Convert.ToSingle(bonusAttackString);
+                float bonusAttack = string.IsNullOrEmpty(bonusAttackString) ? 0f : Convert.ToSingle(bonusAttackString, CultureInfo.InvariantCulture);
                 // An empty defense bonus copies the attack bonus. For example, attack "2.5" with
                 // defense blank gives 2.5 for both.
                 float bonusDefense = string.IsNullOrEmpty(bonusDefenseString)
                     ? bonusAttack
-                    : Convert.ToSingle(bonusDefenseString);
+                    : Convert.ToSingle(bonusDefenseString, CultureInfo.InvariantCulture);
                 skillDataToReturn.Add(
                     new ParsedSkillData(GetSkillNameEnum(skillNameString), GetSkillTypeEnum(skillTypeString),
                         descriptionString, spriteString, Convert.ToInt32(maxSkillLevelString), GetIntArray(maxSkillLevel, enemyExpForLevelString),
@@ -214,8 +215,8 @@ public static class SkillDataParser
     }
     
         /// <summary>
-        /// Same rules as GetIntArray, but for float powers. Convert.ToSingle follows the current
-        /// culture's decimal separator.
+        /// Same rules as GetIntArray, but for float powers, read with a dot as the decimal
+        /// separator.
         /// </summary>
         private static float[] GetPowers(int maxSkillLevel, string floatData)
     {
@@ -227,7 +228,7 @@ public static class SkillDataParser
             char currentChar = floatData[i];
             if (currentChar == ',')
             {
-                powers[powersIndex] = Convert.ToSingle(currentString);
+                powers[powersIndex] = Convert.ToSingle(currentString, CultureInfo.InvariantCulture);
                 powersIndex++;
                 currentString = string.Empty;
                 continue;
@@ -240,7 +241,7 @@ public static class SkillDataParser
 
         if (!string.IsNullOrEmpty(currentString))
         {
-            powers[powersIndex] = Convert.ToSingle(currentString);
+            powers[powersIndex] = Convert.ToSingle(currentString, CultureInfo.InvariantCulture);
             powersIndex++;
             currentString = string.Empty;
         }
