@@ -5,8 +5,8 @@ using System.Globalization;
 
 /// <summary>
 /// Class table: after one header row, one row per Classes.Job in enum order. Same character-by-
-/// character row scanning as the item parser; a final row without a trailing newline is never
-/// added.
+/// character row scanning as the item parser; a final row without a trailing newline is
+/// terminated first.
 /// </summary>
 public static class ClassDataParser {
 	private const int NUMBER_OF_LINES_TO_IGNORE = 1; // Skip past the number of lines for metadata and headers.
@@ -20,6 +20,7 @@ public static class ClassDataParser {
 	/// lukCritModifier, crit, ailmentRes.
 	/// </summary>
 	public static List<ParsedClassData> ParseClassData( string data ) {
+		if ( !data.EndsWith ( "\n" ) ) data += "\n";
 		List<ParsedClassData> woh = new List<ParsedClassData>();
 
 		// One text per column, built one character at a time.

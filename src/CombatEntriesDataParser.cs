@@ -13,6 +13,7 @@ public static class CombatEntriesDataParser
     /// </summary>
     public static List<ParsedCombatEntriesData> ParseCombatEntriesData(string data)
     {
+        if (!data.EndsWith("\n")) data += "\n";
         var entriesData = new List<ParsedCombatEntriesData>();
 
         // Builds up the first-column text of the current line.
@@ -57,8 +58,7 @@ public static class CombatEntriesDataParser
                     escapedToken = !escapedToken;
                     break;
 
-                // A newline ends the entry even inside quotes. Only lines that end in '\n' are
-                // added, so a last line with no newline is not returned.
+                // A newline ends the entry even inside quotes.
                 case '\n': // '\n'
                     if (linesToSkip <= 0)
                     {

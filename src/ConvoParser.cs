@@ -16,6 +16,7 @@ public static class ConvoParser
     /// </summary>
     public static List<ParsedConvoData> ParseConvoData(string data)
     {
+        if (!data.EndsWith("\n")) data += "\n";
         var convoData = new List<ParsedConvoData>();
 
         var stageID = string.Empty;
@@ -51,8 +52,7 @@ public static class ConvoParser
                     escapedToken = !escapedToken;
                     break;
 
-                // A newline ends the record even inside quotes, and the quote flag is not reset. A
-                // line that does not end in '\n' is not returned.
+                // A newline ends the record even inside quotes, and the quote flag is not reset.
                 case '\n': // '\n'
                     if (linesToSkip <= 0)
                     {

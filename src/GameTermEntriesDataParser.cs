@@ -17,6 +17,7 @@ public static class GameTermEntriesDataParser
 
     public static List<ParsedGameTermEntriesData> ParseGameTermEntriesData(string data)
     {
+        if (!data.EndsWith("\n")) data += "\n";
         var entriesData = new List<ParsedGameTermEntriesData>();
 
         var entryTag = string.Empty;
@@ -69,9 +70,8 @@ public static class GameTermEntriesDataParser
                     escapedToken = !escapedToken;
                     break;
 
-                // A newline ends the entry even inside quotes. A final line with no '\n' is not
-                // returned, and a blank line still produces an entry with empty fields and uses up
-                // an id.
+                // A newline ends the entry even inside quotes. A blank line still produces an entry
+                // with empty fields and uses up an id.
                 case '\n': // '\n'
                     columnIndex = 0;
                     entriesData.Add(new ParsedGameTermEntriesData(entryID, entryTag, entryDesc));

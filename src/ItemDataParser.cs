@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using System.Globalization;
 
 /// <summary>
-/// Turns item table text into records, one per newline-terminated row after the header. A final row
-/// without a trailing newline is never added.
+/// Turns item table text into records, one per row after the header. A final row without a
+/// trailing newline is terminated first.
 /// </summary>
 public static class ItemDataParser {
 	private const int NUMBER_OF_LINES_TO_IGNORE = 1; // Skip past the number of lines for metadata and headers. Update this if the number of rows change.
@@ -15,6 +15,7 @@ public static class ItemDataParser {
 	/// which ItemNames key each row gets.
 	/// </summary>
 	public static List<ParsedItemData> ParseItemData( string data ) {
+		if ( !data.EndsWith ( "\n" ) ) data += "\n";
 		// Create storage for parsed data.
 		List<ParsedItemData> woh = new List<ParsedItemData>();
 		

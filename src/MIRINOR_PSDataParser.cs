@@ -49,11 +49,11 @@ public static class WSGPSDataParser
 {
     /// <summary>
     /// The first line holds "width,height" for the canvas, and each later line holds "name,x,y".
-    /// Fields past these are ignored and '\r' is skipped. Every line, the last one included, must
-    /// end in '\n' or it is dropped.
+    /// Fields past these are ignored and '\r' is skipped. A last line without '\n' is given one.
     /// </summary>
     public static List<WSGPSData> ParsePhotoshopData(string data)
     {
+        if (!data.EndsWith("\n")) data += "\n";
         List<WSGPSData> parsedPSData = new List<WSGPSData>();
 
         string spriteName = string.Empty;

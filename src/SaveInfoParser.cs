@@ -11,6 +11,7 @@ public static class SaveInfoParser {
 	private const int NUMBER_OF_LINES_TO_IGNORE = 0; // Skip past the number of lines for metadata and headers. Update this if the number of rows change.
 	
 	public static List<SaveInfo> ParseSaveInfoData( string data ) {
+		if ( !data.EndsWith ( "\n" ) ) data += "\n";
 		// Create storage for parsed data.
 		List<SaveInfo> woh = new List<SaveInfo>();
 

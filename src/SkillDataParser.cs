@@ -17,6 +17,7 @@ public static class SkillDataParser
     
     public static List<ParsedSkillData> ParseSkillData(string data)
     {
+        if (!data.EndsWith("\n")) data += "\n";
         List<ParsedSkillData> skillDataToReturn = new List<ParsedSkillData>();
         string skillNameString = string.Empty;
         string skillTypeString = string.Empty;
@@ -38,8 +39,7 @@ public static class SkillDataParser
         int indexBeingRead = 0;
         int lineBeingRead = 1;
         bool isTextType = false;
-        // A row is only added when its '\n' is reached, so a final row with no trailing newline is
-        // never returned.
+        // A row is only added when its '\n' is reached; a final row was given one above.
         for (int i = 0; i < data.Length; ++i)
         {
             char currentChar = data[i];
