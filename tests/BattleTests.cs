@@ -4,7 +4,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Jobs 18-22 through the prologue battle that follows a new game, and the rules the battle rests on.
+/// Fighting, items, turns, escaping and losing, through the prologue battle that follows a new
+/// game, and the rules the battle rests on.
 /// </summary>
 public class BattleTests : GameTest
 {

@@ -71,7 +71,7 @@ public class TowerTests : GameTest
 		Assert.Equal(Neighbour, DemonRebellion.Instance.PlayerCurrentRoom.roomNumber);
 	}
 
-	// Job 13
+	// Doors, the floor waypoint and leaving the tower
 
 	[Fact]
 	public void LeftDoorOpensAFireFloorAtItsMarkedEntrance()
@@ -128,7 +128,7 @@ public class TowerTests : GameTest
 		Assert.NotEqual(0, Tower.floor.incarnateCircleRoom);
 	}
 
-	// Job 14
+	// Hallways and moving between rooms
 
 	[Fact]
 	public void HallwayWalkFromTheMapEntersTheChosenRoomAndMarksItOnTheMap()
@@ -187,7 +187,7 @@ public class TowerTests : GameTest
 		Assert.Equal(Start, DemonRebellion.Instance.PlayerCurrentRoom.roomNumber);
 	}
 
-	// Job 15
+	// Chests and fountains
 
 	[Fact]
 	public void OpeningAChestGivesItsLootAndEmptiesIt()
@@ -237,7 +237,7 @@ public class TowerTests : GameTest
 		Assert.Equal(GameEventType.DRANK_FOUNTAIN, DemonRebellion.Instance.PlayerCurrentRoom.GetGameEvent().gameEventType);
 	}
 
-	// Job 16
+	// Demon circles
 
 	[Fact]
 	public void SacrificingASoulSummonsABattle()
@@ -263,7 +263,7 @@ public class TowerTests : GameTest
 		Assert.Contains("SACRIFICE A SOUL", Program.PrintScreen());
 	}
 
-	// Job 17
+	// Changing floors and the castle
 
 	[Fact]
 	public void NextFloorRecordsTheHighestFloorAndOpensItsDoors()
