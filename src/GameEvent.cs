@@ -73,8 +73,7 @@ public class GameEvent
             characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 1, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 1, true);
-            characters.Add(softTopWaffle);
+            characters.Add(new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 1, true));
             characterPositions.Add(EnemyPositions.LEFT);
 
             characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 1, true));
@@ -96,8 +95,7 @@ public class GameEvent
             characters.Add(new Character("Fire Fox A", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), 14, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("Fire Fox B", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), 14, true);
-            characters.Add(softTopWaffle);
+            characters.Add(new Character("Fire Fox B", DataManager.Instance.GetParsedClassData(Job.Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Fox), 14, true));
             characterPositions.Add(EnemyPositions.LEFT);
 
             characters.Add(new Character("Fire Cat A", DataManager.Instance.GetParsedClassData(Job.Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Fire_Cat), 14, true));
@@ -117,8 +115,7 @@ public class GameEvent
             characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 36, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 36, true);
-            characters.Add(softTopWaffle);
+            characters.Add(new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 36, true));
             characterPositions.Add(EnemyPositions.LEFT);
 
             characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 36, true));
@@ -140,8 +137,7 @@ public class GameEvent
             characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 36, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 36, true);
-            characters.Add(softTopWaffle);
+            characters.Add(new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 36, true));
             characterPositions.Add(EnemyPositions.LEFT);
 
             characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 36, true));
@@ -163,8 +159,7 @@ public class GameEvent
             characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 38, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 38, true);
-            characters.Add(softTopWaffle);
+            characters.Add(new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 38, true));
             characterPositions.Add(EnemyPositions.LEFT);
 
             characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 38, true));
@@ -186,8 +181,7 @@ public class GameEvent
             characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 40, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 40, true);
-            characters.Add(softTopWaffle);
+            characters.Add(new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 40, true));
             characterPositions.Add(EnemyPositions.LEFT);
 
             characters.Add(new Character("P-Defender C", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 40, true));
@@ -207,8 +201,7 @@ public class GameEvent
             characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 40, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 40, true);
-            characters.Add(softTopWaffle);
+            characters.Add(new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 40, true));
             characterPositions.Add(EnemyPositions.LEFT);
 
             characters.Add(new Character("P-Soldier C", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 40, true));
@@ -229,8 +222,7 @@ public class GameEvent
             characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 42, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 42, true);
-            characters.Add(softTopWaffle);
+            characters.Add(new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 42, true));
             characterPositions.Add(EnemyPositions.LEFT);
 
             characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 42, true));
@@ -250,8 +242,7 @@ public class GameEvent
             characters.Add(new Character("P-Soldier A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 42, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 42, true);
-            characters.Add(softTopWaffle);
+            characters.Add(new Character("P-Soldier B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 42, true));
             characterPositions.Add(EnemyPositions.LEFT);
 
             characters.Add(new Character("P-Soldier C", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_M), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_M), 42, true));
@@ -271,8 +262,7 @@ public class GameEvent
             characters.Add(new Character("P-Defender A", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 42, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 42, true);
-            characters.Add(softTopWaffle);
+            characters.Add(new Character("P-Defender B", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 42, true));
             characterPositions.Add(EnemyPositions.LEFT);
 
             characters.Add(new Character("P-Defender C", DataManager.Instance.GetParsedClassData(Job.Pandemonium_Guard_F), DataManager.Instance.GetParsedPortraitData(CharacterNames.Pandemonium_Guard_F), 42, true));
@@ -296,8 +286,7 @@ public class GameEvent
             characters.Add(new Character("Fire Fox A", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Fox), 58, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("Fire Fox B", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Fox), 58, true);
-            characters.Add(softTopWaffle);
+            characters.Add(new Character("Fire Fox B", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Fox), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Fox), 58, true));
             characterPositions.Add(EnemyPositions.LEFT);
 
             characters.Add(new Character("Fire Cat A", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Cat), 58, true));
@@ -319,8 +308,7 @@ public class GameEvent
             characters.Add(new Character("Fire Wolf A", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Wolf), 64, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("Fire Wolf B", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Wolf), 64, true);
-            characters.Add(softTopWaffle);
+            characters.Add(new Character("Fire Wolf B", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Wolf), 64, true));
             characterPositions.Add(EnemyPositions.LEFT);
 
             characters.Add(new Character("Fire Cat A", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Cat), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Cat), 64, true));
@@ -341,8 +329,7 @@ public class GameEvent
             characters.Add(new Character("Fire Wolf A", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Wolf), 70, true));
             characterPositions.Add(EnemyPositions.RIGHT);
 
-            Character softTopWaffle = new Character("Fire Wolf B", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Wolf), 70, true);
-            characters.Add(softTopWaffle);
+            characters.Add(new Character("Fire Wolf B", DataManager.Instance.GetParsedClassData(Job.Veteran_Fire_Wolf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Fire_Wolf), 70, true));
             characterPositions.Add(EnemyPositions.LEFT);
 
             characters.Add(new Character("Elf Fairy A", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Fairy), 70, true));
@@ -403,19 +390,19 @@ public class GameEvent
         {
             // Three units. The guardian stands at MID_RIGHT; the two mini elves take LEFT and
             // MIDDLE with 90000 health each.
-            Character fireGuardian = new Character("Elf Guardian", DataManager.Instance.GetParsedClassData(Job.Elf_Guardian), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Guardian), 99, true);
-            fireGuardian.SetUpTempMaxHP(160000);
-            characters.Add(fireGuardian);
+            Character elfGuardian = new Character("Elf Guardian", DataManager.Instance.GetParsedClassData(Job.Elf_Guardian), DataManager.Instance.GetParsedPortraitData(CharacterNames.Elf_Guardian), 99, true);
+            elfGuardian.SetUpTempMaxHP(160000);
+            characters.Add(elfGuardian);
             characterPositions.Add(EnemyPositions.MID_RIGHT);
 
-            fireGuardian = new Character("Mini Blue Elf", DataManager.Instance.GetParsedClassData(Job.Mini_Blue_Elf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Mini_Blue_Elf), 99, true);
-            fireGuardian.SetUpTempMaxHP(90000);
-            characters.Add(fireGuardian);
+            elfGuardian = new Character("Mini Blue Elf", DataManager.Instance.GetParsedClassData(Job.Mini_Blue_Elf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Mini_Blue_Elf), 99, true);
+            elfGuardian.SetUpTempMaxHP(90000);
+            characters.Add(elfGuardian);
             characterPositions.Add(EnemyPositions.LEFT);
 
-            fireGuardian = new Character("Mini Red Elf", DataManager.Instance.GetParsedClassData(Job.Mini_Red_Elf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Mini_Red_Elf), 99, true);
-            fireGuardian.SetUpTempMaxHP(90000);
-            characters.Add(fireGuardian);
+            elfGuardian = new Character("Mini Red Elf", DataManager.Instance.GetParsedClassData(Job.Mini_Red_Elf), DataManager.Instance.GetParsedPortraitData(CharacterNames.Mini_Red_Elf), 99, true);
+            elfGuardian.SetUpTempMaxHP(90000);
+            characters.Add(elfGuardian);
             characterPositions.Add(EnemyPositions.MIDDLE);
         }
         else if (eventType == GameEventType.DEMON_GOD_1)
@@ -1958,8 +1945,7 @@ public class GameEvent
                 characters.Add(new Character("Elf Warrior A", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Warrior), 52, true));
                 characterPositions.Add(EnemyPositions.RIGHT);
 
-                Character softTopWaffle = new Character("Elf Warrior B", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Warrior), 52, true);
-                characters.Add(softTopWaffle);
+                characters.Add(new Character("Elf Warrior B", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Warrior), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Warrior), 52, true));
                 characterPositions.Add(EnemyPositions.LEFT);
 
                 characters.Add(new Character("Elf Fairy A", DataManager.Instance.GetParsedClassData(Job.Veteran_Elf_Fairy), DataManager.Instance.GetParsedPortraitData(CharacterNames.Veteran_Elf_Fairy), 52, true));
