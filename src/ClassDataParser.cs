@@ -21,7 +21,7 @@ public static class ClassDataParser {
 	/// </summary>
 	public static List<ParsedClassData> ParseClassData( string data ) {
 		if ( !data.EndsWith ( "\n" ) ) data += "\n";
-		List<ParsedClassData> woh = new List<ParsedClassData>();
+		List<ParsedClassData> rows = new List<ParsedClassData>();
 
 		// One text per column, built one character at a time.
 		string[] f = new string[NUMBER_OF_COLUMNS];
@@ -49,7 +49,7 @@ public static class ClassDataParser {
 				ignore = !ignore;
 				continue;
 			} else if ( c == '\n' ) {
-				woh.Add ( new ParsedClassData( classID, f[0],
+				rows.Add ( new ParsedClassData( classID, f[0],
 				                               Convert.ToInt32(f[1]), Convert.ToInt32(f[2]),
 				                               Convert.ToInt32(f[3]), Convert.ToInt32(f[4]), Convert.ToInt32(f[5]), Convert.ToInt32(f[6]),
 				                               Convert.ToInt32(f[7]), Convert.ToSingle(f[8], CultureInfo.InvariantCulture), Convert.ToSingle(f[9], CultureInfo.InvariantCulture),
@@ -76,6 +76,6 @@ public static class ClassDataParser {
 				f[count] += c;
 			}
 		}
-		return woh;
+		return rows;
 	}
 }

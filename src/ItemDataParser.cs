@@ -17,7 +17,7 @@ public static class ItemDataParser {
 	public static List<ParsedItemData> ParseItemData( string data ) {
 		if ( !data.EndsWith ( "\n" ) ) data += "\n";
 		// Create storage for parsed data.
-		List<ParsedItemData> woh = new List<ParsedItemData>();
+		List<ParsedItemData> rows = new List<ParsedItemData>();
 		
 		// These vars will store each key in the dictionary lookup table for this parser.
 		int itemID = 0;
@@ -94,7 +94,7 @@ public static class ItemDataParser {
 				}
 				// Convert.ToInt32 and ToSingle throw on empty or non-numeric text, so every
 				// numeric column must be filled on every row.
-				woh.Add ( new ParsedItemData( itemID, 
+				rows.Add ( new ParsedItemData( itemID, 
 				                              GetItemTypeEnum(itemType), 
 				                              itemDisplayName, 
 				                              itemDesc, 
@@ -347,7 +347,7 @@ public static class ItemDataParser {
 			}
 		}
 
-		return woh;
+		return rows;
 	}
 
 	/// <summary>

@@ -11,7 +11,7 @@ public static class PortraitParser {
 	
 	public static List<ParsedPortraitData> ParsePortraitData( string data ) {
 		// Create storage for parsed data.
-		List<ParsedPortraitData> woh = new List<ParsedPortraitData>();
+		List<ParsedPortraitData> rows = new List<ParsedPortraitData>();
 
 		// These vars will store each key in the dictionary lookup table for this parser.
 		string defName = string.Empty;
@@ -62,7 +62,7 @@ public static class PortraitParser {
 				float charCenterX = string.IsNullOrEmpty(charCenterXStr) ? 0 : Convert.ToSingle(charCenterXStr, CultureInfo.InvariantCulture);
 				float charCenterY = string.IsNullOrEmpty(charCenterYStr) ? 0 : Convert.ToSingle(charCenterYStr, CultureInfo.InvariantCulture);
 				Vector3 charCenterPos = new Vector3 ( charCenterX, charCenterY, 0 );
-				woh.Add ( new ParsedPortraitData ( GetCharacterName ( defName ),
+				rows.Add ( new ParsedPortraitData ( GetCharacterName ( defName ),
 				                                   defName, 
 				                                   mainSpriteName,
 				                                   mainPortX,
@@ -174,7 +174,7 @@ public static class PortraitParser {
 				continue;
 			}
 		}
-		return woh;
+		return rows;
 	}
 
 	/// <summary>

@@ -14,7 +14,7 @@ public static class QuestDataParser {
 			data += "\n";
 		}
 		// Create storage for parsed data.
-		List<ParsedQuestData> woh = new List<ParsedQuestData>();
+		List<ParsedQuestData> rows = new List<ParsedQuestData>();
 
 		// These vars will store each key in the dictionary lookup table for this parser.
 		string questIDStr = string.Empty;
@@ -53,7 +53,7 @@ public static class QuestDataParser {
 				}
 				// Passes incomplete before complete into a constructor whose parameters are
 				// incomplete-then-complete.
-				woh.Add ( new ParsedQuestData ( GetQuestIDFromString ( questIDStr ),
+				rows.Add ( new ParsedQuestData ( GetQuestIDFromString ( questIDStr ),
 				                                GetQuestTypeFromString ( questTypeStr ),
 				                                questName,
 				                                questIncompleteDesc,
@@ -103,7 +103,7 @@ public static class QuestDataParser {
 				continue;
 			}
 		}
-		return woh;
+		return rows;
 	}
 
 	private static Quest.QuestID GetQuestIDFromString( string key ) {

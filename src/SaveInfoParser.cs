@@ -13,7 +13,7 @@ public static class SaveInfoParser {
 	public static List<SaveInfo> ParseSaveInfoData( string data ) {
 		if ( !data.EndsWith ( "\n" ) ) data += "\n";
 		// Create storage for parsed data.
-		List<SaveInfo> woh = new List<SaveInfo>();
+		List<SaveInfo> rows = new List<SaveInfo>();
 
 		// These vars will store each key in the dictionary lookup table for this parser.
 		string saveNumStr = string.Empty;
@@ -50,13 +50,13 @@ public static class SaveInfoParser {
 				try {
 					// Blank fields become 0. Difficulty is cast from its integer with no range
 					// check.
-					woh.Add ( new SaveInfo ( string.IsNullOrEmpty ( saveNumStr ) ? 0 : Convert.ToInt32 ( saveNumStr ),
+					rows.Add ( new SaveInfo ( string.IsNullOrEmpty ( saveNumStr ) ? 0 : Convert.ToInt32 ( saveNumStr ),
 				                         ( Difficulty ) ( string.IsNullOrEmpty ( saveDifficultyStr ) ? 0 : Convert.ToInt32 ( saveDifficultyStr ) ),
 				                         string.IsNullOrEmpty ( saveGameTimeStr ) ? 0 : Convert.ToSingle ( saveGameTimeStr, CultureInfo.InvariantCulture ),
 				                         string.IsNullOrEmpty ( saveGoldStr ) ? 0 : Convert.ToSingle ( saveGoldStr, CultureInfo.InvariantCulture ) ) );
 				} catch {
 					// The fallback is save 0 on Experienced with no time or gold.
-					woh.Add ( new SaveInfo ( 0, Difficulty.Experienced, 0, 0 ) );
+					rows.Add ( new SaveInfo ( 0, Difficulty.Experienced, 0, 0 ) );
 				}
 				
 				saveNumStr = string.Empty;
@@ -96,6 +96,6 @@ public static class SaveInfoParser {
 				continue;
 			}
 		}
-		return woh;
+		return rows;
 	}
 }
