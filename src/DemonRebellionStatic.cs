@@ -81,10 +81,6 @@ public static class DemonRebellionStatic
 
 	public const float SHAKE_DURATION = 0.5f;
 
-	/// <summary>
-	/// GetFontSize hard-codes 70 and 0.03 instead of reading MAX_FONT_SIZE and FONT_X_OFFSET_SCALE,
-	/// so changing these constants alone changes nothing there.
-	/// </summary>
 	public const float MAX_FONT_SIZE = 70f;
 	public const float MENU_PADDING = 10f;
 	public const float FONT_X_OFFSET_SCALE = 0.03f;
@@ -146,22 +142,21 @@ public static class DemonRebellionStatic
 	/// </summary>
 	public static Vector3 GetFontSize(float fontSize, bool allowGreaterThanMaxSize = false)
 	{
-		var maxFontSize = 70.0f;
 		var fSize = fontSize;
 
-		// Sizes above 70 are clamped to scale 1 and logged as an error unless the caller passes
-		// true, in which case the scale may exceed 1.
+		// Sizes above MAX_FONT_SIZE are clamped to scale 1 and logged as an error unless the caller
+		// passes true, in which case the scale may exceed 1.
 		if(!allowGreaterThanMaxSize)
 		{
-			if(fSize > maxFontSize)
+			if(fSize > MAX_FONT_SIZE)
 			{
-				fSize = maxFontSize;
+				fSize = MAX_FONT_SIZE;
 				UnityEngine.Debug.LogError("Font is larger than max font size. Setting font to match MAX_FONT_SIZE. Set parameter to true or change font size.");
 			}
 		}
 
-		var scaler = (float)fSize / maxFontSize;
-		return new Vector3(scaler + 0.03f,
+		var scaler = fSize / MAX_FONT_SIZE;
+		return new Vector3(scaler + FONT_X_OFFSET_SCALE,
 			               scaler ,
 						   scaler );
 	}
