@@ -124,7 +124,7 @@ public class BattleListPortrait : MonoBehaviour
 				}
 				this.MyCollider.size = this.bg.BorderDimensions;
 				this.MyCollider.center = new Vector3(this.bg.BorderDimensions.x / 2f - this.bg.BorderLeft, -(this.bg.BorderDimensions.y / 2f) + this.bg.BorderBot, 0f);
-				base.gameObject.layer = 5;
+				base.gameObject.layer = DemonRebellionStatic.GAMEOBJECT_UI_LAYER;
 				return;
 			}
 			base.gameObject.layer = 0;
@@ -171,11 +171,11 @@ public class BattleListPortrait : MonoBehaviour
 		// from its dimensions.
 		this.bg.MyTransform.parent = this.MyTransform;
 		this.bg.MyTransform.localPosition = new Vector3(0f, 0f, 0f);
-		this.bg.Init("GUI01_whitesquare", "UI", 2, DemonRebellionStatic.PORTRAIT_BG_COLOR, DemonRebellionStatic.PORTRAIT_BG_COLOR, new Vector2(131f, 56f), new Vector4(1f, 1f, 1f, 1f), new Vector4(3f, 3f, 3f, 3f), 5, tk2dBaseSprite.Anchor.UpperLeft);
+		this.bg.Init("GUI01_whitesquare", "UI", 2, DemonRebellionStatic.PORTRAIT_BG_COLOR, DemonRebellionStatic.PORTRAIT_BG_COLOR, new Vector2(131f, 56f), new Vector4(1f, 1f, 1f, 1f), new Vector4(3f, 3f, 3f, 3f), DemonRebellionStatic.GAMEOBJECT_UI_LAYER, tk2dBaseSprite.Anchor.UpperLeft);
 		this.portrait.MyTransform.parent = this.MyTransform;
-		this.portrait.Init(this._character.TurnListSpriteName, true, new Vector3(this.bg.borderAreaSlicedSprite.dimensions.x / 2f - 3.5f, -(this.bg.borderAreaSlicedSprite.dimensions.y / 2f) + 3f, 0f), "UI", 3, 5);
+		this.portrait.Init(this._character.TurnListSpriteName, true, new Vector3(this.bg.borderAreaSlicedSprite.dimensions.x / 2f - 3.5f, -(this.bg.borderAreaSlicedSprite.dimensions.y / 2f) + 3f, 0f), "UI", 3, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
 		this.infoTM.MyTransform.parent = this.MyTransform;
-		this.infoTM.Init(this._character.currentHP.ToString(), DemonRebellionStatic.GetFontSize(50f, false), "MyraidPro_BoldItalicStrokedata", "UI", 3, DemonRebellionStatic.HP_COLOR, 5, TextAnchor.MiddleRight);
+		this.infoTM.Init(this._character.currentHP.ToString(), DemonRebellionStatic.GetFontSize(50f, false), "MyraidPro_BoldItalicStrokedata", "UI", 3, DemonRebellionStatic.HP_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.MiddleRight);
 		DemonRebellionStatic.SetHPText(this.character, this.infoTM);
 		this.infoTM.MyTransform.localPosition = new Vector3(-10f, -(this.bg.borderAreaSlicedSprite.dimensions.y / 2f) + 4f, 0f);
 		// Init always leaves the collider off; setting IsButton or calling EnableCollider turns it

@@ -202,7 +202,7 @@ public class BattlePortrait : MonoBehaviour
 				MyCollider.size = bg.Size;
 				MyCollider.center = Vector3.zero;
 				// Layer 5 is Unity's built-in UI layer, and layer 0 is Default.
-				gameObject.layer = 5; 
+				gameObject.layer = DemonRebellionStatic.GAMEOBJECT_UI_LAYER; 
 			}else
 			{
 				gameObject.layer = 0;
@@ -333,7 +333,7 @@ public class BattlePortrait : MonoBehaviour
 		
 		bg.Init("GUI01_Battle_Portrait_BG", true, Vector3.zero,
 			SORT_LAYER, MENU_BG_SORT_ORDER,
-			DemonRebellionStatic.PORTRAIT_BG_COLOR, 5);
+			DemonRebellionStatic.PORTRAIT_BG_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
 
 		infoTM.MyTransform.parent = bg.MyTransform;
 		
@@ -346,7 +346,7 @@ public class BattlePortrait : MonoBehaviour
 			DemonRebellionStatic.GetFontSize(30f),
 			"MyraidProLight_BoldItalicStrokedata",
 			SORT_LAYER, MENU_BG_INFO_SORT_ORDER,
-			DemonRebellionStatic.PORTRAIT_INFO_COLOR, 5, TextAnchor.MiddleCenter);
+			DemonRebellionStatic.PORTRAIT_INFO_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.MiddleCenter);
 		
 		hpBar.MyTransform.parent = bg.MyTransform;
 		hpBar.MyTransform.localPosition = new Vector3(-8f, 
@@ -357,7 +357,7 @@ public class BattlePortrait : MonoBehaviour
 		hpBar.Init("GUI01_whitesquare", SORT_LAYER, HP_BAR_SORT_ORDER,
 			DemonRebellionStatic.HP_BAR_COLOR, DemonRebellionStatic.BAR_BG_COLOR, 
 			new Vector2(116f, 13f),
-			Vector4.one, new Vector4(3f,3,3,3), 5, tk2dBaseSprite.Anchor.UpperLeft);
+			Vector4.one, new Vector4(3f,3,3,3), DemonRebellionStatic.GAMEOBJECT_UI_LAYER, tk2dBaseSprite.Anchor.UpperLeft);
 		
 		hpTM.MyTransform.parent = bg.MyTransform;
 		// The HP text sits just past the right end of the bar, because x is the bar's left edge
@@ -371,7 +371,7 @@ public class BattlePortrait : MonoBehaviour
 			DemonRebellionStatic.GetFontSize(28f),
 			"MyraidPro_BoldItalicStrokedata",
 			SORT_LAYER, HP_BAR_SORT_ORDER,
-			DemonRebellionStatic.HP_COLOR, 5, TextAnchor.MiddleLeft);
+			DemonRebellionStatic.HP_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.MiddleLeft);
 
 		mpBar.MyTransform.parent = bg.MyTransform;
 		mpBar.MyTransform.localPosition = new Vector3(-8f,
@@ -382,7 +382,7 @@ public class BattlePortrait : MonoBehaviour
 		mpBar.Init("GUI01_whitesquare", SORT_LAYER, MP_BAR_SORT_ORDER,
 			DemonRebellionStatic.MP_BAR_COLOR, DemonRebellionStatic.BAR_BG_COLOR,
 			new Vector2(116f, 13f),
-			Vector4.one, new Vector4(3f,3,3,3), 5, tk2dBaseSprite.Anchor.UpperLeft);
+			Vector4.one, new Vector4(3f,3,3,3), DemonRebellionStatic.GAMEOBJECT_UI_LAYER, tk2dBaseSprite.Anchor.UpperLeft);
 		
 		mpTM.MyTransform.parent = bg.MyTransform;
 		mpTM.MyTransform.localPosition = new Vector3(mpBar.MyTransform.localPosition.x + mpBar.borderAreaSlicedSprite.dimensions.x,
@@ -394,7 +394,7 @@ public class BattlePortrait : MonoBehaviour
 			DemonRebellionStatic.GetFontSize(28f),
 			"MyraidPro_BoldItalicStrokedata",
 			SORT_LAYER, MP_BAR_SORT_ORDER,
-			DemonRebellionStatic.MP_COLOR, 5, TextAnchor.MiddleLeft);
+			DemonRebellionStatic.MP_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.MiddleLeft);
 
 		portrait.MyTransform.parent = bg.MyTransform;
 		
@@ -402,7 +402,7 @@ public class BattlePortrait : MonoBehaviour
 		// Vector3.zero it was given.
 		portrait.Init(_character.StatusSpriteName,
 			true, Vector3.zero,
-			SORT_LAYER, PORTRAIT_SORT_LAYER, 5);
+			SORT_LAYER, PORTRAIT_SORT_LAYER, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
 		
 		portrait.MyTransform.localPosition = new Vector3(-81f,
 			-1f);
@@ -435,7 +435,7 @@ public class BattlePortrait : MonoBehaviour
 		expBar.Init("GUI01_whitesquare", SORT_LAYER, HP_BAR_SORT_ORDER,
 			DemonRebellionStatic.HP_BAR_COLOR, DemonRebellionStatic.BAR_BG_COLOR, 
 			new Vector2(275f, 13f),
-			Vector4.one, new Vector4(3f,3,3,3), 5, tk2dBaseSprite.Anchor.UpperLeft);
+			Vector4.one, new Vector4(3f,3,3,3), DemonRebellionStatic.GAMEOBJECT_UI_LAYER, tk2dBaseSprite.Anchor.UpperLeft);
 		expBar.SetDrawBorderOnly(false);
 
 		lvlTM.MyTransform.parent = bg.MyTransform;
@@ -448,7 +448,7 @@ public class BattlePortrait : MonoBehaviour
 			DemonRebellionStatic.GetFontSize(28f),
 			"MyraidPro_BoldItalicStrokedata",
 			SORT_LAYER, HP_BAR_SORT_ORDER,
-			DemonRebellionStatic.MP_COLOR, 5, TextAnchor.MiddleLeft);
+			DemonRebellionStatic.MP_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.MiddleLeft);
 		
 		expTM.MyTransform.parent = bg.MyTransform;
 		expTM.MyTransform.localPosition = new Vector3(173,
@@ -460,7 +460,7 @@ public class BattlePortrait : MonoBehaviour
 			DemonRebellionStatic.GetFontSize(28f),
 			"MyraidPro_BoldItalicStrokedata",
 			SORT_LAYER, HP_BAR_SORT_ORDER,
-			DemonRebellionStatic.MP_COLOR, 5, TextAnchor.MiddleRight);
+			DemonRebellionStatic.MP_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.MiddleRight);
 		
 		UpdateEXPBar();
 	}
@@ -1108,13 +1108,13 @@ public class BattlePortrait : MonoBehaviour
 			//Show border for current active character
 			border.Init("GUI01_Battle_Portrait_BG_Border", true, Vector3.zero,
 				SORT_LAYER, bg.SortingOrder + 1,
-				DemonRebellionStatic.THEME_MAIN_COLOR, 5);
+				DemonRebellionStatic.THEME_MAIN_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
 		}else
 		{
 			border.gameObject.SetActive(true);
 			border.Init("GUI01_Battle_Portrait_BG_Border", true, Vector3.zero,
 				SORT_LAYER, bg.SortingOrder + 1,
-				DemonRebellionStatic.THEME_MAIN_COLOR, 5);
+				DemonRebellionStatic.THEME_MAIN_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
 		}
 	}
 	

@@ -98,7 +98,7 @@ public class ChatMenu : Menu
         // of stacking sprites.
         if (_convoBGSprite == null)
         {
-            convoBGSprite.Init("GUI01_whitesquare", true, new Vector3(0.0f, 0.0f, 0.0f), DemonRebellion.POPUP_UI_LAYER_STRING, 10, DemonRebellionStatic.DIM_COLOR, 5);
+            convoBGSprite.Init("GUI01_whitesquare", true, new Vector3(0.0f, 0.0f, 0.0f), DemonRebellion.POPUP_UI_LAYER_STRING, 10, DemonRebellionStatic.DIM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
             convoBGSprite.SetDimensions(1920.0f, 250.0f, tk2dBaseSprite.Anchor.LowerLeft);
             convoBGSprite.SetBorder(1.0f, 1.0f, 1.0f, 1.0f, false);
             convoBGSprite.MyTransform.localPosition = new Vector3(0.0f, -1080.0f);

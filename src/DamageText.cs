@@ -127,7 +127,7 @@ public class DamageText : MonoBehaviour
         DamageText _newText = new GameObject("DamageText").AddComponent<DamageText>();
         _newText.MyTransform.position = Vector3.zero;
         // Layer 5 is passed into the text mesh by Init.
-        _newText.gameObject.layer = 5;
+        _newText.gameObject.layer = DemonRebellionStatic.GAMEOBJECT_UI_LAYER;
         return _newText;
     }
 }

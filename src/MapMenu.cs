@@ -146,7 +146,7 @@ public class MapMenu : Menu {
         // existing nodes are kept and only the heading is re-initialised.
         if(mapAlreadyCreated && _floorNumber == DemonRebellion.Instance.FloorNumber && !DemonRebellion.Instance.MakeNewMap)
         {
-        	MapHeadingTM.Init(headingStr, DemonRebellionStatic.GetFontSize(40.0f, false), "MyraidPro_Bolddata","PopupUI",2,DemonRebellionStatic.MENU_HEADING_COLOR,5,TextAnchor.UpperLeft);
+        	MapHeadingTM.Init(headingStr, DemonRebellionStatic.GetFontSize(40.0f, false), "MyraidPro_Bolddata","PopupUI",2,DemonRebellionStatic.MENU_HEADING_COLOR,DemonRebellionStatic.GAMEOBJECT_UI_LAYER,TextAnchor.UpperLeft);
         	return;
         }
 
@@ -161,7 +161,7 @@ public class MapMenu : Menu {
         	_mapMenuRect = MIRINORRectWithStroke.CreateMIRINORRectWithStroke();
         }
 
-        MapHeadingTM.Init(headingStr, DemonRebellionStatic.GetFontSize(40.0f, false), "MyraidPro_Bolddata","PopupUI",2,DemonRebellionStatic.MENU_HEADING_COLOR,5,TextAnchor.UpperLeft);
+        MapHeadingTM.Init(headingStr, DemonRebellionStatic.GetFontSize(40.0f, false), "MyraidPro_Bolddata","PopupUI",2,DemonRebellionStatic.MENU_HEADING_COLOR,DemonRebellionStatic.GAMEOBJECT_UI_LAYER,TextAnchor.UpperLeft);
 
         // The frame is the container plus padding, 574 + 20 = 594 on each side.
         Vector2 menuRectSize = new Vector2(SIZE_OF_MAP_CONTAINER + MAP_CONTAINER_PADDING, SIZE_OF_MAP_CONTAINER + MAP_CONTAINER_PADDING);
@@ -172,7 +172,7 @@ public class MapMenu : Menu {
         _mapMenuRect.name = "Menu";
         _mapMenuRect.Init("GUI01_whitesquare","PopupUI",0, DemonRebellionStatic.THEME_INNER_COLOR, 
                         DemonRebellionStatic.THEME_MAIN_COLOR, menuRectSize, Vector4.one, new Vector4(THEME_BORDER_SIZE,
-                        THEME_BORDER_SIZE,THEME_BORDER_SIZE,THEME_BORDER_SIZE*10), 5, tk2dBaseSprite.Anchor.UpperLeft);
+                        THEME_BORDER_SIZE,THEME_BORDER_SIZE,THEME_BORDER_SIZE*10), DemonRebellionStatic.GAMEOBJECT_UI_LAYER, tk2dBaseSprite.Anchor.UpperLeft);
 
         MapHeadingTM.MyTransform.parent = _mapMenuRect.borderAreaSlicedSprite.MyTransform;
         MapHeadingTM.MyTransform.localPosition = new Vector3(_mapMenuRect.BorderLeft, 0,0);
@@ -224,16 +224,16 @@ public class MapMenu : Menu {
             {
             	roomNode.Init(iconName, "GUI01_whitesquare","PopupUI", 2, 
                     		DemonRebellionStatic.MAPNODE_BORDER_COLOR,  new Vector4(MapMenu.ROOM_STROKE_SIZE,
-                    		MapMenu.ROOM_STROKE_SIZE,MapMenu.ROOM_STROKE_SIZE,MapMenu.ROOM_STROKE_SIZE), 5, tk2dBaseSprite.Anchor.MiddleCenter);
+                    		MapMenu.ROOM_STROKE_SIZE,MapMenu.ROOM_STROKE_SIZE,MapMenu.ROOM_STROKE_SIZE), DemonRebellionStatic.GAMEOBJECT_UI_LAYER, tk2dBaseSprite.Anchor.MiddleCenter);
             }
             else
             {
             	roomNode.Init("GUI01_whitesquare","PopupUI", 2, DemonRebellionStatic.MAPNODE_INACTIVE_COLOR, 
                             DemonRebellionStatic.MAPNODE_BORDER_COLOR, roomNodeSize, Vector4.one, new Vector4(MapMenu.ROOM_STROKE_SIZE,
-                            MapMenu.ROOM_STROKE_SIZE,MapMenu.ROOM_STROKE_SIZE,MapMenu.ROOM_STROKE_SIZE), 5, tk2dBaseSprite.Anchor.MiddleCenter);
+                            MapMenu.ROOM_STROKE_SIZE,MapMenu.ROOM_STROKE_SIZE,MapMenu.ROOM_STROKE_SIZE), DemonRebellionStatic.GAMEOBJECT_UI_LAYER, tk2dBaseSprite.Anchor.MiddleCenter);
             }
 
-            roomNode.CreateCover("GUI01_whitesquare", DemonRebellionStatic.MAPNODE_COVER_COLOR, roomNodeSize, Vector4.one, 5, tk2dBaseSprite.Anchor.MiddleCenter);
+            roomNode.CreateCover("GUI01_whitesquare", DemonRebellionStatic.MAPNODE_COVER_COLOR, roomNodeSize, Vector4.one, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, tk2dBaseSprite.Anchor.MiddleCenter);
 
             // ID is the zero-based room index. InRayCast compares it against MenuIndex.
             roomNode.name = "Room " + (i+1);
@@ -284,9 +284,9 @@ public class MapMenu : Menu {
         	hallwayNode.name = "Hallway " + (i+1);
             hallwayNode.Init("GUI01_whitesquare","PopupUI", 2,  DemonRebellionStatic.MAPNODE_INACTIVE_COLOR, 
                         DemonRebellionStatic.MAPNODE_BORDER_COLOR, hallwayNodeSize, Vector4.one, new Vector4(MapMenu.HALLWAY_STROKE_SIZE,
-                         MapMenu.HALLWAY_STROKE_SIZE,MapMenu.HALLWAY_STROKE_SIZE,MapMenu.HALLWAY_STROKE_SIZE), 5, tk2dBaseSprite.Anchor.MiddleCenter);
+                         MapMenu.HALLWAY_STROKE_SIZE,MapMenu.HALLWAY_STROKE_SIZE,MapMenu.HALLWAY_STROKE_SIZE), DemonRebellionStatic.GAMEOBJECT_UI_LAYER, tk2dBaseSprite.Anchor.MiddleCenter);
 
-            hallwayNode.CreateCover("GUI01_whitesquare", DemonRebellionStatic.MAPNODE_COVER_COLOR, hallwayNodeSize, Vector4.one, 5, tk2dBaseSprite.Anchor.MiddleCenter);
+            hallwayNode.CreateCover("GUI01_whitesquare", DemonRebellionStatic.MAPNODE_COVER_COLOR, hallwayNodeSize, Vector4.one, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, tk2dBaseSprite.Anchor.MiddleCenter);
 	        if(makeVerticalHallway == VERT_HALLWAY_PER_ROW)
 	        {
 	           // A horizontal hallway sits half a pitch to the right of its room, 164*col + 82.
@@ -319,7 +319,7 @@ public class MapMenu : Menu {
     	}
     	RoomNodeRects[roomNode.roomNumber-1].Init(GetMapIconImgName(roomNode), "GUI01_whitesquare","PopupUI", 2, 
                     		DemonRebellionStatic.MAPNODE_BORDER_COLOR,  new Vector4(MapMenu.ROOM_STROKE_SIZE,
-                    		MapMenu.ROOM_STROKE_SIZE,MapMenu.ROOM_STROKE_SIZE,MapMenu.ROOM_STROKE_SIZE), 5, tk2dBaseSprite.Anchor.MiddleCenter);
+                    		MapMenu.ROOM_STROKE_SIZE,MapMenu.ROOM_STROKE_SIZE,MapMenu.ROOM_STROKE_SIZE), DemonRebellionStatic.GAMEOBJECT_UI_LAYER, tk2dBaseSprite.Anchor.MiddleCenter);
     	RoomNodeRects[roomNode.roomNumber-1].IsButton = true;  
     }
 

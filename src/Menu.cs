@@ -333,7 +333,7 @@ public abstract class Menu : MonoBehaviour
 			{
 				_highlightSlicedSprite = WSGSpriteManager.CreateSlicedSprite();
 				_highlightSlicedSprite.MyTransform.parent = MyTransform;
-				_highlightSlicedSprite.Init( "GUI01_whitesquare", true, Vector3.zero, "PopupUI", 1, DemonRebellionStatic.THEME_MAIN_COLOR, 5 );
+				_highlightSlicedSprite.Init( "GUI01_whitesquare", true, Vector3.zero, "PopupUI", 1, DemonRebellionStatic.THEME_MAIN_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER );
 				//Set the border sizes as well
 				_highlightSlicedSprite.SetBorder( 1, 1, 1, 1 );
 			}
@@ -397,7 +397,7 @@ public abstract class Menu : MonoBehaviour
 	protected void Awake()
 	{
 		// Layer 5 is Unity's built-in UI layer; raycasts only hit menu colliders there.
-		_layerMask = 1 << 5;
+		_layerMask = 1 << DemonRebellionStatic.GAMEOBJECT_UI_LAYER;
 		_collidersDisabled = false;
 	}
 	
@@ -416,7 +416,7 @@ public abstract class Menu : MonoBehaviour
 			//Create page arrow right
 			_pageArrowRight = WSGSpriteManager.CreateSprite();
 			_pageArrowRight.MyTransform.parent = MenuRect.MyTransform;
-			_pageArrowRight.Init("GUI01_PageArrow", true, pageArrowRightPosition, "PopupUI", 99, 5);
+			_pageArrowRight.Init("GUI01_PageArrow", true, pageArrowRightPosition, "PopupUI", 99, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
 			// Arrows are drawn slightly translucent, and each has a theme-colored outline sprite
 			// at the same position.
 			_pageArrowRight.SetAlpha( 0.88235294117647058823529411764706f );
@@ -425,7 +425,7 @@ public abstract class Menu : MonoBehaviour
 			//Create pager arrow right border
 			_pageArrowRightBorder = WSGSpriteManager.CreateSprite();
 			_pageArrowRightBorder.MyTransform.parent = MenuRect.MyTransform;
-			_pageArrowRightBorder.Init("GUI01_PageArrow_Highlight", true, pageArrowRightPosition, "PopupUI", 99, 5);
+			_pageArrowRightBorder.Init("GUI01_PageArrow_Highlight", true, pageArrowRightPosition, "PopupUI", 99, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
 			_pageArrowRightBorder.color = DemonRebellionStatic.THEME_MAIN_COLOR;
 			_pageArrowRightBorder.name = "pagearrow_right_outline";
 		}
@@ -437,7 +437,7 @@ public abstract class Menu : MonoBehaviour
 			//Create page arrow left
 			_pageArrowLeft = WSGSpriteManager.CreateSprite();
 			_pageArrowLeft.MyTransform.parent = MenuRect.MyTransform;
-			_pageArrowLeft.Init("GUI01_PageArrow", true, pageArrowLeftPosition, "PopupUI", 99, 5);
+			_pageArrowLeft.Init("GUI01_PageArrow", true, pageArrowLeftPosition, "PopupUI", 99, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
 			_pageArrowLeft.SetAlpha( 0.88235294117647058823529411764706f );
 			_pageArrowLeft.Rotation = new Vector3(0, 0, 180);
 			_pageArrowLeft.name = "pagearrow_left";
@@ -445,7 +445,7 @@ public abstract class Menu : MonoBehaviour
 			//Create page arrow left border
 			_pageArrowLeftBorder = WSGSpriteManager.CreateSprite();
 			_pageArrowLeftBorder.MyTransform.parent = MenuRect.MyTransform;
-			_pageArrowLeftBorder.Init("GUI01_PageArrow_Highlight", true, pageArrowLeftPosition, "PopupUI", 99, 5);
+			_pageArrowLeftBorder.Init("GUI01_PageArrow_Highlight", true, pageArrowLeftPosition, "PopupUI", 99, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
 			_pageArrowLeftBorder.Rotation = new Vector3(0, 0, 180);
 			_pageArrowLeftBorder.color = DemonRebellionStatic.THEME_MAIN_COLOR;
 			_pageArrowLeftBorder.name = "pagearrow_left_outline";
@@ -707,7 +707,7 @@ public abstract class Menu : MonoBehaviour
 	public void AddTextButtonName(string textToAdd, float maxWidth)
 	{
 		WSGTextMesh textMesh = WSGSpriteManager.CreateTextMesh();
-		textMesh.Init(textToAdd, DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperLeft );
+		textMesh.Init(textToAdd, DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft );
 					
 		string formattedString = WSGUtility.GetFormatedParagraph( textMesh, maxWidth );
 		textMesh.Recycle();
@@ -734,7 +734,7 @@ public abstract class Menu : MonoBehaviour
 		if( !menuName.Equals( "-1" ) )
 		{
 			_defaultHeadingString = menuName;
-			HeadingTM.Init(menuName, DemonRebellionStatic.GetFontSize(40f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_HEADING_COLOR, 5, TextAnchor.UpperLeft);
+			HeadingTM.Init(menuName, DemonRebellionStatic.GetFontSize(40f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_HEADING_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft);
 		}
 		
 		//Remember we want the menu to be as wide as the Heading Text
@@ -744,7 +744,7 @@ public abstract class Menu : MonoBehaviour
 		//Right Heading.. if exists
 		if( !string.IsNullOrEmpty(rightMenuName) && !rightMenuName.Equals( "-1" ) )
 		{
-			RightHeadingTM.Init(rightMenuName, DemonRebellionStatic.GetFontSize(40f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_HEADING_COLOR, 5, TextAnchor.UpperRight);
+			RightHeadingTM.Init(rightMenuName, DemonRebellionStatic.GetFontSize(40f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_HEADING_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperRight);
 			// The 50 leaves a gap between the left and right headings when sizing the menu to fit
 			// both.
 			totalHeadingWidth += RightHeadingTM.width + 50;
@@ -782,7 +782,7 @@ public abstract class Menu : MonoBehaviour
 		MenuRect.MyTransform.parent = MenuContainerTransform;
 		MenuRect.MyTransform.localPosition = Vector3.zero;
 		MenuRect.name = "Menu";
-		MenuRect.Init( "GUI01_whitesquare", "PopupUI", Menu.MENU_SORT_ORDER, DemonRebellionStatic.THEME_INNER_COLOR, DemonRebellionStatic.THEME_MAIN_COLOR, contentDimensions, Vector4.one, new Vector4( Menu.BORDER_LEFT, Menu.BORDER_BOT, Menu.BORDER_RIGHT, Menu.BORDER_TOP ), 5, tk2dBaseSprite.Anchor.UpperLeft );
+		MenuRect.Init( "GUI01_whitesquare", "PopupUI", Menu.MENU_SORT_ORDER, DemonRebellionStatic.THEME_INNER_COLOR, DemonRebellionStatic.THEME_MAIN_COLOR, contentDimensions, Vector4.one, new Vector4( Menu.BORDER_LEFT, Menu.BORDER_BOT, Menu.BORDER_RIGHT, Menu.BORDER_TOP ), DemonRebellionStatic.GAMEOBJECT_UI_LAYER, tk2dBaseSprite.Anchor.UpperLeft );
 
 		//Attach the TextButtons to the TextArea, offset by the left padding
 		MenuItemParentTransform.parent = MenuRect.contentAreaSlicedSprite.MyTransform;
@@ -861,7 +861,7 @@ public abstract class Menu : MonoBehaviour
 		{
 			WSGTextMesh textMesh = WSGSpriteManager.CreateTextMesh();
 			textMesh.MyTransform.parent = parent;
-			textMesh.Init( WSGUtility.SpaceBtwnCapAndNums( textButtonNames[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperLeft );
+			textMesh.Init( WSGUtility.SpaceBtwnCapAndNums( textButtonNames[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft );
 			textMesh.IsButton = true;
 			textMesh.SetID( textButtonNames[i], i );
 						
@@ -887,7 +887,7 @@ public abstract class Menu : MonoBehaviour
 				//WSGSprite for the left icon
 				WSGSprite iconMenuSprite = WSGSpriteManager.CreateSprite();
 				iconMenuSprite.MyTransform.parent = parent;
-				iconMenuSprite.Init( iconMenuNames[i], true, Vector3.zero, "PopupUI", Menu.MENU_ITEM_SORT_ORDER, 5 );
+				iconMenuSprite.Init( iconMenuNames[i], true, Vector3.zero, "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.GAMEOBJECT_UI_LAYER );
 				iconMenuSprite.MyTransform.localPosition = new Vector3( Menu.TEXT_PADDING+5, TextButtons[i].MyTransform.localPosition.y - iconMenuSprite.UntrimmedSize.y / 2 - 3, 0 );
 				MenuIcons.Add( iconMenuSprite );
 			}
@@ -900,7 +900,7 @@ public abstract class Menu : MonoBehaviour
 			
 			for( int i = actualLengthToCreate; i < textButtonNames.Count; i++ )
 			{
-				sizeTestTextMesh.Init( WSGUtility.SpaceBtwnCapAndNums( textButtonNames[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperLeft );
+				sizeTestTextMesh.Init( WSGUtility.SpaceBtwnCapAndNums( textButtonNames[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft );
 				
 				if( maxTextWidth < sizeTestTextMesh.width + _maxIconWidth )
 				{
@@ -920,7 +920,7 @@ public abstract class Menu : MonoBehaviour
 			{
 				WSGTextMesh rightTextMesh = WSGSpriteManager.CreateTextMesh();
 				rightTextMesh.MyTransform.parent = parent;
-				rightTextMesh.Init( WSGUtility.SpaceBtwnCapAndNums( rightTextStrs[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperRight );				
+				rightTextMesh.Init( WSGUtility.SpaceBtwnCapAndNums( rightTextStrs[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperRight );				
 				RightTexts.Add( rightTextMesh );
 			}
 			
@@ -948,7 +948,7 @@ public abstract class Menu : MonoBehaviour
 		WSGTextMesh rightTextMesh = WSGSpriteManager.CreateTextMesh();
 		for( int i = 0; i < rightTextStrs.Count; i++ )
 		{
-			rightTextMesh.Init( WSGUtility.SpaceBtwnCapAndNums( rightTextStrs[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperRight );
+			rightTextMesh.Init( WSGUtility.SpaceBtwnCapAndNums( rightTextStrs[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperRight );
 			
 			if( _maxWidthRightSide < rightTextMesh.width )
 			{
@@ -1005,7 +1005,7 @@ public abstract class Menu : MonoBehaviour
 			}
 			
 			TextButtons[i].gameObject.SetActive(true);
-			TextButtons[i].Init( WSGUtility.SpaceBtwnCapAndNums( textButtonNames[adj_i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperLeft );
+			TextButtons[i].Init( WSGUtility.SpaceBtwnCapAndNums( textButtonNames[adj_i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft );
 			TextButtons[i].IsButton = true;
 			TextButtons[i].SetID( textButtonNames[adj_i], adj_i );
 			
@@ -1047,7 +1047,7 @@ public abstract class Menu : MonoBehaviour
 				}
 				
 				MenuIcons[i].gameObject.SetActive(true);
-				MenuIcons[i].Init( iconMenuNames[adj_i], true, Vector3.zero, "PopupUI", Menu.MENU_ITEM_SORT_ORDER, 5 );
+				MenuIcons[i].Init( iconMenuNames[adj_i], true, Vector3.zero, "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.GAMEOBJECT_UI_LAYER );
 				MenuIcons[i].MyTransform.localPosition = new Vector3( Menu.TEXT_PADDING+5, TextButtons[i].MyTransform.localPosition.y - MenuIcons[i].UntrimmedSize.y / 2 - 3, 0 );
 				
 				actualToCreateCounter++;
@@ -1076,7 +1076,7 @@ public abstract class Menu : MonoBehaviour
 				}
 
 				RightTexts[i].gameObject.SetActive(true);
-				RightTexts[i].Init( WSGUtility.SpaceBtwnCapAndNums( rightTextStrs[adj_i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, 5, TextAnchor.UpperRight );
+				RightTexts[i].Init( WSGUtility.SpaceBtwnCapAndNums( rightTextStrs[adj_i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperRight );
 				actualToCreateCounter++;
 			}
 			
@@ -1183,7 +1183,7 @@ public abstract class Menu : MonoBehaviour
 			pageStr = " " + _curPage + "/" + numPages;
 		}
 
-		HeadingTM.Init(_defaultHeadingString + pageStr, DemonRebellionStatic.GetFontSize(40f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_HEADING_COLOR, 5, TextAnchor.UpperLeft);
+		HeadingTM.Init(_defaultHeadingString + pageStr, DemonRebellionStatic.GetFontSize(40f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_HEADING_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft);
 
 		ReInitTextButtons();
 		InitPageArrows(true);

@@ -235,7 +235,7 @@ public partial class MenuController : MonoBehaviour
         {
             isDifferentSprite = false;
         }
-        CharSprite.Init(j, true, pos, sortLayer, sortOrder, 5);
+        CharSprite.Init(j, true, pos, sortLayer, sortOrder, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
         if (isDifferentSprite)
         {
             CharSprite.FadeSpriteIn(.75f, .1f);

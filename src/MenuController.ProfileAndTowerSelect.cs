@@ -42,13 +42,13 @@ public partial class MenuController : MonoBehaviour {
         if (_hallwayRightArrow == null) {
             _hallwayRightArrow = WSGSpriteManager.CreateSprite();
             _hallwayRightArrow.MyTransform.parent = MyTransform;
-            _hallwayRightArrow.Init("GUI01_HallwayArrow", true, new Vector3(1848f, -919.6f), "PopupUI", 99, 5);
+            _hallwayRightArrow.Init("GUI01_HallwayArrow", true, new Vector3(1848f, -919.6f), "PopupUI", 99, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
             _hallwayRightArrow.SetAlpha(0.88235295f, true);
             _hallwayRightArrow.name = "hallway_right";
 
             _hallwayRightArrowHighlight = WSGSpriteManager.CreateSprite();
             _hallwayRightArrowHighlight.MyTransform.parent = MyTransform;
-            _hallwayRightArrowHighlight.Init("GUI01_HallwayArrow_Outline", true, new Vector3(1848f, -919.6f), "PopupUI", 99, 5);
+            _hallwayRightArrowHighlight.Init("GUI01_HallwayArrow_Outline", true, new Vector3(1848f, -919.6f), "PopupUI", 99, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
             _hallwayRightArrowHighlight.color = DemonRebellionStatic.THEME_MAIN_COLOR;
             _hallwayRightArrowHighlight.name = "hallway_right_outline";
             // Outlines start hidden. Only the base arrows are shown here; highlights are turned on
@@ -58,7 +58,7 @@ public partial class MenuController : MonoBehaviour {
         if (_hallwayLeftArrow == null) {
             _hallwayLeftArrow = WSGSpriteManager.CreateSprite();
             _hallwayLeftArrow.MyTransform.parent = MyTransform;
-            _hallwayLeftArrow.Init("GUI01_HallwayArrow", true, new Vector3(1740f, -919.6f), "PopupUI", 99, 5);
+            _hallwayLeftArrow.Init("GUI01_HallwayArrow", true, new Vector3(1740f, -919.6f), "PopupUI", 99, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
             // A negative x scale mirrors the shared arrow image so it points left.
             _hallwayLeftArrow.Scale = new Vector3(-1f, 1f, 1f);
             _hallwayLeftArrow.SetAlpha(0.88235295f, true);
@@ -66,7 +66,7 @@ public partial class MenuController : MonoBehaviour {
 
             _hallwayLeftArrowHighlight = WSGSpriteManager.CreateSprite();
             _hallwayLeftArrowHighlight.MyTransform.parent = MyTransform;
-            _hallwayLeftArrowHighlight.Init("GUI01_HallwayArrow_Outline", true, new Vector3(1740f, -919.6f), "PopupUI", 99, 5);
+            _hallwayLeftArrowHighlight.Init("GUI01_HallwayArrow_Outline", true, new Vector3(1740f, -919.6f), "PopupUI", 99, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
             _hallwayLeftArrowHighlight.Scale = new Vector3(-1f, 1f, 1f);
             _hallwayLeftArrowHighlight.color = DemonRebellionStatic.THEME_MAIN_COLOR;
             _hallwayLeftArrowHighlight.name = "hallway_left_outline";
@@ -75,7 +75,7 @@ public partial class MenuController : MonoBehaviour {
         if (_hallwayUpArrow == null) {
             _hallwayUpArrow = WSGSpriteManager.CreateSprite();
             _hallwayUpArrow.MyTransform.parent = MyTransform;
-            _hallwayUpArrow.Init("GUI01_HallwayArrow", true, new Vector3(1794.5f, -868.2f), "PopupUI", 99, 5);
+            _hallwayUpArrow.Init("GUI01_HallwayArrow", true, new Vector3(1794.5f, -868.2f), "PopupUI", 99, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
             // A 90 degree rotation turns the same image to point up.
             _hallwayUpArrow.Rotation = new Vector3(0f, 0f, 90f);
             _hallwayUpArrow.SetAlpha(0.88235295f, true);
@@ -83,7 +83,7 @@ public partial class MenuController : MonoBehaviour {
 
             _hallwayUpArrowHighlight = WSGSpriteManager.CreateSprite();
             _hallwayUpArrowHighlight.MyTransform.parent = MyTransform;
-            _hallwayUpArrowHighlight.Init("GUI01_HallwayArrow_Outline", true, new Vector3(1794.5f, -868.2f), "PopupUI", 99, 5);
+            _hallwayUpArrowHighlight.Init("GUI01_HallwayArrow_Outline", true, new Vector3(1794.5f, -868.2f), "PopupUI", 99, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
             _hallwayUpArrowHighlight.Rotation = new Vector3(0f, 0f, 90f);
             _hallwayUpArrowHighlight.color = DemonRebellionStatic.THEME_MAIN_COLOR;
             _hallwayUpArrowHighlight.name = "hallway_up_outline";
@@ -262,7 +262,7 @@ public partial class MenuController : MonoBehaviour {
             // false before opening a sub-menu.
             CloseMenu(true);
             _cgSpr = WSGSpriteManager.CreateSprite();
-            _cgSpr.Init("BG17_End", true, Vector3.zero, "PopupUI", 99, 5);
+            _cgSpr.Init("BG17_End", true, Vector3.zero, "PopupUI", 99, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
             _cgCD = new WSGCooldown(0.1f, 0.1f);
             RevealCharacterPortraits(false);
         } else if (menuCommand.Equals(ProfileMenu.ProfileMenuItems.TitleScreen.ToString())) {

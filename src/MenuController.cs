@@ -556,7 +556,7 @@ public partial class MenuController : MonoBehaviour
 				 _mirinorFade = global::WSGFade.CreateWSGFade();
 				_mirinorFade.MyTransform.parent = MyTransform;
 
-				_mirinorFade.Init("GUI01_whitesquare", "PopupUI", 900, Color.black, 5, tk2dBaseSprite.Anchor.UpperLeft);
+				_mirinorFade.Init("GUI01_whitesquare", "PopupUI", 900, Color.black, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, tk2dBaseSprite.Anchor.UpperLeft);
 				_mirinorFade.MyTransform.localPosition = Vector3.zero;
 			}
 			return _mirinorFade;
@@ -665,7 +665,7 @@ public partial class MenuController : MonoBehaviour
 			// Keeps the whole menu tree at y = 1080. Menus are placed at local zero under this
 			// transform.
 			MyTransform.localPosition = new Vector3(0f, 1080f, 0f);
-			_layerMask = 32;
+			_layerMask = 1 << DemonRebellionStatic.GAMEOBJECT_UI_LAYER;
 			DontDestroyOnLoad(gameObject);
 		}
 	}

@@ -181,7 +181,7 @@ public class StatusMenu: Menu {
 			DemonRebellionStatic.THEME_INNER_COLOR, 
 			DemonRebellionStatic.THEME_MAIN_COLOR, 
 			statRectContentDimension, 
-			Vector4.one, new Vector4(5,5,5,50), 5, tk2dBaseSprite.Anchor.UpperLeft);
+			Vector4.one, new Vector4(5,5,5,50), DemonRebellionStatic.GAMEOBJECT_UI_LAYER, tk2dBaseSprite.Anchor.UpperLeft);
 		
 		_statusHeadingTM.MyTransform.parent = statusMenuRect.borderAreaSlicedSprite.MyTransform;
 		_statusHeadingTM.MyTransform.localPosition = new Vector3(statusMenuRect.BorderLeft, 0, 0);
@@ -230,7 +230,7 @@ public class StatusMenu: Menu {
 		// later.
 		_statusLine.Init("GUI01_whitesquare", true,
 			new Vector3(statusMenuRect.borderAreaSlicedSprite.dimensions.x / 2f, (_statusValueList[2].MyTransform.localPosition.y - _statusValueList[2].height) + extraPadding, 0),
-			"PopupUI", 2, DemonRebellionStatic.THEME_MAIN_COLOR, 5);
+			"PopupUI", 2, DemonRebellionStatic.THEME_MAIN_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER);
 		_statusLine.SetDimensions(statusMenuRect.borderAreaSlicedSprite.dimensions.x, 5, tk2dBaseSprite.Anchor.MiddleCenter); 
 		_statusLine.SetBorder(1, 1, 1, 1, false);
 		
@@ -291,7 +291,7 @@ public class StatusMenu: Menu {
 			name = characterToView.charDisplayName.ToUpper();
 		}
 		
-		_statusHeadingTM.Init(name, DemonRebellionStatic.GetFontSize(40), "MyraidPro_Bolddata", "PopupUI", 2, DemonRebellionStatic.MENU_HEADING_COLOR, 5, TextAnchor.UpperLeft);
+		_statusHeadingTM.Init(name, DemonRebellionStatic.GetFontSize(40), "MyraidPro_Bolddata", "PopupUI", 2, DemonRebellionStatic.MENU_HEADING_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft);
 	}
 
 	public void RenewStatusMenu() {
@@ -315,7 +315,7 @@ public class StatusMenu: Menu {
 		}
 
 		_statusTitleList[index].name = titleText;
-		_statusTitleList[index].Init(titleText, DemonRebellionStatic.GetFontSize(27), "MyraidPro_Bolddata","PopupUI", 2, DemonRebellionStatic.THEME_MAIN_COLOR, 5, TextAnchor.UpperLeft);
+		_statusTitleList[index].Init(titleText, DemonRebellionStatic.GetFontSize(27), "MyraidPro_Bolddata","PopupUI", 2, DemonRebellionStatic.THEME_MAIN_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft);
 		_statusTitleList[index].MyTransform.parent = statusMenuRect.borderAreaSlicedSprite.MyTransform;
 		_statusTitleList[index].MyTransform.localPosition = new Vector3(statusMenuRect.BorderLeft + localPosOffset.x, localPosOffset.y, 0);
 
@@ -326,7 +326,7 @@ public class StatusMenu: Menu {
 			_statusValueList[index] = WSGSpriteManager.CreateTextMesh();
 		}
 
-		_statusValueList[index].Init(valueText, DemonRebellionStatic.GetFontSize(34), "MyraidPro_BoldItalicdata","PopupUI",2, Color.white, 5, TextAnchor.UpperLeft);
+		_statusValueList[index].Init(valueText, DemonRebellionStatic.GetFontSize(34), "MyraidPro_BoldItalicdata","PopupUI",2, Color.white, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft);
 		_statusValueList[index].MyTransform.parent = statusMenuRect.borderAreaSlicedSprite.MyTransform;
 		// The value is placed 5 units right of its title's measured width. It is raised by 6
 		// because its font is larger than the title's, which keeps the two visually aligned.

@@ -86,7 +86,7 @@ public class WSGTextMesh : MonoBehaviour
                     _myCollider.enabled = true;
 
                 // Layer 5 is Unity's built-in UI layer.
-                gameObject.layer = 5; //UI
+                gameObject.layer = DemonRebellionStatic.GAMEOBJECT_UI_LAYER;
                 // Assigning the text to itself runs the setter again, which now fits the collider
                 // to the text bounds.
                 this.text = text; // To update the collider
