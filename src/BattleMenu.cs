@@ -410,7 +410,7 @@ public class BattleMenu : Menu
             string s = textButtonNames[i];
             s = WSGUtility.SpaceBtwnCapAndNums(s);
             menuTextButton.Init(s.ToUpper(),
-                DemonRebellionStatic.GetFontSize(50f),
+                DemonRebellionStatic.GetFontSize(DemonRebellionStatic.COMMAND_MENU_FONT_SIZE),
                 "MyraidPro_Bolddata",
                 Layers.UI,
                 2,

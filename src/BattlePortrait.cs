@@ -343,7 +343,7 @@ public class BattlePortrait : MonoBehaviour
 
 		//name init
 		infoTM.Init(name, 
-			DemonRebellionStatic.GetFontSize(30f),
+			DemonRebellionStatic.GetFontSize(DemonRebellionStatic.PORTRAIT_INFO_SIZE),
 			"MyraidProLight_BoldItalicStrokedata",
 			SORT_LAYER, MENU_BG_INFO_SORT_ORDER,
 			DemonRebellionStatic.PORTRAIT_INFO_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.MiddleCenter);
@@ -368,7 +368,7 @@ public class BattlePortrait : MonoBehaviour
 		
 		//hp text init
 		hpTM.Init(_character.maxHP.ToString(),
-			DemonRebellionStatic.GetFontSize(28f),
+			DemonRebellionStatic.GetFontSize(DemonRebellionStatic.PORTRAIT_HPMP_SIZE),
 			"MyraidPro_BoldItalicStrokedata",
 			SORT_LAYER, HP_BAR_SORT_ORDER,
 			DemonRebellionStatic.HP_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.MiddleLeft);
@@ -391,7 +391,7 @@ public class BattlePortrait : MonoBehaviour
 		
 		//mp text init
 		mpTM.Init(_character.maxMP.ToString(),
-			DemonRebellionStatic.GetFontSize(28f),
+			DemonRebellionStatic.GetFontSize(DemonRebellionStatic.PORTRAIT_HPMP_SIZE),
 			"MyraidPro_BoldItalicStrokedata",
 			SORT_LAYER, MP_BAR_SORT_ORDER,
 			DemonRebellionStatic.MP_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.MiddleLeft);

@@ -146,7 +146,7 @@ public class MapMenu : Menu {
         // existing nodes are kept and only the heading is re-initialised.
         if(mapAlreadyCreated && _floorNumber == DemonRebellion.Instance.FloorNumber && !DemonRebellion.Instance.MakeNewMap)
         {
-        	MapHeadingTM.Init(headingStr, DemonRebellionStatic.GetFontSize(40.0f, false), "MyraidPro_Bolddata","PopupUI",2,DemonRebellionStatic.MENU_HEADING_COLOR,DemonRebellionStatic.GAMEOBJECT_UI_LAYER,TextAnchor.UpperLeft);
+        	MapHeadingTM.Init(headingStr, DemonRebellionStatic.GetFontSize(DemonRebellionStatic.MENU_HEADING_FONT_SIZE, false), "MyraidPro_Bolddata","PopupUI",2,DemonRebellionStatic.MENU_HEADING_COLOR,DemonRebellionStatic.GAMEOBJECT_UI_LAYER,TextAnchor.UpperLeft);
         	return;
         }
 
@@ -161,7 +161,7 @@ public class MapMenu : Menu {
         	_mapMenuRect = MIRINORRectWithStroke.CreateMIRINORRectWithStroke();
         }
 
-        MapHeadingTM.Init(headingStr, DemonRebellionStatic.GetFontSize(40.0f, false), "MyraidPro_Bolddata","PopupUI",2,DemonRebellionStatic.MENU_HEADING_COLOR,DemonRebellionStatic.GAMEOBJECT_UI_LAYER,TextAnchor.UpperLeft);
+        MapHeadingTM.Init(headingStr, DemonRebellionStatic.GetFontSize(DemonRebellionStatic.MENU_HEADING_FONT_SIZE, false), "MyraidPro_Bolddata","PopupUI",2,DemonRebellionStatic.MENU_HEADING_COLOR,DemonRebellionStatic.GAMEOBJECT_UI_LAYER,TextAnchor.UpperLeft);
 
         // The frame is the container plus padding, 574 + 20 = 594 on each side.
         Vector2 menuRectSize = new Vector2(SIZE_OF_MAP_CONTAINER + MAP_CONTAINER_PADDING, SIZE_OF_MAP_CONTAINER + MAP_CONTAINER_PADDING);

@@ -707,7 +707,7 @@ public abstract class Menu : MonoBehaviour
 	public void AddTextButtonName(string textToAdd, float maxWidth)
 	{
 		WSGTextMesh textMesh = WSGSpriteManager.CreateTextMesh();
-		textMesh.Init(textToAdd, DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft );
+		textMesh.Init(textToAdd, DemonRebellionStatic.GetFontSize(DemonRebellionStatic.MENU_ITEM_FONT_SIZE), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft );
 					
 		string formattedString = WSGUtility.GetFormatedParagraph( textMesh, maxWidth );
 		textMesh.Recycle();
@@ -734,7 +734,7 @@ public abstract class Menu : MonoBehaviour
 		if( !menuName.Equals( "-1" ) )
 		{
 			_defaultHeadingString = menuName;
-			HeadingTM.Init(menuName, DemonRebellionStatic.GetFontSize(40f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_HEADING_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft);
+			HeadingTM.Init(menuName, DemonRebellionStatic.GetFontSize(DemonRebellionStatic.MENU_HEADING_FONT_SIZE), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_HEADING_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft);
 		}
 		
 		//Remember we want the menu to be as wide as the Heading Text
@@ -744,7 +744,7 @@ public abstract class Menu : MonoBehaviour
 		//Right Heading.. if exists
 		if( !string.IsNullOrEmpty(rightMenuName) && !rightMenuName.Equals( "-1" ) )
 		{
-			RightHeadingTM.Init(rightMenuName, DemonRebellionStatic.GetFontSize(40f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_HEADING_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperRight);
+			RightHeadingTM.Init(rightMenuName, DemonRebellionStatic.GetFontSize(DemonRebellionStatic.MENU_HEADING_FONT_SIZE), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_HEADING_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperRight);
 			// The 50 leaves a gap between the left and right headings when sizing the menu to fit
 			// both.
 			totalHeadingWidth += RightHeadingTM.width + 50;
@@ -861,7 +861,7 @@ public abstract class Menu : MonoBehaviour
 		{
 			WSGTextMesh textMesh = WSGSpriteManager.CreateTextMesh();
 			textMesh.MyTransform.parent = parent;
-			textMesh.Init( WSGUtility.SpaceBtwnCapAndNums( textButtonNames[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft );
+			textMesh.Init( WSGUtility.SpaceBtwnCapAndNums( textButtonNames[i] ), DemonRebellionStatic.GetFontSize(DemonRebellionStatic.MENU_ITEM_FONT_SIZE), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft );
 			textMesh.IsButton = true;
 			textMesh.SetID( textButtonNames[i], i );
 						
@@ -900,7 +900,7 @@ public abstract class Menu : MonoBehaviour
 			
 			for( int i = actualLengthToCreate; i < textButtonNames.Count; i++ )
 			{
-				sizeTestTextMesh.Init( WSGUtility.SpaceBtwnCapAndNums( textButtonNames[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft );
+				sizeTestTextMesh.Init( WSGUtility.SpaceBtwnCapAndNums( textButtonNames[i] ), DemonRebellionStatic.GetFontSize(DemonRebellionStatic.MENU_ITEM_FONT_SIZE), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft );
 				
 				if( maxTextWidth < sizeTestTextMesh.width + _maxIconWidth )
 				{
@@ -920,7 +920,7 @@ public abstract class Menu : MonoBehaviour
 			{
 				WSGTextMesh rightTextMesh = WSGSpriteManager.CreateTextMesh();
 				rightTextMesh.MyTransform.parent = parent;
-				rightTextMesh.Init( WSGUtility.SpaceBtwnCapAndNums( rightTextStrs[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperRight );				
+				rightTextMesh.Init( WSGUtility.SpaceBtwnCapAndNums( rightTextStrs[i] ), DemonRebellionStatic.GetFontSize(DemonRebellionStatic.MENU_ITEM_FONT_SIZE), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperRight );				
 				RightTexts.Add( rightTextMesh );
 			}
 			
@@ -948,7 +948,7 @@ public abstract class Menu : MonoBehaviour
 		WSGTextMesh rightTextMesh = WSGSpriteManager.CreateTextMesh();
 		for( int i = 0; i < rightTextStrs.Count; i++ )
 		{
-			rightTextMesh.Init( WSGUtility.SpaceBtwnCapAndNums( rightTextStrs[i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperRight );
+			rightTextMesh.Init( WSGUtility.SpaceBtwnCapAndNums( rightTextStrs[i] ), DemonRebellionStatic.GetFontSize(DemonRebellionStatic.MENU_ITEM_FONT_SIZE), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperRight );
 			
 			if( _maxWidthRightSide < rightTextMesh.width )
 			{
@@ -1005,7 +1005,7 @@ public abstract class Menu : MonoBehaviour
 			}
 			
 			TextButtons[i].gameObject.SetActive(true);
-			TextButtons[i].Init( WSGUtility.SpaceBtwnCapAndNums( textButtonNames[adj_i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft );
+			TextButtons[i].Init( WSGUtility.SpaceBtwnCapAndNums( textButtonNames[adj_i] ), DemonRebellionStatic.GetFontSize(DemonRebellionStatic.MENU_ITEM_FONT_SIZE), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft );
 			TextButtons[i].IsButton = true;
 			TextButtons[i].SetID( textButtonNames[adj_i], adj_i );
 			
@@ -1076,7 +1076,7 @@ public abstract class Menu : MonoBehaviour
 				}
 
 				RightTexts[i].gameObject.SetActive(true);
-				RightTexts[i].Init( WSGUtility.SpaceBtwnCapAndNums( rightTextStrs[adj_i] ), DemonRebellionStatic.GetFontSize(33.33f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperRight );
+				RightTexts[i].Init( WSGUtility.SpaceBtwnCapAndNums( rightTextStrs[adj_i] ), DemonRebellionStatic.GetFontSize(DemonRebellionStatic.MENU_ITEM_FONT_SIZE), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_ITEM_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperRight );
 				actualToCreateCounter++;
 			}
 			
@@ -1183,7 +1183,7 @@ public abstract class Menu : MonoBehaviour
 			pageStr = " " + _curPage + "/" + numPages;
 		}
 
-		HeadingTM.Init(_defaultHeadingString + pageStr, DemonRebellionStatic.GetFontSize(40f), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_HEADING_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft);
+		HeadingTM.Init(_defaultHeadingString + pageStr, DemonRebellionStatic.GetFontSize(DemonRebellionStatic.MENU_HEADING_FONT_SIZE), "MyraidPro_Bolddata", "PopupUI", Menu.MENU_ITEM_SORT_ORDER, DemonRebellionStatic.MENU_HEADING_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft);
 
 		ReInitTextButtons();
 		InitPageArrows(true);

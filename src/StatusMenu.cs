@@ -291,7 +291,7 @@ public class StatusMenu: Menu {
 			name = characterToView.charDisplayName.ToUpper();
 		}
 		
-		_statusHeadingTM.Init(name, DemonRebellionStatic.GetFontSize(40), "MyraidPro_Bolddata", "PopupUI", 2, DemonRebellionStatic.MENU_HEADING_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft);
+		_statusHeadingTM.Init(name, DemonRebellionStatic.GetFontSize(DemonRebellionStatic.MENU_HEADING_FONT_SIZE), "MyraidPro_Bolddata", "PopupUI", 2, DemonRebellionStatic.MENU_HEADING_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft);
 	}
 
 	public void RenewStatusMenu() {
@@ -315,7 +315,7 @@ public class StatusMenu: Menu {
 		}
 
 		_statusTitleList[index].name = titleText;
-		_statusTitleList[index].Init(titleText, DemonRebellionStatic.GetFontSize(27), "MyraidPro_Bolddata","PopupUI", 2, DemonRebellionStatic.THEME_MAIN_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft);
+		_statusTitleList[index].Init(titleText, DemonRebellionStatic.GetFontSize(DemonRebellionStatic.STAT_TITLE_FONT_SIZE), "MyraidPro_Bolddata","PopupUI", 2, DemonRebellionStatic.THEME_MAIN_COLOR, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft);
 		_statusTitleList[index].MyTransform.parent = statusMenuRect.borderAreaSlicedSprite.MyTransform;
 		_statusTitleList[index].MyTransform.localPosition = new Vector3(statusMenuRect.BorderLeft + localPosOffset.x, localPosOffset.y, 0);
 
@@ -326,7 +326,7 @@ public class StatusMenu: Menu {
 			_statusValueList[index] = WSGSpriteManager.CreateTextMesh();
 		}
 
-		_statusValueList[index].Init(valueText, DemonRebellionStatic.GetFontSize(34), "MyraidPro_BoldItalicdata","PopupUI",2, Color.white, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft);
+		_statusValueList[index].Init(valueText, DemonRebellionStatic.GetFontSize(DemonRebellionStatic.STAT_FONT_SIZE), "MyraidPro_BoldItalicdata","PopupUI",2, Color.white, DemonRebellionStatic.GAMEOBJECT_UI_LAYER, TextAnchor.UpperLeft);
 		_statusValueList[index].MyTransform.parent = statusMenuRect.borderAreaSlicedSprite.MyTransform;
 		// The value is placed 5 units right of its title's measured width. It is raised by 6
 		// because its font is larger than the title's, which keeps the two visually aligned.
