@@ -65,7 +65,7 @@ public class DamageText : MonoBehaviour
     {
         alphaValue = 1.0f;
         _isActive = true;
-        textMsh.Init(text, DemonRebellionStatic.GetFontSize(DemonRebellionStatic.DAMAGE_TEXT_FONT_SIZE, true), DemonRebellion.SPECIAL_FONT_ASSET_MB, DemonRebellion.POPUP_UI_LAYER_STRING, 50, (int)gameObject.layer, TextAnchor.MiddleCenter);
+        textMsh.Init(text, DemonRebellionStatic.GetFontSize(DemonRebellionStatic.DAMAGE_TEXT_FONT_SIZE, true), DemonRebellion.SPECIAL_FONT_ASSET_MB, DemonRebellion.POPUP_UI_LAYER_STRING, 50, gameObject.layer, TextAnchor.MiddleCenter);
         textMsh.MyTransform.parent = MyTransform;
         textMsh.MyTransform.localPosition = Vector3.zero;
         color = color_;

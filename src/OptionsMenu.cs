@@ -173,11 +173,11 @@ public class OptionsMenu : Menu
 		}
 		WSAudioManager.Instance.PlaySFX(WSAudioManager.SfxAudioName.menu_ui_confirm,DemonRebellion.Instance.ConfigSettings.menu_ui_confirm,false);
 	}
-	KeyCode customKey = 0;
+	KeyCode customKey = KeyCode.None;
 	public void UpdateChangingKeys() {
 		
 		// Cleared every frame so a key captured in an earlier frame cannot be assigned again.
-		customKey = (KeyCode)0;
+		customKey = KeyCode.None;
 		// Pressing the back key leaves the rebinding untouched.
 		if (Input.GetKeyDown( DemonRebellion.Instance.ConfigSettings.KM_BackKey))
 		{
