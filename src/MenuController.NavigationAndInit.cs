@@ -650,9 +650,9 @@ public partial class MenuController : MonoBehaviour
         }
         else if (DemonRebellion.Instance.PressedLeftKey())
         {
-            // The left edge is caught two ways. Index 0 gives -1, and C# % keeps the sign, so (-1)
-            // % 4 is -1, not 3. The explicit < 0 test catches 0, and the % test never fires for
-            // the other first-column cells 4, 8 and 12. So only 0 wraps here, to 3.
+            // The left edge is caught two ways. For the first-column cells 4, 8 and 12 the % test
+            // gives 3. Index 0 gives -1, and C# % keeps the sign, so the explicit < 0 test catches
+            // it. Each wraps to the last cell of its row, for example 4 becomes 7.
             if ((_currentMenu.MenuIndex - 1) % 4 == 3 || _currentMenu.MenuIndex - 1 < 0)
             {
                 _currentMenu.MenuIndex = _currentMenu.MenuIndex + 3;
