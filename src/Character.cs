@@ -3837,7 +3837,7 @@ public class Character
 		else if(stat == Stats.SPD)
 		{
 			float masteryValue = 1.0f;
-            Skill skill = GetSkill(SkillNames.Magic_Mastery);
+            Skill skill = GetSkill(SkillNames.Speed_Mastery);
             if(skill != null && skill.currentSkillLevel >= 1)
             {
                 masteryValue = 1 + (skill.power / 100.0f);

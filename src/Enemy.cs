@@ -312,14 +312,14 @@ public class Enemy : MonoBehaviour {
     /// </summary>
     private void Shake()
     {
-        this.SetToSelectedColor();
-        this.character.isBusyShaking = true;
         if (this._tweener != null)
         {
-            // Completing the previous shake first runs its ShakeComplete, so the busy flag and
-            // tween reference never leak from an overlapping hit.
+            // Completing the previous shake first runs its ShakeComplete, so the tint and busy
+            // flag are set after it and hold for the new shake.
             this._tweener.Complete();
         }
+        this.SetToSelectedColor();
+        this.character.isBusyShaking = true;
         this._tweener = this.MyTransform.DOShakePosition(0.5f, new Vector3(25, 25, 0), 15, 45f, false)
             .OnComplete(ShakeComplete)
             .OnKill(delegate()

@@ -51,6 +51,12 @@ public class BattleTests : GameTest
 	public void AttackingWinsTheBattleAndOpensTheSpoils()
 	{
 		ToPrologueBattle();
+		// A second hit during the first one's shake keeps the enemy tinted and shaking.
+		Enemy enemy = EnemyManager.Instance.GetAliveEngagedEnemies()[0];
+		enemy.TakeDamage(1f, false, 1f);
+		enemy.TakeDamage(1f, false, 1f);
+		Assert.True(enemy.IsBusyTweening);
+		Assert.Equal(DemonRebellionStatic.ENEMY_SELECTED_COLOR, enemy.sprite.color);
 		ConfirmUntilBattleEnds();
 		Assert.IsType<EXPRewardScreen>(CurrentMenu);
 		Assert.Empty(EnemyManager.Instance.GetAliveEngagedEnemies());

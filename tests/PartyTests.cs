@@ -130,6 +130,12 @@ public class PartyTests : GameTest
 		Keys("DownArrow", "Return");
 		Assert.Equal(0, skill.currentSkillLevel);
 		Assert.Equal(points, Luna.skillPoints);
+		// Speed takes Speed Mastery's bonus, and Magic Mastery's not.
+		float speed = Luna.GetStatFormula(Stats.SPD);
+		Assert.True(Luna.UpgradeSkill(Luna.GetSkill(SkillNames.Magic_Mastery)));
+		Assert.Equal(speed, Luna.GetStatFormula(Stats.SPD));
+		Assert.True(Luna.UpgradeSkill(Luna.GetSkill(SkillNames.Speed_Mastery)));
+		Assert.Equal(speed * 1.05f, Luna.GetStatFormula(Stats.SPD), 3);
 	}
 
 	[Fact]
